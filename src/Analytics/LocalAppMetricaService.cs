@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Zenject;
+
+namespace Analytics
+{
+    public class LocalAppMetricaService : IAnalyticsService
+    {
+        [Inject] private readonly IDebugService _debugService;
+
+        /// <summary>
+        /// Parameters nest from the outside in, and the last one becomes the innermost value.
+        /// ["a","b","c"] gives {a: {b: "c"}}, and ["a"] gives {a: ""}.
+        /// </summary>
+        public void LogEvent(string message, List<string> parameters = null)
+        {
+            if (Debug.isDebugBuild)
+            {
+                var tmp = message;
+                // Debug builds also echo the event to the debug log as message/p1/p2.
+                if(!parameters.IsNullOrEmpty())
+                    parameters.ForEach(a => tmp += $"/{a}");
+                
+                _debugService.Log("EVENT",tmp, Color.yellow);
+            }
+            
+            if (parameters.IsNullOrEmpty())
+            {
+                AppMetrica.Instance.ReportEvent(message);
+                return;
+            }
+
+            if (parameters.Count == 1)
+            {
+                var tmpParams = new Dictionary<string, object>{{parameters[0], string.Empty}};
+                AppMetrica.Instance.ReportEvent(message, tmpParams);
+                return;
+            }
+
+            var lastParam = parameters.Last();
+            // This removes the last two entries from the caller's list.
+            parameters.RemoveAt(parameters.Count - 1);
+            var tmpParams2 = new Dictionary<string, object>{{parameters.Last(), lastParam}};
+            parameters.RemoveAt(parameters.Count - 1);
+            if (!parameters.IsNullOrEmpty())
+            {
+                for (var index = parameters.Count - 1; index >= 0; index--)
+                {
+                    var tmpParam = tmpParams2;
+                    tmpParams2 = new Dictionary<string, object>{{parameters[index], tmpParam}};
+                }
+            }
+            AppMetrica.Instance.ReportEvent(message, tmpParams2);
+        }
+    }
+}

@@ -1,0 +1,6 @@
+public enum HatsId
+    {
+        none,
+        Pirate,
+        Doctor
+    }

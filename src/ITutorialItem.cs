@@ -1,0 +1,8 @@
+/// <summary>
+/// Showing and hiding are separate calls; the interface exposes no visible state.
+/// </summary>
+public interface ITutorialItem
+    {
+        void ShowTutorial();
+        void HideTutorial();
+    }
