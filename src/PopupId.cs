@@ -13,5 +13,6 @@ public enum PopupId
     Push1,
     AppodealAskForConsent,
     Rate1,
-    PopupNewTreasure
+    PopupNewTreasure,
+    Sale
 }
