@@ -1,0 +1,369 @@
+// Stand-in for the Unity engine: attributes, Debug, Application, Screen, PlayerPrefs, JsonUtility, Resources,
+// scene management and IMGUI.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute(int minLines = 3, int maxLines = 3) { } }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { public MultilineAttribute(int lines = 3) { } }
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } }
+
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+
+    public static class Debug
+    {
+        public static bool isDebugBuild => true;
+        public static void Log(object message) => Console.WriteLine(message);
+        public static void Log(object message, Object context) => Log(message);
+        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
+        public static void LogWarning(object message) => Log("Warning: " + message);
+        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
+        public static void LogError(object message) => Log("Error: " + message);
+        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
+        public static void LogException(Exception e) => Log("Exception: " + e);
+        public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0) { }
+    }
+
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum SystemLanguage { Arabic = 1, Chinese = 6, English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Korean = 23, Portuguese = 28, Russian = 30, Spanish = 34, Turkish = 37, Unknown = 42 }
+
+    public static class Application
+    {
+        public static RuntimePlatform platform => RuntimePlatform.Android;
+        public static bool isEditor => false;
+        public static bool isMobilePlatform => true;
+        public static string version { get; set; } = "1.0";
+        public static string identifier { get; set; } = "com.example.game";
+        public static string productName { get; set; } = "Game";
+        public static string persistentDataPath => Directory.GetCurrentDirectory();
+        public static string dataPath => AppContext.BaseDirectory;
+        public static int targetFrameRate { get; set; } = -1;
+        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static readonly List<string> OpenedUrls = new List<string>();
+
+        public static void OpenURL(string url)
+        {
+            OpenedUrls.Add(url);
+            Console.WriteLine("[Application] OpenURL " + url);
+        }
+
+        public static void Quit() => Console.WriteLine("[Application] Quit");
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 1920;
+        public static int height { get; set; } = 1080;
+        public static float dpi => 320;
+        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+        public static Rect safeArea => new Rect(0, 0, width, height);
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier => "host-device";
+        public static string deviceModel => "Host";
+        public static string operatingSystem => "Android OS (host)";
+    }
+
+    /// <summary>In memory; the host loads and saves them in a file of its working folder.</summary>
+    public static class PlayerPrefs
+    {
+        private static Dictionary<string, object> _values = new Dictionary<string, object>();
+
+        /// <summary>Where Save writes and Load reads (set by the host; none in tests).</summary>
+        public static string FilePath { get; set; }
+
+        public static void SetInt(string key, int value) => _values[key] = value;
+        public static void SetFloat(string key, float value) => _values[key] = value;
+        public static void SetString(string key, string value) => _values[key] = value;
+        public static int GetInt(string key, int defaultValue = 0) => _values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
+        public static float GetFloat(string key, float defaultValue = 0) => _values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
+        public static string GetString(string key, string defaultValue = "") => _values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
+        public static bool HasKey(string key) => _values.ContainsKey(key);
+        public static void DeleteKey(string key) => _values.Remove(key);
+        public static void DeleteAll() => _values.Clear();
+        public static IReadOnlyCollection<string> Keys => _values.Keys;
+
+        public static void Save()
+        {
+            if (FilePath == null) return;
+            var typed = _values.ToDictionary(p => p.Key, p => new[] { p.Value is int ? "i" : p.Value is float ? "f" : "s", Convert.ToString(p.Value, System.Globalization.CultureInfo.InvariantCulture) });
+            File.WriteAllText(FilePath, JsonConvert.SerializeObject(typed, Formatting.Indented));
+        }
+
+        public static void Load()
+        {
+            _values.Clear();
+            if (FilePath == null || !File.Exists(FilePath)) return;
+            var typed = JsonConvert.DeserializeObject<Dictionary<string, string[]>>(File.ReadAllText(FilePath));
+            var inv = System.Globalization.CultureInfo.InvariantCulture;
+            foreach (var p in typed)
+                _values[p.Key] = p.Value[0] == "i" ? int.Parse(p.Value[1], inv) : p.Value[0] == "f" ? float.Parse(p.Value[1], inv) : (object)p.Value[1];
+        }
+
+        internal static void Reset()
+        {
+            _values.Clear();
+            FilePath = null;
+        }
+    }
+
+    /// <summary>Hands on to Newtonsoft.Json with Unity's rules: public and [SerializeField] fields.</summary>
+    public static class JsonUtility
+    {
+        private sealed class UnityFieldsResolver : DefaultContractResolver
+        {
+            protected override List<MemberInfo> GetSerializableMembers(Type objectType) =>
+                objectType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .Where(Cloner.IsSerialized).Cast<MemberInfo>().ToList();
+
+            protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+            {
+                var p = base.CreateProperty(member, memberSerialization);
+                p.Readable = p.Writable = true;
+                return p;
+            }
+        }
+
+        private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
+        {
+            ContractResolver = new UnityFieldsResolver(),
+            ObjectCreationHandling = ObjectCreationHandling.Replace,
+        };
+
+        public static string ToJson(object obj, bool prettyPrint = false) =>
+            JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, Settings);
+
+        public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json, Settings);
+        public static object FromJson(string json, Type type) => JsonConvert.DeserializeObject(json, type, Settings);
+        public static void FromJsonOverwrite(string json, object target) => JsonConvert.PopulateObject(json, target, Settings);
+    }
+
+    /// <summary>Text assets come from the output's Resources folder; prefabs from the host's list.</summary>
+    public static class Resources
+    {
+        private static readonly Dictionary<string, Object> Registered = new Dictionary<string, Object>();
+
+        public static void Register(string path, Object asset) => Registered[path] = asset;
+
+        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
+        public static Object Load(string path) => Load(path, typeof(Object));
+
+        public static Object Load(string path, Type type)
+        {
+            if (Registered.TryGetValue(path, out var asset) && type.IsInstanceOfType(asset)) return asset;
+            if (type == typeof(TextAsset) || type == typeof(Object))
+            {
+                var dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");
+                var file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
+                if (file != null) return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
+            }
+            if (type == typeof(AudioClip)) return new AudioClip(Path.GetFileName(path));
+            if (type == typeof(Sprite)) return new Sprite { name = Path.GetFileName(path) };
+            return null;
+        }
+
+        public static T[] LoadAll<T>(string path) where T : Object =>
+            Registered.Where(p => p.Key.StartsWith(path + "/") || p.Key == path).Select(p => p.Value).OfType<T>().ToArray();
+
+        public static void UnloadUnusedAssets() { }
+
+        internal static void Reset() => Registered.Clear();
+    }
+
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+
+    public class GUIStyleState
+    {
+        public Color textColor { get; set; } = Color.white;
+        public Texture2D background { get; set; }
+    }
+
+    public class GUIStyle
+    {
+        public GUIStyle() { }
+        public GUIStyle(GUIStyle other)
+        {
+            fontSize = other.fontSize;
+            alignment = other.alignment;
+            wordWrap = other.wordWrap;
+            richText = other.richText;
+            fontStyle = other.fontStyle;
+        }
+
+        public int fontSize { get; set; }
+        public TextAnchor alignment { get; set; }
+        public bool wordWrap { get; set; }
+        public bool richText { get; set; } = true;
+        public FontStyle fontStyle { get; set; }
+        public GUIStyleState normal { get; set; } = new GUIStyleState();
+    }
+
+    public class GUISkin
+    {
+        private readonly Dictionary<string, GUIStyle> _styles = new Dictionary<string, GUIStyle>(StringComparer.OrdinalIgnoreCase);
+        public GUIStyle box => GetStyle("Box");
+        public GUIStyle button => GetStyle("Button");
+        public GUIStyle label => GetStyle("Label");
+        public GUIStyle GetStyle(string styleName) => _styles.TryGetValue(styleName, out var s) ? s : _styles[styleName] = new GUIStyle();
+    }
+
+    public class GUIContent
+    {
+        public string text;
+        public GUIContent(string text) => this.text = text;
+    }
+
+    /// <summary>IMGUI: nothing is drawn; a Button returns true when the host pressed its label.</summary>
+    public static class GUI
+    {
+        internal static string PressedLabel;
+        public static GUISkin skin { get; set; } = new GUISkin();
+        public static Color color { get; set; } = Color.white;
+        public static Color backgroundColor { get; set; } = Color.white;
+        public static bool enabled { get; set; } = true;
+
+        /// <summary>Labels match with their line breaks read as spaces.</summary>
+        public static string Normalize(string label) => string.Join(" ", (label ?? "").Split(new[] { ' ', '\n', '\r', '\t' }, StringSplitOptions.RemoveEmptyEntries));
+
+        public static bool Button(Rect position, string text) => Pressed(text);
+        public static bool Button(Rect position, string text, GUIStyle style) => Pressed(text);
+        public static bool Button(Rect position, GUIContent content, GUIStyle style) => Pressed(content.text);
+        public static bool Button(Rect position, Texture image) => false;
+
+        private static bool Pressed(string text)
+        {
+            if (PressedLabel == null || !enabled || Normalize(text) != Normalize(PressedLabel)) return false;
+            PressedLabel = null;
+            return true;
+        }
+
+        public static void Box(Rect position, string text) { }
+        public static void Box(Rect position, string text, GUIStyle style) { }
+        public static void Label(Rect position, string text) { }
+        public static void Label(Rect position, string text, GUIStyle style) { }
+        public static void DrawTexture(Rect position, Texture image) { }
+        public static bool Toggle(Rect position, bool value, string text) => Pressed(text) ? !value : value;
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public struct Scene
+    {
+        internal static readonly Scene DontDestroy = new Scene { name = "DontDestroyOnLoad", buildIndex = -1 };
+        public string name { get; internal set; }
+        public int buildIndex { get; internal set; }
+        public bool IsValid() => name != null;
+        public bool isLoaded => IsValid();
+
+        public GameObject[] GetRootGameObjects()
+        {
+            var self = this;
+            return Engine.Objects.Where(g => !g.Destroyed && g.transform.parent == null && g.scene.name == self.name).ToArray();
+        }
+
+        public static bool operator ==(Scene a, Scene b) => a.name == b.name;
+        public static bool operator !=(Scene a, Scene b) => a.name != b.name;
+        public override bool Equals(object o) => o is Scene s && s == this;
+        public override int GetHashCode() => name?.GetHashCode() ?? 0;
+    }
+
+    /// <summary>
+    /// Loading a scene (at the end of the frame) ends the old scene's objects, except DontDestroyOnLoad ones,
+    /// and asks the host's builder for the new one; sceneLoaded is raised before the new objects' Awake.
+    /// </summary>
+    public static class SceneManager
+    {
+        /// <summary>Scene builders by scene name, filled by the host.</summary>
+        public static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>();
+        /// <summary>Scene names by build index.</summary>
+        public static readonly List<string> BuildOrder = new List<string>();
+
+        private static Scene _active = new Scene { name = "", buildIndex = -1 };
+        private static (string name, AsyncOperation op)? _pending;
+        internal static float LoadTime;
+
+        public static event Action<Scene, LoadSceneMode> sceneLoaded;
+        public static event Action<Scene> sceneUnloaded;
+        public static int sceneCountInBuildSettings => BuildOrder.Count;
+
+        public static Scene GetActiveScene() => _active;
+
+        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => LoadSceneAsync(sceneName, mode);
+        public static void LoadScene(int sceneBuildIndex) => LoadScene(BuildOrder[sceneBuildIndex]);
+
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            if (!Builders.ContainsKey(sceneName)) throw new ArgumentException($"Scene '{sceneName}' couldn't be loaded because it has not been added to the build settings");
+            var op = new AsyncOperation();
+            _pending = (sceneName, op);
+            return op;
+        }
+
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(BuildOrder[sceneBuildIndex]);
+
+        internal static void ProcessPending()
+        {
+            if (_pending == null) return;
+            var (sceneName, op) = _pending.Value;
+            _pending = null;
+            Load(sceneName);
+            op.Complete();
+        }
+
+        /// <summary>Loads a scene at once (the host's first scene).</summary>
+        public static void Load(string sceneName)
+        {
+            var old = _active;
+            foreach (var root in Engine.Objects.Where(g => !g.Destroyed && g.transform.parent == null && !g.DontDestroy).ToList())
+                Engine.DestroyNow(root);
+            if (old.IsValid() && old.name != "") sceneUnloaded?.Invoke(old);
+            _active = new Scene { name = sceneName, buildIndex = BuildOrder.IndexOf(sceneName) };
+            LoadTime = Time.time;
+            Console.WriteLine($"[Scene] {sceneName} loaded");
+            using (Engine.DeferScope())
+            {
+                Builders[sceneName]();
+                sceneLoaded?.Invoke(_active, LoadSceneMode.Single);
+            }
+        }
+
+        internal static void Reset()
+        {
+            _active = new Scene { name = "", buildIndex = -1 };
+            _pending = null;
+            Builders.Clear();
+            BuildOrder.Clear();
+        }
+    }
+}
