@@ -21,6 +21,16 @@ namespace DG.Tweening
         private static readonly List<Tween> _tweens = new List<Tween>();
         private static DOTweenComponent _runner;
 
+        // An engine reset drops every object: the runner and the tweens go with them.
+        static DOTween()
+        {
+            Engine.OnReset += () =>
+            {
+                _tweens.Clear();
+                _runner = null;
+            };
+        }
+
         /// <summary>Float tween between two given values.</summary>
         public static Tweener To(DOSetter<float> setter, float startValue, float endValue, float duration)
         {
@@ -44,20 +54,17 @@ namespace DG.Tweening
                 p => setter((int)Math.Round(start + (endValue - start) * p, MidpointRounding.AwayFromZero)));
         }
 
-        public static Sequence Sequence()
-        {
-            return new Sequence();
-        }
+        public static Sequence Sequence() => new Sequence();
 
         /// <summary>Kills the running tweens whose target is the given object; returns how many.</summary>
         public static int Kill(object target, bool complete = false)
         {
             int count = 0;
-            foreach (var t in Tweens(false).ToArray())
+            foreach (var t in _tweens.ToArray())
             {
                 if (!t._killed && ReferenceEquals(t._target, target))
                 {
-                    t.Kill(complete);
+                    t.DoKill(complete);
                     count++;
                 }
             }
@@ -66,13 +73,20 @@ namespace DG.Tweening
 
         public static bool IsTweening(object target)
         {
-            return Tweens(false).Exists(t => !t._killed && !t._complete && ReferenceEquals(t._target, target));
+            return _tweens.Exists(t => !t._killed && !t._complete && ReferenceEquals(t._target, target));
         }
 
+        // A new tween is run by a hidden runner object kept across scenes, made when first needed.
         internal static void Add(Tween t)
         {
+            if (_runner == null)
+            {
+                var go = new GameObject("[DOTween]");
+                UnityEngine.Object.DontDestroyOnLoad(go);
+                _runner = go.AddComponent<DOTweenComponent>();
+            }
             t._bornFrame = Time.frameCount;
-            Tweens(true).Add(t);
+            _tweens.Add(t);
         }
 
         internal static void Remove(Tween t)
@@ -80,48 +94,33 @@ namespace DG.Tweening
             _tweens.Remove(t);
         }
 
-        // The running tweens. The runner is a hidden object kept across scenes; if it was destroyed
-        // (the engine was reset), the tweens it drove are dropped.
-        private static List<Tween> Tweens(bool createRunner)
-        {
-            if (_runner == null)
-            {
-                _tweens.Clear();
-                if (createRunner)
-                {
-                    var go = new GameObject("[DOTween]");
-                    UnityEngine.Object.DontDestroyOnLoad(go);
-                    _runner = go.AddComponent<DOTweenComponent>();
-                }
-            }
-            return _tweens;
-        }
-
         // One pass over the tweens of an update type. A tween starts on the first update after the
         // frame it was created in. As in DOTween's safe mode, a tween whose target was destroyed, or
-        // whose setter or callback throws, is killed and the error printed.
+        // whose setter or callback throws, is killed; the error is logged and kept in
+        // Engine.Exceptions like any other error of game code.
         internal static void Update(UpdateType type, float deltaTime)
         {
             int frame = Time.frameCount;
             foreach (var t in _tweens.ToArray())
             {
-                if (t._killed || !t._playing || t._updateType != type || t._bornFrame == frame)
+                if (t._killed || t._updateType != type || t._bornFrame == frame)
                     continue;
                 if (t._target is UnityEngine.Object o && o == null)
                 {
-                    t.Kill(false);
+                    t.DoKill(false);
                     continue;
                 }
                 try
                 {
                     t.Advance(deltaTime * t.timeScale);
                     if (t._complete)
-                        t.Kill(false);
+                        t.DoKill(false);
                 }
                 catch (Exception e)
                 {
-                    Debug.Log("DOTween: a tween was killed after an error: " + e);
-                    t.Kill(false);
+                    Engine.Exceptions.Add(e);
+                    Debug.LogException(e);
+                    t.DoKill(false);
                 }
             }
             _tweens.RemoveAll(t => t._killed);

@@ -40,7 +40,7 @@ namespace DG.Tweening
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween
             => With(t, x => x._onStart = action);
 
-        /// <summary>Called when the tween starts playing after its delay, and when it resumes.</summary>
+        /// <summary>Called when the tween starts playing, after its delay.</summary>
         public static T OnPlay<T>(this T t, TweenCallback action) where T : Tween
             => With(t, x => x._onPlay = action);
 
@@ -81,24 +81,16 @@ namespace DG.Tweening
         /// <summary>Safe on a null or finished tween, as the game calls it on fields that may be either.</summary>
         public static void Kill(this Tween t, bool complete = false)
         {
-            t?.Kill(complete);
+            t?.DoKill(complete);
         }
 
-        public static T Play<T>(this T t) where T : Tween
-        {
-            if (t != null && !t._killed && !t._playing)
-            {
-                t._playing = true;
-                if (t._started)
-                    t._onPlay?.Invoke();
-            }
-            return t;
-        }
+        /// <summary>Tweens play on their own from the update after their creation, so this only returns the tween.</summary>
+        public static T Play<T>(this T t) where T : Tween => t;
 
-        /// <summary>True while alive and not paused (also during the delay).</summary>
+        /// <summary>True from creation (delay included) until completed or killed.</summary>
         public static bool IsPlaying(this Tween t)
         {
-            return t != null && !t._killed && !t._complete && t._playing;
+            return t != null && !t._killed && !t._complete;
         }
 
         /// <summary>Elapsed part of the whole tween (all loops) or of the current loop, 0 to 1.</summary>

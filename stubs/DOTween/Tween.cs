@@ -14,7 +14,7 @@ namespace DG.Tweening
         internal LoopType _loopType;
         internal Ease _ease = Ease.OutQuad;
         internal UpdateType _updateType;
-        internal bool _speedBased, _started, _complete, _killed, _playing = true;
+        internal bool _speedBased, _started, _complete, _killed;
         internal TweenCallback _onStart, _onPlay, _onUpdate, _onComplete, _onKill;
 
         protected Tween()
@@ -62,7 +62,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Kills the tween, first jumping to its end (OnComplete) if complete is true.</summary>
-        internal void Kill(bool complete)
+        internal void DoKill(bool complete)
         {
             if (_killed)
                 return;
@@ -80,9 +80,7 @@ namespace DG.Tweening
 
         internal abstract void Render();
 
-        internal virtual void KillChildren()
-        {
-        }
+        internal virtual void KillChildren() { }
     }
 
     /// <summary>
@@ -152,15 +150,10 @@ namespace DG.Tweening
         private float _lastInsert;
         private float _rendered;
 
-        public Sequence Append(Tween t)
-        {
-            return Insert(_duration, t);
-        }
+        public Sequence Append(Tween t) => Insert(_duration, t);
 
-        public Sequence Join(Tween t)
-        {
-            return Insert(_lastInsert, t);
-        }
+        /// <summary>Places the tween at the place of the last tween, callback or interval added.</summary>
+        public Sequence Join(Tween t) => Insert(_lastInsert, t);
 
         public Sequence AppendInterval(float interval)
         {
@@ -212,7 +205,7 @@ namespace DG.Tweening
         internal override void KillChildren()
         {
             foreach (var child in _children)
-                child.Value.Kill(false);
+                child.Value.DoKill(false);
         }
     }
 }
