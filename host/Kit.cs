@@ -1,0 +1,145 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+/// <summary>Marks a host method that builds the scene of that name.</summary>
+[AttributeUsage(AttributeTargets.Method)]
+public sealed class SceneBuilderAttribute : Attribute
+{
+    public SceneBuilderAttribute(string scene) => Scene = scene;
+    public string Scene { get; }
+}
+
+/// <summary>Marks a host method that builds prefabs and registers them for Resources.Load.</summary>
+[AttributeUsage(AttributeTargets.Method)]
+public sealed class PrefabBuilderAttribute : Attribute { }
+
+/// <summary>What the scene and prefab builders use: objects with the project's components, and blank placeholders.</summary>
+public static class Kit
+{
+    private const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+    /// <summary>A new object at a position, under a parent.</summary>
+    public static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
+    {
+        var go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent, false);
+        go.transform.localPosition = new Vector3(x, y, z);
+        return go;
+    }
+
+    /// <summary>A new object carrying the component.</summary>
+    public static T Add<T>(string name, Transform parent = null, float x = 0, float y = 0, float z = 0) where T : Component =>
+        Obj(name, parent, x, y, z).AddComponent<T>();
+
+    /// <summary>Gives the object a box collider, so that it takes a press.</summary>
+    public static T Clickable<T>(this T component, float width = 1, float height = 1) where T : Component
+    {
+        var box = component.gameObject.GetComponent<BoxCollider>() ?? component.gameObject.AddComponent<BoxCollider>();
+        box.size = new Vector3(width, height, 0.1f);
+        return component;
+    }
+
+    /// <summary>Sets a serialized field by its name (private ones too).</summary>
+    public static T Set<T>(this T target, string field, object value)
+    {
+        FieldOf(target.GetType(), field).SetValue(target, value);
+        return target;
+    }
+
+    public static object Get(this object target, string field) => FieldOf(target.GetType(), field).GetValue(target);
+
+    private static FieldInfo FieldOf(Type type, string field)
+    {
+        for (var t = type; t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, InstanceFields);
+            if (f != null) return f;
+        }
+        throw new MissingFieldException(type.Name, field);
+    }
+
+    /// <summary>Builds a prefab (kept out of the scenes) and lists it for Resources.Load under the path.</summary>
+    public static GameObject Prefab(string resourcesPath, Action<GameObject> build)
+    {
+        GameObject root;
+        using (Engine.PrefabScope())
+        {
+            root = new GameObject(resourcesPath.Split('/').Last());
+            build(root);
+            FillBlanks(root);
+        }
+        Resources.Register(resourcesPath, root);
+        return root;
+    }
+
+    /// <summary>Fills every unset serialized reference of the project's components with a blank placeholder.</summary>
+    public static void FillBlanks(GameObject root)
+    {
+        foreach (var c in root.GetComponentsInChildren<MonoBehaviour>(true).Where(IsProjectType).ToList()) FillObject(c, c.transform, 0);
+    }
+
+    private static bool IsProjectType(object o) => o.GetType().Assembly == typeof(GlobalInstaller).Assembly;
+
+    private static void FillObject(object target, Transform owner, int depth)
+    {
+        for (var t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+        {
+            foreach (var f in t.GetFields(InstanceFields))
+            {
+                if (f.IsStatic || f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+                var value = f.GetValue(target);
+                var filled = Fill(f.FieldType, value, f.Name, owner, depth);
+                if (!ReferenceEquals(filled, value)) f.SetValue(target, filled);
+            }
+        }
+    }
+
+    private static object Fill(Type type, object value, string name, Transform owner, int depth)
+    {
+        if (typeof(Object).IsAssignableFrom(type))
+        {
+            return value as Object != null ? value : Blank(type, name, owner, depth) ?? value;
+        }
+        if (type.IsArray)
+        {
+            var array = value as Array ?? Array.CreateInstance(type.GetElementType(), 0);
+            for (int i = 0; i < array.Length; i++) array.SetValue(Fill(type.GetElementType(), array.GetValue(i), $"{name}{i}", owner, depth), i);
+            return array;
+        }
+        if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+        {
+            var list = value as IList ?? (IList)Activator.CreateInstance(type);
+            var element = type.GetGenericArguments()[0];
+            for (int i = 0; i < list.Count; i++) list[i] = Fill(element, list[i], $"{name}{i}", owner, depth);
+            return list;
+        }
+        if (type.IsClass && type.IsSerializable && type != typeof(string) && !typeof(Delegate).IsAssignableFrom(type) && depth < 3)
+        {
+            value ??= type.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(type) : null;
+            if (value != null) FillObject(value, owner, depth + 1);
+        }
+        return value;
+    }
+
+    private static Object Blank(Type type, string name, Transform owner, int depth)
+    {
+        name = name.TrimStart('_').Replace("<", "").Replace(">k__BackingField", "");
+        if (type == typeof(Sprite)) return new Sprite { name = name };
+        if (type == typeof(AudioClip)) return new AudioClip(name);
+        if (type == typeof(Texture) || type == typeof(Texture2D)) return new Texture2D(1, 1) { name = name };
+        if (type == typeof(Material)) return new Material { name = name };
+        if (type == typeof(TextAsset)) return new TextAsset("") { name = name };
+        if (depth >= 3 || type.IsAbstract || !(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))) return null;
+        var go = Obj(name, owner);
+        if (type == typeof(GameObject)) return go;
+        if (type == typeof(Transform)) return go.transform;
+        var component = go.AddComponent(type);
+        if (IsProjectType(component)) FillObject(component, go.transform, depth + 1);
+        return component;
+    }
+}
