@@ -114,6 +114,8 @@ namespace Zenject
             Instance = gameObject.AddComponent<ProjectContext>();
             SceneManager.sceneLoaded -= SceneContext.OnSceneLoaded;
             SceneManager.sceneLoaded += SceneContext.OnSceneLoaded;
+            Engine.OnReset -= DropInstance;
+            Engine.OnReset += DropInstance;
             var injectables = DiContainer.GetInjectables(gameObject);
             var container = new DiContainer { DefaultParent = gameObject.transform };
             Instance.Run(container, installers, injectables);
@@ -127,6 +129,11 @@ namespace Zenject
             {
                 Instance = null;
             }
+        }
+
+        private static void DropInstance()
+        {
+            Instance = null;
         }
     }
 
