@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Zenject;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// Does the engine's part: builds the project context from GlobalInstaller, then the Logo scene,
+/// runs frames and answers the typed commands.
+/// </summary>
+public static partial class GameHost
+{
+    /// <summary>The first scene, as scene 0 of the build.</summary>
+    public const string FirstScene = "Logo";
+
+    /// <summary>Boots the game as the player does. Tests call it after Engine.Reset.</summary>
+    public static void Start()
+    {
+        foreach (var method in typeof(GameHost).Assembly.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
+        {
+            if (method.GetCustomAttribute<PrefabBuilderAttribute>() != null) method.Invoke(null, null);
+            var scene = method.GetCustomAttribute<SceneBuilderAttribute>();
+            if (scene == null) continue;
+            SceneManager.BuildOrder.Add(scene.Scene);
+            SceneManager.Builders[scene.Scene] = () => BuildScene(method);
+        }
+
+        var global = new GameObject("GlobalInstaller");
+        var installer = global.AddComponent<GlobalInstaller>();
+        installer.Set("_popupCameraPrefab", Resources.Load<GameObject>("GUI/PopupCameraPrefab"));
+        installer.Set("_connectionToStoreScreenPrefab", Resources.Load<GameObject>("GUI/ConnectionToStoreScreenPrefab"));
+        var popupInstaller = global.AddComponent<CommonPopupInstaller>();
+        using (Engine.DeferScope())
+        {
+            ProjectContext.Create(installer, popupInstaller);
+            ProjectObjects(global.transform.parent);
+        }
+        SceneManager.Load(FirstScene);
+    }
+
+    private static void BuildScene(MethodInfo builder)
+    {
+        var context = Kit.Add<SceneContext>("SceneContext");
+        context.Installers.Add(context.gameObject.AddComponent<HostSceneInstaller>());
+        builder.Invoke(null, null);
+        foreach (var root in SceneManager.GetActiveScene().GetRootGameObjects()) Kit.FillBlanks(root);
+    }
+
+    /// <summary>Objects that are there in every scene, under the project context.</summary>
+    static partial void ProjectObjects(Transform projectContext);
+
+    /// <summary>Runs one typed command; false on quit.</summary>
+    public static bool Command(string line)
+    {
+        var parts = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length == 0) return true;
+        string arg = parts.Length > 1 ? parts[1].Trim() : "";
+        switch (parts[0])
+        {
+            case "tap":
+                Tap(arg);
+                break;
+            case "down":
+            case "move":
+                var xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+                if (parts[0] == "down") Engine.PointerDown(xy[0], xy[1]);
+                else Engine.PointerMove(xy[0], xy[1]);
+                Engine.Frame();
+                break;
+            case "up":
+                Engine.PointerUp();
+                Engine.Frame();
+                break;
+            case "wait":
+                Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+                break;
+            case "press":
+                Engine.PressLabel(arg);
+                Engine.Frame();
+                if (!Engine.LabelPressed) Console.WriteLine($"[Host] no button '{arg}'");
+                break;
+            case "pause":
+                Engine.Pause(arg == "on");
+                Engine.Frame();
+                break;
+            case "show":
+                foreach (var c in Engine.ActiveColliders())
+                    Console.WriteLine($"[Host] {c.name} at {c.bounds.center}");
+                break;
+            case "quit":
+                return false;
+            default:
+                Console.WriteLine($"[Host] unknown command '{parts[0]}'");
+                break;
+        }
+        return true;
+    }
+
+    /// <summary>Press and release on the active object of that name.</summary>
+    public static bool Tap(string name)
+    {
+        var target = Engine.ActiveColliders().FirstOrDefault(c => c.name == name || c.name == name + "(Clone)");
+        if (target == null)
+        {
+            Console.WriteLine($"[Host] nothing named '{name}' takes a press");
+            return false;
+        }
+        var at = target.bounds.center;
+        Engine.PointerDown(at.x, at.y);
+        Engine.Frame();
+        Engine.PointerUp();
+        Engine.Frame();
+        return true;
+    }
+}
+
+/// <summary>Binds the scene objects that the project's code asks for by id ("MainCamera", "tutorHand").</summary>
+public class HostSceneInstaller : MonoInstaller
+{
+    private static readonly List<(string id, Type type, object instance)> Ids = new List<(string, Type, object)>();
+
+    /// <summary>Called by a scene builder: binds the instance under its type and id in this scene.</summary>
+    public static void BindId<T>(string id, T instance) => Ids.Add((id, typeof(T), instance));
+
+    public override void InstallBindings()
+    {
+        foreach (var (id, type, instance) in Ids) Container.Bind(type).WithId(id).FromInstance(instance);
+        Ids.Clear();
+    }
+}
