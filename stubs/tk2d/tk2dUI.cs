@@ -1,0 +1,86 @@
+// Stand-in for tk2d (2D Toolkit) UI: items raise their events from the engine's mouse messages, no rendering.
+using System;
+using UnityEngine;
+
+public class tk2dUIManager : MonoBehaviour
+{
+    private static tk2dUIManager _instance;
+
+    [SerializeField] private bool _inputEnabled = true;
+
+    public static tk2dUIManager Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<tk2dUIManager>();
+                if (_instance == null)
+                {
+                    _instance = new GameObject("tk2dUIManager").AddComponent<tk2dUIManager>();
+                }
+            }
+            return _instance;
+        }
+    }
+
+    public bool InputEnabled
+    {
+        get { return _inputEnabled; }
+        set { _inputEnabled = value; }
+    }
+
+    /// <summary>True unless a live manager has input turned off.</summary>
+    internal static bool AcceptsInput
+    {
+        get { return _instance == null || _instance._inputEnabled; }
+    }
+
+    /// <summary>The camera of the first enabled UI camera, else the main camera.</summary>
+    public Camera GetUICameraForControl(GameObject control)
+    {
+        foreach (var uiCamera in FindObjectsOfType<tk2dUICamera>())
+        {
+            var camera = uiCamera.enabled ? uiCamera.GetComponent<Camera>() : null;
+            if (camera != null)
+            {
+                return camera;
+            }
+        }
+        return Camera.main;
+    }
+}
+
+public class tk2dUIItem : MonoBehaviour
+{
+    public event Action OnDown;
+    public event Action OnUp;
+    public event Action OnClick;
+
+    private void OnMouseDown()
+    {
+        if (tk2dUIManager.AcceptsInput) OnDown?.Invoke();
+    }
+
+    private void OnMouseUp()
+    {
+        if (tk2dUIManager.AcceptsInput) OnUp?.Invoke();
+    }
+
+    private void OnMouseUpAsButton()
+    {
+        if (tk2dUIManager.AcceptsInput) OnClick?.Invoke();
+    }
+}
+
+public class tk2dUIProgressBar : MonoBehaviour
+{
+    [SerializeField] private float _percent;
+
+    /// <summary>Progress from 0 to 1.</summary>
+    public float Value
+    {
+        get { return _percent; }
+        set { _percent = Mathf.Clamp01(value); }
+    }
+}
