@@ -23,6 +23,11 @@ namespace Assets.SimpleAndroidNotifications
 
         private static int _lastId;
 
+        static NotificationManager()
+        {
+            Engine.OnReset += Scheduled.Clear;
+        }
+
         /// <summary>The icon is the game's NotificationIcon value, taken as an Enum since that enum lives in src/.</summary>
         public static int SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, Enum smallIcon)
         {

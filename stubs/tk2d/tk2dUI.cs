@@ -8,6 +8,11 @@ public class tk2dUIManager : MonoBehaviour
 
     [SerializeField] private bool _inputEnabled = true;
 
+    static tk2dUIManager()
+    {
+        Engine.OnReset += () => _instance = null;
+    }
+
     public static tk2dUIManager Instance
     {
         get
