@@ -15,8 +15,8 @@ public class PopupScreenWindow : PopupScreen
     [SerializeField] protected Vector3 _hiddenPos = new Vector3(0f, -10f, 0f);
     [SerializeField] protected float _showTime = 0.4f;
     [SerializeField] protected float _hideTime = 0.3f;
-    [SerializeField] protected Ease _showEase = Ease.OutBack;
-    [SerializeField] protected Ease _hideEase = Ease.InBack;
+    [SerializeField] protected Ease _showEase = Ease.OutCubic;
+    [SerializeField] protected Ease _hideEase = Ease.InCubic;
     [SerializeField] protected bool _isShowSound = true;
 
     protected override void OnShow(Action callback)

@@ -22,4 +22,12 @@ public static class TransformExtensions
         position.z = z;
         transform.position = position;
     }
+
+    /// <summary>
+    /// A copy of prefab under the transform, at its local origin.
+    /// </summary>
+    public static void InstantiateAsChild(this Transform parent, GameObject prefab)
+    {
+        Object.Instantiate(prefab, parent).transform.localPosition = Vector3.zero;
+    }
 }
