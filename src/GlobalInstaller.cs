@@ -24,11 +24,11 @@ public class GlobalInstaller : MonoInstaller
     {
         CommonSubmoduleInstaller.Install(Container);
 
-        LocalPushNotificationInstaller<PushController, PushRequestChecketFewTimes>.Install(Container);
+        LocalPushNotificationInstaller<LocalPushController, PushRequestChecketFewTimes>.Install(Container);
         GlobalPushNotificationInstaller.Install(Container);
         FeedbackInstaller<FeedbackController, FeedbackRequestChecker>.Install(Container);
         AdvertismentInstaller<AdvertismentController, AppodealAdBehavior>.Install(Container);
-        Container.Bind<Analytics.IAnalyticsService>().To<AppMetricaService>().AsSingle();
+        Container.Bind<Analytics.IAnalyticsService>().To<LocalAppMetricaService>().AsSingle();
         // The sender class and every interface it implements all resolve to one shared
         // SeaAdventuresTimerCounterReporter instance.
         Container.Bind(new[] { typeof(AnalyticsBaseEventsSender) }.Concat(typeof(AnalyticsBaseEventsSender).GetInterfaces())).To<SeaAdventuresTimerCounterReporter>().AsSingle().NonLazy();

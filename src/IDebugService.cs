@@ -5,6 +5,8 @@ using UnityEngine;
 /// </summary>
 public interface IDebugService : Zenject.IInitializable, System.IDisposable
     {
+        event System.Action<string> OnLog;
+
         void Log(string message);
         void Log(string message, Color color);
         void Log(string tag, string message);

@@ -11,5 +11,9 @@ namespace Advertisment
 		Nonskipable,
 		Skipable,
 		Interstitial,
+		/// <summary>
+		/// The bottom banner under the name the banner controller checks.
+		/// </summary>
+		Banner = Banner_bottom,
 	}
 }
