@@ -20,13 +20,18 @@ public static partial class GameHost
     /// <summary>Boots the game as the player does. Tests call it after Engine.Reset.</summary>
     public static void Start()
     {
-        foreach (var method in typeof(GameHost).Assembly.GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
+        var builders = typeof(GameHost).Assembly.GetTypes()
+            .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            .OrderBy(m => m.DeclaringType.Name).ThenBy(m => m.Name).ToList();
+        foreach (var method in builders.Where(m => m.GetCustomAttribute<PrefabBuilderAttribute>() != null)) method.Invoke(null, null);
+        // A scene may have several builders (one per part of it), run in the order of their class names;
+        // the build order follows LevelId, with Logo as scene 0.
+        foreach (var group in builders.Where(m => m.GetCustomAttribute<SceneBuilderAttribute>() != null).GroupBy(m => m.GetCustomAttribute<SceneBuilderAttribute>().Scene)
+            .OrderBy(g => Enum.TryParse<LevelId>(g.Key, out var id) ? (int)id : int.MaxValue))
         {
-            if (method.GetCustomAttribute<PrefabBuilderAttribute>() != null) method.Invoke(null, null);
-            var scene = method.GetCustomAttribute<SceneBuilderAttribute>();
-            if (scene == null) continue;
-            SceneManager.BuildOrder.Add(scene.Scene);
-            SceneManager.Builders[scene.Scene] = () => BuildScene(method);
+            var parts = group.ToList();
+            SceneManager.BuildOrder.Add(group.Key);
+            SceneManager.Builders[group.Key] = () => BuildScene(parts);
         }
 
         var global = new GameObject("GlobalInstaller");
@@ -42,11 +47,11 @@ public static partial class GameHost
         SceneManager.Load(FirstScene);
     }
 
-    private static void BuildScene(MethodInfo builder)
+    private static void BuildScene(List<MethodInfo> parts)
     {
         var context = Kit.Add<SceneContext>("SceneContext");
         context.Installers.Add(context.gameObject.AddComponent<HostSceneInstaller>());
-        builder.Invoke(null, null);
+        foreach (var part in parts) part.Invoke(null, null);
         foreach (var root in SceneManager.GetActiveScene().GetRootGameObjects()) Kit.FillBlanks(root);
     }
 

@@ -36,6 +36,18 @@ public static class Kit
     public static T Add<T>(string name, Transform parent = null, float x = 0, float y = 0, float z = 0) where T : Component =>
         Obj(name, parent, x, y, z).AddComponent<T>();
 
+    /// <summary>The scene's camera (tagged MainCamera, bound by the id "MainCamera" as the scene code asks).</summary>
+    public static tk2dCamera Camera()
+    {
+        var go = Obj("MainCamera", null, 0, 0, -10);
+        go.tag = "MainCamera";
+        go.AddComponent<Camera>();
+        var camera = go.AddComponent<tk2dCamera>();
+        HostSceneInstaller.BindId("MainCamera", camera);
+        HostSceneInstaller.BindId("MainCamera", go.transform);
+        return camera;
+    }
+
     /// <summary>Gives the object a box collider, so that it takes a press.</summary>
     public static T Clickable<T>(this T component, float width = 1, float height = 1) where T : Component
     {

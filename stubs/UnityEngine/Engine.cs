@@ -324,7 +324,7 @@ namespace UnityEngine
             ActiveColliders().Where(c => c.bounds.Contains(point))
                 .Select((c, i) => (c, i)).OrderBy(p => p.c.bounds.center.z).ThenByDescending(p => p.i).Select(p => p.c);
 
-        internal static List<Collider> ActiveColliders() =>
+        public static List<Collider> ActiveColliders() =>
             Objects.Where(g => !g.Destroyed && g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).Where(c => c.enabled).ToList();
 
         private static void CheckTriggers()
