@@ -34,15 +34,16 @@ public static partial class GameHost
             SceneManager.Builders[group.Key] = () => BuildScene(parts);
         }
 
-        var global = new GameObject("GlobalInstaller");
-        var installer = global.AddComponent<GlobalInstaller>();
-        installer.Set("_popupCameraPrefab", Resources.Load<GameObject>("GUI/PopupCameraPrefab"));
-        installer.Set("_connectionToStoreScreenPrefab", Resources.Load<GameObject>("GUI/ConnectionToStoreScreenPrefab"));
-        var popupInstaller = global.AddComponent<CommonPopupInstaller>();
+        // The project's objects are built and injected before their Awake, as the project prefab is.
         using (Engine.DeferScope())
         {
-            ProjectContext.Create(installer, popupInstaller);
-            ProjectObjects(global.transform.parent);
+            var global = new GameObject("GlobalInstaller");
+            var installer = global.AddComponent<GlobalInstaller>();
+            installer.Set("_popupCameraPrefab", Resources.Load<GameObject>("GUI/PopupCameraPrefab"));
+            installer.Set("_connectionToStoreScreenPrefab", Resources.Load<GameObject>("GUI/ConnectionToStoreScreenPrefab"));
+            var popupInstaller = global.AddComponent<CommonPopupInstaller>();
+            HostProjectInstaller.AddTo(global);
+            ProjectContext.Create(installer, popupInstaller, global.GetComponent<HostProjectInstaller>());
         }
         SceneManager.Load(FirstScene);
     }
@@ -54,9 +55,6 @@ public static partial class GameHost
         foreach (var part in parts) part.Invoke(null, null);
         foreach (var root in SceneManager.GetActiveScene().GetRootGameObjects()) Kit.FillBlanks(root);
     }
-
-    /// <summary>Objects that are there in every scene, under the project context.</summary>
-    static partial void ProjectObjects(Transform projectContext);
 
     /// <summary>Runs one typed command; false on quit.</summary>
     public static bool Command(string line)
@@ -123,7 +121,10 @@ public static partial class GameHost
     }
 }
 
-/// <summary>Binds the scene objects that the project's code asks for by id ("MainCamera", "tutorHand").</summary>
+/// <summary>
+/// Binds the scene objects that the project's code injects (TutorialController) or asks for by id
+/// ("MainCamera", "tutorHand"), as the scene's bindings do.
+/// </summary>
 public class HostSceneInstaller : MonoInstaller
 {
     private static readonly List<(string id, Type type, object instance)> Ids = new List<(string, Type, object)>();
@@ -131,9 +132,20 @@ public class HostSceneInstaller : MonoInstaller
     /// <summary>Called by a scene builder: binds the instance under its type and id in this scene.</summary>
     public static void BindId<T>(string id, T instance) => Ids.Add((id, typeof(T), instance));
 
+    /// <summary>Called by a scene builder: binds the instance under its type in this scene.</summary>
+    public static T Bind<T>(T instance)
+    {
+        Ids.Add((null, typeof(T), instance));
+        return instance;
+    }
+
     public override void InstallBindings()
     {
-        foreach (var (id, type, instance) in Ids) Container.Bind(type).WithId(id).FromInstance(instance);
+        foreach (var (id, type, instance) in Ids)
+        {
+            if (id == null) Container.Bind(type).FromInstance(instance);
+            else Container.Bind(type).WithId(id).FromInstance(instance);
+        }
         Ids.Clear();
     }
 }

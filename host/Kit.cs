@@ -48,6 +48,9 @@ public static class Kit
         return camera;
     }
 
+    /// <summary>The scene's tutorial timer, which the scene's controllers inject.</summary>
+    public static TutorialController Tutorial() => HostSceneInstaller.Bind(Add<TutorialController>("TutorialController"));
+
     /// <summary>Gives the object a box collider, so that it takes a press.</summary>
     public static T Clickable<T>(this T component, float width = 1, float height = 1) where T : Component
     {

@@ -23,11 +23,11 @@ public class MainMenuController : MonoBehaviour, ITutorialItem
         // Cycle 0 gets the first greeting; later cycles get the other line.
         if (_cycleController.CycleNumber == 0)
         {
-            _voiceController.PlayVoice("v_mainMenu_start1", delayWithRandomOffset: 11);
+            _voiceController.PlayVoice("v_mainMenu_start1", 11);
         }
         else
         {
-            _voiceController.PlayVoice("v_mainMenu_start2", delayWithRandomOffset: 11);
+            _voiceController.PlayVoice("v_mainMenu_start2", 11);
         }
 
         _tutorialController.RegisterTutorial(this);
@@ -49,7 +49,7 @@ public class MainMenuController : MonoBehaviour, ITutorialItem
         
         // Hint loop. It repeats 7 s after the voice ends, or after 3 s if the voice could not
         // start. It stops once the tutor is inactive or HideTutorial cancels it.
-        if (!_voiceController.PlayVoice("v_t_mainMenu_start", delayWithRandomOffset: 5, onVoiceEnd: () =>
+        if (!_voiceController.PlayVoice("v_t_mainMenu_start", 5, () =>
         {
             Invoke(nameof(PlayTutorVoice), 7);
         }))

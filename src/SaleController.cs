@@ -111,11 +111,11 @@ public class SaleController : MonoBehaviour
 
     private void OnGUI()
     {
-        // The cheat button shows only in debug builds and only on the menu levels.
+        // The cheat button shows only in debug builds and only in the main menu.
         if (!Debug.isDebugBuild)
             return;
 
-        if (_levelChanger.CurrentLevel != LevelId.MenuOld && _levelChanger.CurrentLevel != LevelId.MainMenu)
+        if (_levelChanger.CurrentLevel != LevelId.MainMenu)
             return;
 
         var style = GUI.skin.GetStyle("Button");

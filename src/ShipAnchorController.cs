@@ -61,8 +61,8 @@ public class ShipAnchorController : StepChainController, ITutorialItem
         // PlayVoice returns false when the line did not start, so it is retried after one second.
         // Once it starts, any pending retry is cancelled.
         if (!_voiceController.PlayVoice("v_shipStart_liftAnchor",
-            delayWithRandomOffset: 50,
-            onVoiceEnd: () =>
+            50,
+            () =>
             {
                 // The child may tap the anchor while the line plays. In that case the hand and the
                 // wrong-thing button stay off.
@@ -132,7 +132,7 @@ public class ShipAnchorController : StepChainController, ITutorialItem
         }
         // Hint loop while the tutorial is active. It repeats 7 s after the voice ends, or after 3
         // s if the voice could not start.
-        if (!_voiceController.PlayVoice("v_t_shipStart", delayWithRandomOffset: 5, onVoiceEnd: () =>
+        if (!_voiceController.PlayVoice("v_t_shipStart", 5, () =>
         {
             Invoke(nameof(ShowTutorial), 7);
         }))

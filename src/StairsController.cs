@@ -50,8 +50,8 @@ public class StairsController : StepChainController, ITutorialItem
         }
         
         if (!_voiceController.PlayVoice("v_shipStart_clearLadder", 
-            delayWithRandomOffset: 50,
-            onVoiceEnd: () =>
+            50,
+            () =>
             {
                 // Skips the hint setup if the ladder was already tapped while the line played.
                 if (_stairsActive)
@@ -109,7 +109,7 @@ public class StairsController : StepChainController, ITutorialItem
         }
         // Hint loop. It repeats 7 s after the voice ends, or after 3 s if the voice could not
         // start. HideTutorial's CancelInvoke ends it.
-        if (!_voiceController.PlayVoice("v_t_shipStart", delayWithRandomOffset: 5, onVoiceEnd: () =>
+        if (!_voiceController.PlayVoice("v_t_shipStart", 5, () =>
         {
             Invoke(nameof(ShowTutorial), 7);
         }))

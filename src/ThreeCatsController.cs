@@ -67,7 +67,7 @@ public class ThreeCatsController : StepChainController, ITutorialItem
     {
         // Retries every second until the voice starts. Only then is the chosen cat's hint
         // registered.
-        if (!_voiceController.PlayVoice("v_shipStart_liftFlag", delayWithRandomOffset: 14))
+        if (!_voiceController.PlayVoice("v_shipStart_liftFlag", 14))
         {
             Invoke(nameof(PlayOneCatVoice), 1f);
         }
@@ -80,7 +80,7 @@ public class ThreeCatsController : StepChainController, ITutorialItem
     public void ShowCatsBubble()
     {
         GetComponent<Collider>().enabled = true;
-        _voiceController.PlayVoice("v_advPrepare_char_threeCats", delayWithRandomOffset: 12);
+        _voiceController.PlayVoice("v_advPrepare_char_threeCats", 12);
         _bubble.ShowBubble(_selfSprite);
     }
 
@@ -121,7 +121,7 @@ public class ThreeCatsController : StepChainController, ITutorialItem
         // Second pass: the closing voice must finish before the chain moves on.
         if (_catsOnShip)
         {
-            _voiceController.PlayVoice("v_shipStart_end", delayWithRandomOffset: 60, onVoiceEnd: () =>
+            _voiceController.PlayVoice("v_shipStart_end", 60, () =>
             {
                 base.EndStep();
             });

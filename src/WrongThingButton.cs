@@ -37,7 +37,7 @@ public class WrongThingButton : AbstractButton
                 _lastBadSound = _wrongThingSound.FindAll(a => a != _lastBadSound).GetRandomItem();
             }
             
-            _voiceController.PlayVoice(_lastBadSound, delayWithRandomOffset: 10);
+            _voiceController.PlayVoice(_lastBadSound, 10);
         }
     }
 }

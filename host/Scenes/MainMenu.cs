@@ -5,6 +5,7 @@ public static class MainMenuScene
     private static void Build()
     {
         Kit.Camera();
+        Kit.Tutorial();
         Kit.Add<MainMenuController>("MainMenuController");
         Kit.Add<PlayButton>("PlayButton", null, 0, -2).Clickable(3, 1.5f);
     }

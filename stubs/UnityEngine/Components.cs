@@ -209,6 +209,7 @@ namespace UnityEngine
             time = 0;
             isPlaying = clip != null;
             _paused = false;
+            if (isPlaying) Console.WriteLine($"[Audio] {clip.name}{(loop ? " (loop)" : "")}");
         }
 
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) { }

@@ -141,14 +141,50 @@ namespace UnityEngine
         {
             protected override List<MemberInfo> GetSerializableMembers(Type objectType) =>
                 objectType.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .Where(Cloner.IsSerialized).Cast<MemberInfo>().ToList();
+                    .Where(f => Cloner.IsSerialized(f) && IsUnityType(f.FieldType)).Cast<MemberInfo>().ToList();
+
+            /// <summary>Unity serializes no system structs or classes (DateTime, dictionaries) besides lists.</summary>
+            private static bool IsUnityType(Type t)
+            {
+                if (t.IsArray) return IsUnityType(t.GetElementType());
+                if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsUnityType(t.GetGenericArguments()[0]);
+                return t.IsPrimitive || t.IsEnum || t == typeof(string) || t.Namespace == null || !t.Namespace.StartsWith("System");
+            }
 
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
             {
                 var p = base.CreateProperty(member, memberSerialization);
                 p.Readable = p.Writable = true;
+                p.ValueProvider = new NeverNull(p.ValueProvider, p.PropertyType);
                 return p;
             }
+        }
+
+        /// <summary>Unity's serializer has no nulls: a null string, list, array or serializable object reads as empty.</summary>
+        private sealed class NeverNull : IValueProvider
+        {
+            private readonly IValueProvider _inner;
+            private readonly Type _type;
+            public NeverNull(IValueProvider inner, Type type) { _inner = inner; _type = type; }
+            public void SetValue(object target, object value) => _inner.SetValue(target, value);
+            public object GetValue(object target) => _inner.GetValue(target) ?? Empty(_type);
+        }
+
+        private static object Empty(Type type)
+        {
+            if (type == typeof(string)) return "";
+            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+            if (typeof(Object).IsAssignableFrom(type) || type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null) return null;
+            return type.IsSerializable || typeof(System.Collections.IList).IsAssignableFrom(type) ? Activator.CreateInstance(type) : null;
+        }
+
+        /// <summary>Fields missing from the text are filled as Unity's serializer leaves them: empty, not null.</summary>
+        private static T FillMissing<T>(T obj)
+        {
+            if (obj == null) return obj;
+            foreach (var f in obj.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(Cloner.IsSerialized))
+                if (f.GetValue(obj) == null && !f.FieldType.IsValueType) f.SetValue(obj, Empty(f.FieldType));
+            return obj;
         }
 
         private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
@@ -160,8 +196,8 @@ namespace UnityEngine
         public static string ToJson(object obj, bool prettyPrint = false) =>
             JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, Settings);
 
-        public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json, Settings);
-        public static object FromJson(string json, Type type) => JsonConvert.DeserializeObject(json, type, Settings);
+        public static T FromJson<T>(string json) => FillMissing(JsonConvert.DeserializeObject<T>(json, Settings));
+        public static object FromJson(string json, Type type) => FillMissing(JsonConvert.DeserializeObject(json, type, Settings));
         public static void FromJsonOverwrite(string json, object target) => JsonConvert.PopulateObject(json, target, Settings);
     }
 
@@ -324,7 +360,11 @@ namespace UnityEngine.SceneManagement
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            if (!Builders.ContainsKey(sceneName)) throw new ArgumentException($"Scene '{sceneName}' couldn't be loaded because it has not been added to the build settings");
+            if (!Builders.ContainsKey(sceneName))
+            {
+                Debug.LogError($"Scene '{sceneName}' couldn't be loaded because it has not been added to the build settings");
+                return null;
+            }
             var op = new AsyncOperation();
             _pending = (sceneName, op);
             return op;
@@ -350,7 +390,7 @@ namespace UnityEngine.SceneManagement
             if (old.IsValid() && old.name != "") sceneUnloaded?.Invoke(old);
             _active = new Scene { name = sceneName, buildIndex = BuildOrder.IndexOf(sceneName) };
             LoadTime = Time.time;
-            Console.WriteLine($"[Scene] {sceneName} loaded");
+            Console.WriteLine($"[Scene] {sceneName} loaded at {Time.time:F2} s");
             using (Engine.DeferScope())
             {
                 Builders[sceneName]();

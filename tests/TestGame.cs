@@ -1,0 +1,60 @@
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Zenject;
+
+/// <summary>Boots the game through the host as the player does, and drives it.</summary>
+public static class TestGame
+{
+    /// <summary>A fresh start (new install unless prefs are given), run until MainMenu is up.</summary>
+    public static void Boot(Action prefs = null)
+    {
+        Engine.Reset();
+        prefs?.Invoke();
+        GameHost.Start();
+        RunUntil(() => Scene == "MainMenu", 5);
+        Engine.Frame();
+    }
+
+    /// <summary>Quits and starts again, keeping the saved PlayerPrefs as the host's file does.</summary>
+    public static void Restart()
+    {
+        var file = System.IO.Path.GetTempFileName();
+        PlayerPrefs.FilePath = file;
+        Engine.Quit();
+        Boot(() =>
+        {
+            PlayerPrefs.FilePath = file;
+            PlayerPrefs.Load();
+            PlayerPrefs.FilePath = null;
+        });
+        System.IO.File.Delete(file);
+    }
+
+    public static T Get<T>() => ProjectContext.Instance.Container.Resolve<T>();
+
+    public static string Scene => SceneManager.GetActiveScene().name;
+
+    /// <summary>Runs frames until the condition holds; fails after the given seconds.</summary>
+    public static void RunUntil(Func<bool> condition, float seconds)
+    {
+        for (float t = 0; !condition(); t += Engine.FrameTime)
+        {
+            if (t > seconds) throw new TimeoutException($"Not reached in {seconds} s (scene {Scene})");
+            Engine.Frame();
+        }
+    }
+
+    public static void Tap(string name)
+    {
+        if (!GameHost.Tap(name)) throw new InvalidOperationException($"Nothing named {name} takes a press");
+    }
+
+    /// <summary>Loads a level as the game does, and waits for its scene.</summary>
+    public static void Load(LevelId level)
+    {
+        Get<LevelChanger>().StartLoadLevel(level, false);
+        RunUntil(() => Scene == level.ToString(), 5);
+        Engine.Frame();
+    }
+}
