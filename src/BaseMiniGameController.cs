@@ -19,8 +19,8 @@ public class BaseMinigameController : BaseGameController
     {
         base.WinGame();
         // Lowers music-tagged sounds for the win popup.
-        _soundManager.ChangeSoundVolume(SoundKeyType.tag, "music", 0.1f, 0.1f);
-        _soundManager.PlaySfx("s_popupWin_show", string.Empty, null, false, false);
+        soundManager.ChangeSoundVolume(SoundKeyType.tag, "music", 0.1f, 0.1f);
+        soundManager.PlaySfx("s_popupWin_show", string.Empty, null, false, false);
     }
 
     protected override void EndGameDelayed()
