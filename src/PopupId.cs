@@ -14,5 +14,6 @@ public enum PopupId
     AppodealAskForConsent,
     Rate1,
     PopupNewTreasure,
-    Sale
+    Sale,
+    PlayWithoutAds
 }
