@@ -59,10 +59,10 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity)
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = -1)
         {
             var hits = new List<RaycastHit>();
-            foreach (var c in Engine.ActiveColliders())
+            foreach (var c in Engine.ActiveColliders().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0))
             {
                 var b = c.bounds;
                 float dist = Math.Abs(ray.direction.z) < 1e-6f ? 0 : (b.center.z - ray.origin.z) / ray.direction.z;

@@ -214,6 +214,7 @@ namespace UnityEngine
         public static Object Load(string path, Type type)
         {
             if (Registered.TryGetValue(path, out var asset) && type.IsInstanceOfType(asset)) return asset;
+            if (asset is GameObject prefab && typeof(Component).IsAssignableFrom(type)) return prefab.GetComponent(type);
             if (type == typeof(TextAsset) || type == typeof(Object))
             {
                 var dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");
