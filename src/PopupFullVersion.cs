@@ -45,11 +45,11 @@ public class PopupFullVersion : PopupScreenWindow {
 	string startSound;
 
     /// <summary>
-    /// Unknown falls back to InAppOnly. Exactly one of the two frames is shown.
+    /// None (no type given) falls back to InAppOnly. Exactly one of the two frames is shown.
     /// </summary>
     [Inject]
     private void SetType([InjectOptional] PopupFullversionType _type) {
-        if (_type == PopupFullversionType.Unknown) {
+        if (_type == PopupFullversionType.None) {
             _type = PopupFullversionType.InAppOnly;
         }
 

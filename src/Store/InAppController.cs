@@ -32,6 +32,8 @@ namespace Store
             _inAppManager.OnConnectionStateChange -= ConnectionStateChange;
         }
 
+        public void Purchase(InAppProduct product) => _inAppManager.PurchaseProduct(product);
+
         private void PurchaseSuccesses(InAppProduct product) => OnPurchaseSuccesses?.Invoke(product);
 
         private void PurchaseCancel() => OnPurchaseCancel?.Invoke();

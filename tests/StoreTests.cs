@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+using TMPro;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+public class StoreTests
+{
+    private static List<PopupId> Shown()
+    {
+        var shown = new List<PopupId>();
+        TestGame.Get<PopupManager>().OnPopupShow += shown.Add;
+        return shown;
+    }
+
+    private static bool Logged(string text) => AppMetrica.Events.Exists(e => e.Contains(text));
+
+    [Fact]
+    public void FullVersionButtonOpensThePopupAndTheBuyEndsUnpaid()
+    {
+        TestGame.Boot();
+        var shown = Shown();
+        TestGame.Tap("FullVersionButton");
+        Engine.Run(1);
+        TestGame.Tap("BuyButton");
+        TestGame.Tap("CloseButton");
+        Engine.Run(1);
+
+        Assert.Equal(new[] { PopupId.FullVersion }, shown);
+        Assert.True(Logged("{\"popup_full_version_close\":\"tap_buy_fail\"}"));
+        Assert.False(TestGame.Get<PopupManager>().IsAnyPopupsOpened);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void APurchasePaidByTheTestUnlocksAllAndClosesThePopup()
+    {
+        TestGame.Boot();
+        bool unlocked = false;
+        TestGame.Get<IContentService>().OnUnlockAll += () => unlocked = true;
+        TestGame.Tap("FullVersionButton");
+        Engine.Run(1);
+        StandInStore.PayNextPurchase();
+        TestGame.Tap("BuyButton");
+        Engine.Run(1);
+
+        Assert.True(unlocked);
+        Assert.True(Logged("tap_buy_succsses"));
+        Assert.True(Logged("useless_player"));
+        Assert.False(TestGame.Get<PopupManager>().IsAnyPopupsOpened);
+    }
+
+    [Fact]
+    public void TheSaleStartsFromTheCheatKeepsItsDateAndEndsAfterItsTime()
+    {
+        TestGame.Boot();
+        Engine.PressLabel("Active sale");
+        Engine.Frame();
+        TestGame.Restart();
+        var shown = Shown();
+        TestGame.Tap("FullVersionButton");
+        Engine.Run(1);
+
+        Assert.Equal(new[] { PopupId.Sale }, shown);
+        var timer = UnityEngine.Object.FindObjectOfType<SaleTimer>();
+        Assert.Matches("^0:(10:0|9:5[0-9])$", ((TextMeshPro)timer.Get("_tmpLabel")).text);
+
+        TestGame.Boot(() =>
+        {
+            PlayerPrefs.SetInt("SaleWasStarted", 1);
+            PlayerPrefs.SetString("SaleDateTime", JsonConvert.SerializeObject(DateTime.UtcNow.AddSeconds(-601)));
+        });
+        shown = Shown();
+        TestGame.Tap("FullVersionButton");
+        Assert.False(TestGame.Get<SaleController>().SaleIsActive);
+        Assert.Equal(new[] { PopupId.FullVersion }, shown);
+    }
+
+    [Fact]
+    public void TheRewardButtonFindsNoAdAndOfflineSaysSo()
+    {
+        TestGame.Boot();
+        TestGame.Get<PopupManager>().ShowPopup(PopupId.FullVersion, null, PopupFullversionType.WithAds);
+        Engine.Run(1);
+        TestGame.Tap("RewardButton");
+        Assert.NotNull(GameObject.Find("AdsDisabled"));
+        Assert.Null(GameObject.Find("AdsEnabled"));
+
+        Application.internetReachability = NetworkReachability.NotReachable;
+        TestGame.Tap("RewardButton");
+        Engine.PressLabel("OK");
+        Assert.True(Engine.LabelPressed);
+        Assert.True(TestGame.Get<PopupManager>().IsAnyPopupsOpened);
+    }
+
+    [Fact]
+    public void PlayWithoutAdsClosesItselfWhenAllIsUnlocked()
+    {
+        TestGame.Boot();
+        var shown = Shown();
+        TestGame.Tap("PlayWithoutAdsButton");
+        Engine.Run(1);
+
+        Assert.Equal(new[] { PopupId.PlayWithoutAds }, shown);
+        Assert.False(TestGame.Get<PopupManager>().IsAnyPopupsOpened);
+        Assert.True(Logged("{\"popup_ads_on_open\":{\"paid\":\"0-1\"}}"));
+    }
+}
