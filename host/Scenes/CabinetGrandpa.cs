@@ -5,12 +5,12 @@ using UnityEngine;
 /// <summary>Grandpa's cabinet: the collected treasures, the chest, the cats' hats, and the map game to the right (x 30).</summary>
 public static class CabinetGrandpaScene
 {
+    // By TreasureId: Ship, Handwheel, GoldAnchor, Barometer, the three pirate hats, Chest, Vase, Sphinx, Spyglass, Shell, Cannon, Flag.
     private static readonly Type[] Treasures =
     {
-        typeof(CabinetGrandpaShip), typeof(CabinetGrandpaHandwheel), typeof(CabinetGrandpaAnchor), typeof(CabinetGrandpaBarometer),
-        typeof(CabinetGrandpaHat), typeof(CabinetGrandpaHat), typeof(CabinetGrandpaHat), typeof(CabinetGrandpaTreasureInChest),
-        typeof(CabinetGrandpaVase), typeof(CabinetGrandpaSphinx), typeof(CabinetGrandpaSpyglass), typeof(CabinetGrandpaShell),
-        typeof(CabinetGrandpaCannon), typeof(CabinetGrandpaFlag),
+        typeof(CabinetGrandpaShip), typeof(CabinetGrandpaHandwheel), typeof(CabinetGrandpaAnchor), typeof(CabinetGrandpaBarometer), typeof(CabinetGrandpaHat),
+        typeof(CabinetGrandpaHat), typeof(CabinetGrandpaHat), typeof(CabinetGrandpaTreasureInChest), typeof(CabinetGrandpaVase), typeof(CabinetGrandpaSphinx),
+        typeof(CabinetGrandpaSpyglass), typeof(CabinetGrandpaShell), typeof(CabinetGrandpaCannon), typeof(CabinetGrandpaFlag),
     };
 
     [SceneBuilder("CabinetGrandpa")]
@@ -38,13 +38,13 @@ public static class CabinetGrandpaScene
             treasure.TreasureId = id;
             if (treasure is CabinetGrandpaTreasureInChest) treasure.Set("_chest", chest);
             if (treasure is CabinetGrandpaHat) treasure.Set("_hatsChanger", hatsChangers[id]);
-            if (treasure is CabinetGrandpaShip) treasure.Set("_cannons", new List<Transform> { null, null, null }).Set("_effect", new List<ParticleSystem> { null, null, null }).Set("_balls", new List<tk2dSprite> { null, null, null });
+            if (treasure is CabinetGrandpaShip) treasure.Set("_cannons", new List<Transform>(new Transform[3])).Set("_effect", new List<ParticleSystem>(new ParticleSystem[3])).Set("_balls", new List<tk2dSprite>(new tk2dSprite[3]));
             treasures.Add(treasure);
         }
         var gems = new List<CabinetGrandpaAbstractTreasure>();
         foreach (var id in new[] { TreasureId.GreenGem, TreasureId.RedGem, TreasureId.BlueGem })
         {
-            var gem = Kit.Add<CabinetGrandpaBlinkingTreasure>(id.ToString(), chest.transform).Set("_chest", chest).Set("_blinks", new List<Transform> { null, null });
+            var gem = Kit.Add<CabinetGrandpaBlinkingTreasure>(id.ToString(), chest.transform).Set("_chest", chest);
             gem.TreasureId = id;
             gems.Add(gem);
         }
