@@ -368,7 +368,7 @@ namespace UnityEngine
             {
                 if (handler(label))
                 {
-                    LabelPressed = true;
+                    LabelPressed = _labelWasPending = true;
                     return;
                 }
             }
