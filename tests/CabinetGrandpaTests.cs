@@ -9,11 +9,10 @@ public class CabinetGrandpaTests
 
     private static bool Shown(string name) => GameObject.Find(name) != null;
 
-    /// <summary>The popups shown from now on; popups whose prefabs other work builds get a plain window until then.</summary>
+    /// <summary>The popups shown from now on; PopupNewTreasure, whose prefab other work builds, is a plain window until then.</summary>
     private static List<PopupId> WatchPopups()
     {
-        foreach (var id in new[] { "PopupNewTreasure", "Rate", "Push" })
-            if (Resources.Load<GameObject>("Popups/" + id) == null) Kit.Prefab("Popups/" + id, root => root.AddComponent<PopupScreenWindow>());
+        if (Resources.Load<GameObject>("Popups/PopupNewTreasure") == null) Kit.Prefab("Popups/PopupNewTreasure", root => root.AddComponent<PopupScreenWindow>());
         var shown = new List<PopupId>();
         TestGame.Get<PopupManager>().OnPopupShow += shown.Add;
         return shown;
@@ -114,7 +113,9 @@ public class CabinetGrandpaTests
         TestGame.Load(LevelId.CabinetGrandpa);
         Assert.Equal(new[] { prompt }, popups);
         Assert.False(Shown("Bubble"));
-        TestGame.Get<PopupManager>().ClosePopup();
+        Engine.Run(1);
+        TestGame.Tap("CloseButton");
+        Engine.PressLabel("Yes");
         Engine.Run(1);
         Assert.True(Shown("Bubble"));
     }
