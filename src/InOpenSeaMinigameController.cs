@@ -232,8 +232,8 @@ public class InOpenSeaMinigameController : BaseGameController
         // fire at once.
         _voiceController.PlayVoice("v_shipSwim_nearEnd", 60, () =>
         {
-            _soundManager.PlaySfx("s_popupWin_show", string.Empty, null, false, false);
-            _soundManager.ChangeSoundVolume(SoundKeyType.tag, "music", 0.1f, 0.1f);
+            soundManager.PlaySfx("s_popupWin_show", string.Empty, null, false, false);
+            soundManager.ChangeSoundVolume(SoundKeyType.tag, "music", 0.1f, 0.1f);
             base.WinGame();
         });
         CompleteBarriersStage();
