@@ -25,7 +25,7 @@ public class DigTreasureStrokeController : BaseGameController, ITutorialItem
     [SerializeField] private Transform _lightTransform;
     [SerializeField] private ParticleSystem _starsEffect;
 
-    [SerializeField] private GameMechanicsStorage.PointsConnection.PointsConnectionInput _input;
+    [SerializeField] private DigTreasureStrokeInput _input;
     
     protected override void Start()
     {
@@ -88,7 +88,7 @@ public class DigTreasureStrokeController : BaseGameController, ITutorialItem
         _soundManager.PlaySfx("s_itemAppear", string.Empty, null, false, false);
         // The item-name voice plays first. The treasure's own key is chained to run after it
         // finishes.
-        _voiceController.PlayVoice("v_treasureDiscover_itemName", 13, onComplete: () =>
+        _voiceController.PlayVoice("v_treasureDiscover_itemName", 13, callback: () =>
         {
             _voiceController.PlayVoice(_set.GetKey, 14);
         });

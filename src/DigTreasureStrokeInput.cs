@@ -8,6 +8,8 @@ public class DigTreasureStrokeInput : MonoBehaviour
 
     [SerializeField] private DigTreasureStrokeSet _strokeSet;
 
+    public DigTreasureStrokeSet StrokeSet { set => _strokeSet = value; }
+
     private bool _isPressed;
 
     private void OnEnable()

@@ -102,11 +102,11 @@ namespace Gameplay.Minigames.GoToTreasure {
 			UnregisterTutorial();
 			_melodyController.StopMelody();
 			_voiceController.PlayVoice("v_runner_end", 60, delegate {
-				_soundManager.PlaySfx("s_popupWin_show", string.Empty, null, false, false);
+				soundManager.PlaySfx("s_popupWin_show", string.Empty, null, false, false);
 				base.WinGame();
 			});
 			State = GameControllerState.Finished;
-			_soundManager.ChangeSoundVolume(SoundKeyType.tag, "music", 0.1f, 0.1f);
+			soundManager.ChangeSoundVolume(SoundKeyType.tag, "music", 0.1f, 0.1f);
 			// Decay is skipped once Finished, so runners keep full speed past the finish while the
 			// camera stops following.
 			_speed = 1;
