@@ -94,7 +94,7 @@ public class SeagullSpawner : MonoBehaviour {
     private void SeagullGrabBurger () {
         _burgerHuntersSeagulls.ForEach(obj => {
             if ( obj.FlyInProgress ) {
-                obj.FlyAway(useFartherPoint: false);
+                obj.FlyAway(false);
             }
             else {
                 obj.Release();
