@@ -1,3 +1,8 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
 /// <summary>The popup prefabs listed in PopupsConfig, each with its close button.</summary>
 public static class PopupPrefabs
 {
@@ -7,8 +12,32 @@ public static class PopupPrefabs
         Kit.Prefab("Popups/PopupWin", root =>
         {
             var window = Kit.Obj("Window", root.transform);
-            root.AddComponent<PopupWin>().Set("_window", window.transform);
+            root.AddComponent<PopupWin>().Set("_window", window.transform)
+                .Set("faces", new List<tk2dSprite> { Kit.Add<tk2dSprite>("Face", window.transform) })
+                .Set("_elements", new List<Transform> { Kit.Obj("Element", window.transform).transform });
             Kit.Add<PopupCloseButton>("CloseButton", window.transform, 3, 2, -1).Clickable();
+        });
+        Kit.Prefab("Popups/PopupNewTreasure", root =>
+        {
+            // One treasure prefab per TreasureId, each a prefab of its own.
+            var treasures = Enum.GetValues<TreasureId>().Select(id => Kit.Add<PopupNewTreasureTreasure>(id.ToString()).Set("_treasure", id)).ToList();
+            treasures.ForEach(t => Kit.FillBlanks(t.gameObject));
+            root.AddComponent<PopupNewTreasure>().Set("_treasures", treasures);
+            Kit.Add<PopupCloseButton>("CloseButton", root.transform, 0, 0, -1).Clickable(20, 12);
+        });
+        Kit.Prefab("Popups/Exit", root =>
+        {
+            var window = Kit.Obj("Window", root.transform);
+            var popup = root.AddComponent<PopupConfirmExit>().Set("_window", window.transform);
+            Kit.Add<PopupConfirmExitConfirm>("ConfirmButton", window.transform, -2, 0, -1).Clickable().Set("_popupConfirmExit", popup);
+            Kit.Add<PopupCloseButton>("CloseButton", window.transform, 2, 0, -1).Clickable();
+        });
+        Kit.Prefab("Popups/Settings", root =>
+        {
+            var buttons = new List<Transform> { Kit.Add<PopupCloseButton>("CloseButton", root.transform, 3, 2, -1).Clickable().transform };
+            foreach (var (name, group, x) in new[] { ("MusicSwitch", SoundGroup.Music, -2f), ("SoundSwitch", SoundGroup.Sfx, 0f), ("VoiceSwitch", SoundGroup.Voice, 2f) })
+                buttons.Add(Kit.Add<SoundGroupSwitch>(name, root.transform, x, 0, -1).Clickable().Set("_group", group).transform);
+            root.AddComponent<PopupSettings>().Set("_buttons", buttons);
         });
     }
 }

@@ -209,7 +209,7 @@ namespace UnityEngine
             foreach (var b in LiveBehaviours()) if (b.isActiveAndEnabled) Send(b, "OnGUI");
             if (GUI.PressedLabel == null && _labelWasPending) LabelPressed = true;
             _labelWasPending = false;
-            GUI.PressedLabel = null;
+            GUI.EndPass();
             RunCoroutines(true);
             foreach (var d in PendingDestroy.Where(d => d.at <= Time.time).ToList())
             {

@@ -234,79 +234,61 @@ namespace UnityEngine
     }
 
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-
-    public class GUIStyleState
-    {
-        public Color textColor { get; set; } = Color.white;
-        public Texture2D background { get; set; }
-    }
 
     public class GUIStyle
     {
-        public GUIStyle() { }
-        public GUIStyle(GUIStyle other)
-        {
-            fontSize = other.fontSize;
-            alignment = other.alignment;
-            wordWrap = other.wordWrap;
-            richText = other.richText;
-            fontStyle = other.fontStyle;
-        }
-
         public int fontSize { get; set; }
         public TextAnchor alignment { get; set; }
-        public bool wordWrap { get; set; }
-        public bool richText { get; set; } = true;
-        public FontStyle fontStyle { get; set; }
-        public GUIStyleState normal { get; set; } = new GUIStyleState();
     }
 
     public class GUISkin
     {
         private readonly Dictionary<string, GUIStyle> _styles = new Dictionary<string, GUIStyle>(StringComparer.OrdinalIgnoreCase);
-        public GUIStyle box => GetStyle("Box");
-        public GUIStyle button => GetStyle("Button");
-        public GUIStyle label => GetStyle("Label");
         public GUIStyle GetStyle(string styleName) => _styles.TryGetValue(styleName, out var s) ? s : _styles[styleName] = new GUIStyle();
     }
 
-    public class GUIContent
-    {
-        public string text;
-        public GUIContent(string text) => this.text = text;
-    }
-
-    /// <summary>IMGUI: nothing is drawn; a Button returns true when the host pressed its label.</summary>
+    /// <summary>
+    /// IMGUI: nothing is drawn; a Button returns true when the host pressed its label. Each pass prints the
+    /// texts and [buttons] it drew that the pass before did not (digits aside, so counters don't repeat).
+    /// </summary>
     public static class GUI
     {
         internal static string PressedLabel;
-        public static GUISkin skin { get; set; } = new GUISkin();
-        public static Color color { get; set; } = Color.white;
-        public static Color backgroundColor { get; set; } = Color.white;
-        public static bool enabled { get; set; } = true;
+        private static List<string> _drawn = new List<string>(), _before = new List<string>();
+        public static GUISkin skin { get; } = new GUISkin();
 
         /// <summary>Labels match with their line breaks read as spaces.</summary>
         public static string Normalize(string label) => string.Join(" ", (label ?? "").Split(new[] { ' ', '\n', '\r', '\t' }, StringSplitOptions.RemoveEmptyEntries));
 
-        public static bool Button(Rect position, string text) => Pressed(text);
         public static bool Button(Rect position, string text, GUIStyle style) => Pressed(text);
-        public static bool Button(Rect position, GUIContent content, GUIStyle style) => Pressed(content.text);
-        public static bool Button(Rect position, Texture image) => false;
 
         private static bool Pressed(string text)
         {
-            if (PressedLabel == null || !enabled || Normalize(text) != Normalize(PressedLabel)) return false;
+            text = "[" + Normalize(text) + "]";
+            _drawn.Add(text);
+            // Of the buttons sharing a label, the last one drawn in the pass before takes the press.
+            if (PressedLabel == null || text != "[" + Normalize(PressedLabel) + "]" || _drawn.Count(t => t == text) < _before.Count(t => t == text)) return false;
             PressedLabel = null;
             return true;
         }
 
-        public static void Box(Rect position, string text) { }
-        public static void Box(Rect position, string text, GUIStyle style) { }
-        public static void Label(Rect position, string text) { }
-        public static void Label(Rect position, string text, GUIStyle style) { }
+        private static void Draw(string text) =>
+            _drawn.AddRange(System.Text.RegularExpressions.Regex.Replace(text ?? "", "<[^>]*>", "").Split('\n').Where(l => l.Trim() != ""));
+
+        private static string Key(string text) => text.StartsWith("[") ? text : new string(text.Where(c => !char.IsDigit(c)).ToArray());
+
+        /// <summary>Ends a pass (the engine calls it after every OnGUI).</summary>
+        internal static void EndPass()
+        {
+            PressedLabel = null;
+            var shown = _drawn.Where(t => !_before.Any(b => Key(b) == Key(t))).Distinct().ToList();
+            if (shown.Count > 0) Console.WriteLine("[GUI] " + string.Join(" | ", shown));
+            _before = _drawn;
+            _drawn = new List<string>();
+        }
+
+        public static void Box(Rect position, string text, GUIStyle style) => Draw(text);
         public static void DrawTexture(Rect position, Texture image) { }
-        public static bool Toggle(Rect position, bool value, string text) => Pressed(text) ? !value : value;
     }
 }
 

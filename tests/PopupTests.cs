@@ -1,0 +1,119 @@
+using System;
+using UnityEngine;
+using Xunit;
+using Zenject;
+using Object = UnityEngine.Object;
+
+public class PopupTests
+{
+    private static PopupManager Popups => TestGame.Get<PopupManager>();
+
+    [Fact]
+    public void WinPopupWithAReturnLevelPlaysItsTimelineAndLoadsThatLevelWhenClosed()
+    {
+        TestGame.Boot();
+        LevelId? loading = null;
+        TestGame.Get<LevelChanger>().OnStartLoad += level => loading = level;
+        Popups.ShowPopup(PopupId.PopupWin, null, LevelId.CabinetGrandpa);
+        Engine.Run(1.2f);
+        Assert.True(TestGame.Get<SoundManager>().IsPlayed("miumiumiu"));
+        Assert.Equal("miumiumiu", Object.FindObjectOfType<tk2dSpriteAnimator>().Get("_playingClip"));
+
+        TestGame.Tap("CloseButton");
+        Assert.Equal(LevelId.CabinetGrandpa, loading);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void WinPopupWithoutALevelClosesAndRunsItsCallback()
+    {
+        TestGame.Boot();
+        bool closed = false;
+        Popups.ShowPopup(PopupId.PopupWin, null, new Action(() => closed = true));
+        Engine.Run(1);
+        TestGame.Tap("CloseButton");
+        Engine.Run(0.5f);
+        Assert.True(closed);
+        Assert.False(Popups.IsAnyPopupsOpened);
+        Assert.Equal("MainMenu", TestGame.Scene);
+    }
+
+    [Fact]
+    public void NewTreasurePopupShowsTheGivenTreasureAndCloses()
+    {
+        TestGame.Boot();
+        Popups.ShowPopup(PopupId.PopupNewTreasure, null, TreasureId.Cannon, new Vector3(4, 3, 0));
+        Engine.Run(2.5f);
+        var treasure = Object.FindObjectOfType<PopupNewTreasureTreasure>();
+        Assert.Equal(TreasureId.Cannon, treasure.Treasure);
+
+        TestGame.Tap("CloseButton");
+        Assert.True(TestGame.Get<SoundManager>().IsPlayed("v_cabinetGrandpa_newTreasure"));
+        Engine.Run(2.5f);
+        Assert.False(Popups.IsAnyPopupsOpened);
+    }
+
+    [Fact]
+    public void MinigameExitButtonAsksFirstThenLeavesOnlyWhenConfirmed()
+    {
+        TestGame.Boot();
+        GameObject button;
+        using (Engine.PrefabScope())
+        {
+            button = new GameObject("ExitButton");
+            button.AddComponent<ConfirmExitButton>().Set("_levelId", LevelId.MainMiniGames).Clickable();
+            button.AddComponent<ExitFromMinigameButton>();
+        }
+        ProjectContext.Instance.Container.InstantiatePrefab(button);
+        LevelId? loading = null;
+        TestGame.Get<LevelChanger>().OnStartLoad += level => loading = level;
+
+        TestGame.Tap("ExitButton");
+        Engine.Run(0.5f);
+        Assert.NotNull(Object.FindObjectOfType<PopupConfirmExit>());
+        Assert.Contains(AppMetrica.Events, e => e.Contains("tap_to_home_exit_from_game"));
+        TestGame.Tap("CloseButton");
+        Engine.Run(0.5f);
+        Assert.False(Popups.IsAnyPopupsOpened);
+        Assert.Null(loading);
+
+        TestGame.Tap("ExitButton");
+        Engine.Run(0.5f);
+        TestGame.Tap("ConfirmButton");
+        Engine.Run(0.5f);
+        Assert.Equal(LevelId.MainMiniGames, loading);
+    }
+
+    [Fact]
+    public void SettingsSwitchesSaveTheSoundGroupStatesAndThePopupCloses()
+    {
+        TestGame.Boot();
+        var sounds = TestGame.Get<SoundManager>();
+        Popups.ShowPopup(PopupId.Settings);
+        Engine.Run(1);
+        TestGame.Tap("MusicSwitch");
+        TestGame.Tap("VoiceSwitch");
+        TestGame.Tap("VoiceSwitch");
+        Assert.False(sounds.GetSoundGroupState(SoundGroup.Music));
+        Assert.True(sounds.GetSoundGroupState(SoundGroup.Voice));
+        Assert.Equal(0, PlayerPrefs.GetInt("SoundGroup.Music", 1));
+
+        TestGame.Tap("CloseButton");
+        Engine.Run(1);
+        Assert.False(Popups.IsAnyPopupsOpened);
+    }
+
+    [Fact]
+    public void AnOpenPopupHoldsTheTutorialTimerUntilItCloses()
+    {
+        TestGame.Boot();
+        var tutorial = Object.FindObjectOfType<TutorialController>();
+        Popups.ShowPopup(PopupId.Settings);
+        Engine.Run(12);
+        Assert.False(tutorial.TutorActive);
+
+        TestGame.Tap("CloseButton");
+        Engine.Run(3);
+        Assert.True(tutorial.TutorActive);
+    }
+}
