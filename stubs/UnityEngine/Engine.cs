@@ -203,6 +203,7 @@ namespace UnityEngine
             AudioSource.AdvanceAll(Time.deltaTime);
             try { OnFrame?.Invoke(); } catch (Exception e) { Exceptions.Add(e); Debug.LogException(e); }
             CheckTriggers();
+            LabelPressed = false;
             GUI.PressedLabel = _pendingLabel;
             _pendingLabel = null;
             foreach (var b in LiveBehaviours()) if (b.isActiveAndEnabled) Send(b, "OnGUI");
@@ -363,7 +364,6 @@ namespace UnityEngine
         /// <summary>Presses an on-screen button by its label (IMGUI or a native dialog) on the next frame.</summary>
         public static void PressLabel(string label)
         {
-            LabelPressed = false;
             foreach (var handler in LabelHandlers.ToList())
             {
                 if (handler(label))
