@@ -1,0 +1,75 @@
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+public class DivingTests
+{
+    private static readonly string[] GoodVoices = { "v_advPrepare_good1", "v_advPrepare_good2", "v_advPrepare_good3" };
+
+    private static TextMeshPro Load(LevelId level)
+    {
+        TestGame.Boot();
+        TestGame.Load(level);
+        Engine.Run(3);
+        return (TextMeshPro)Object.FindObjectOfType<FractionProgressBar>().Get("_fractionLabel");
+    }
+
+    /// <summary>Waits for a thing of that name on screen, in front of the diver, that takes a tap.</summary>
+    private static Collider Coming(string thing)
+    {
+        Collider target = null;
+        TestGame.RunUntil(() => (target = Engine.ActiveColliders().FirstOrDefault(c => c.name == thing && c.bounds.center.x is > -5 and < 9)) != null, 20);
+        return target;
+    }
+
+    private static void TapAt(Vector3 at)
+    {
+        Engine.PointerDown(at.x, at.y);
+        Engine.Frame();
+        Engine.PointerUp();
+        Engine.Frame();
+    }
+
+    [Theory]
+    [InlineData(LevelId.DivingCollectCoins, "Coin")]
+    [InlineData(LevelId.DivingСollectSeashells, "Seashell")]
+    [InlineData(LevelId.DivingChameleonFish, "Fish")]
+    public void TappedThingsAreCollectedByTheDiverUntilTheTargetWins(LevelId level, string thing)
+    {
+        var label = Load(level);
+        var sounds = TestGame.Get<SoundManager>();
+        LevelId? loading = null;
+        TestGame.Get<LevelChanger>().OnStartLoad += l => loading = l;
+        var diver = GameObject.Find("DiverCat").transform;
+        for (int i = 1; i <= DivingScene.Target; i++)
+        {
+            var at = Coming(thing).bounds.center;
+            TapAt(at);
+            Assert.True(sounds.IsPlayed("s_diving_swim") && GoodVoices.Any(sounds.IsPlayed));
+            Assert.Equal($"{i - 1}/3", label.text);
+            TestGame.RunUntil(() => label.text == $"{i}/3", 5);
+            Assert.True(Vector3.Distance(diver.position, at) < 2);
+            Engine.Run(5);
+        }
+        TestGame.RunUntil(() => TestGame.Get<PopupManager>().IsAnyPopupsOpened, 5);
+        TestGame.Tap("CloseButton");
+        Assert.Equal(LevelId.MainMiniGames, loading);
+        Assert.Contains(level, TestGame.Get<GameCycleController>().CurrentCycleData.FinishedMinigames);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void AShellPassedByWithoutATapIsNotCollected()
+    {
+        var label = Load(LevelId.DivingСollectSeashells);
+        var shell = Coming("Seashell");
+        var x = shell.transform.position.x;
+        TestGame.RunUntil(() => !shell.enabled, 10);
+        Assert.True(shell.transform.position.x < x);
+        TapAt(shell.bounds.center);
+        Engine.Run(3);
+        Assert.Equal("0/3", label.text);
+        Assert.False(TestGame.Get<SoundManager>().IsPlayed("s_diving_swim"));
+    }
+}
