@@ -59,10 +59,10 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity)
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = -1)
         {
             var hits = new List<RaycastHit>();
-            foreach (var c in Engine.ActiveColliders())
+            foreach (var c in Engine.ActiveColliders().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0))
             {
                 var b = c.bounds;
                 float dist = Math.Abs(ray.direction.z) < 1e-6f ? 0 : (b.center.z - ray.origin.z) / ray.direction.z;
@@ -75,9 +75,9 @@ namespace UnityEngine
 
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity) => RaycastAll(new Ray(origin, direction), maxDistance);
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = -1)
         {
-            var hits = RaycastAll(ray, maxDistance);
+            var hits = RaycastAll(ray, maxDistance, layerMask);
             hitInfo = hits.FirstOrDefault();
             return hits.Length > 0;
         }

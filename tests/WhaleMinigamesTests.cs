@@ -1,0 +1,129 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class WhaleMinigamesTests
+{
+    private static SoundManager Sounds => TestGame.Get<SoundManager>();
+
+    private static void Press(float x, float y)
+    {
+        Engine.PointerDown(x, y);
+        Engine.Frame();
+        Engine.PointerUp();
+        Engine.Frame();
+    }
+
+    private static void AssertWinReturnsToMainMiniGames(LevelId minigame, string endVoice)
+    {
+        Assert.True(Sounds.IsPlayed(endVoice));
+        TestGame.RunUntil(() => Object.FindObjectOfType<PopupWin>() != null, 5);
+        LevelId? loading = null;
+        TestGame.Get<LevelChanger>().OnStartLoad += level => loading = level;
+        Engine.Run(1);
+        TestGame.Tap("CloseButton");
+        Assert.Equal(LevelId.MainMiniGames, loading);
+        Assert.Contains(minigame, TestGame.Get<GameCycleController>().CurrentCycleData.FinishedMinigames);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void FishingCatchesEachBiteUntilFiveWin()
+    {
+        TestGame.Boot();
+        TestGame.Load(LevelId.FishingMinigame);
+        var cats = Object.FindObjectsOfType<CatController>();
+        for (int i = 0; i < 5; i++)
+        {
+            TestGame.RunUntil(() => cats.Any(c => c.IsFishing), 20);
+            TestGame.Tap(cats.First(c => c.IsFishing).name);
+        }
+        TestGame.RunUntil(() => Sounds.IsPlayed("v_fishing_end"), 5);
+        AssertWinReturnsToMainMiniGames(LevelId.FishingMinigame, "v_fishing_end");
+    }
+
+    [Fact]
+    public void ACatWithNoFishIgnoresTheTap()
+    {
+        TestGame.Boot();
+        TestGame.Load(LevelId.FishingMinigame);
+        var cats = Object.FindObjectsOfType<CatController>();
+        TestGame.RunUntil(() => cats.Any(c => c.IsFishing), 20);
+        var idle = cats.First(c => !c.IsFishing).transform.position;
+        Press(idle.x, idle.y);
+        Assert.False(Sounds.IsPlayed("s_tapGood1"));
+        Assert.Single(cats, c => c.IsFishing);
+    }
+
+    [Fact]
+    public void ThreePhotosOfTheWhaleWin()
+    {
+        TestGame.Boot();
+        TestGame.Load(LevelId.PhotoWithWhaleMinigame);
+        Engine.Run(0.5f);
+        var whale = GameObject.Find("Whale").transform;
+        Engine.PointerDown(0, -3);
+        for (int i = 0; i < 3; i++)
+        {
+            var at = whale.position;
+            Engine.PointerMove(at.x, at.y);
+            TestGame.RunUntil(() => whale.position != at || Sounds.IsPlayed("v_whalePhoto_done3"), 6);
+        }
+        Engine.PointerUp();
+        AssertWinReturnsToMainMiniGames(LevelId.PhotoWithWhaleMinigame, "v_whalePhoto_done3");
+    }
+
+    [Fact]
+    public void TheFrameMustStayOnTheWhaleForItsWholeTime()
+    {
+        TestGame.Boot();
+        TestGame.Load(LevelId.PhotoWithWhaleMinigame);
+        Engine.Run(0.5f);
+        var at = GameObject.Find("Whale").transform.position;
+        Engine.PointerDown(0, -3);
+        foreach (var (x, y) in new[] { (at.x, at.y), (at.x, -5), (at.x, at.y), (at.x, -5) })
+        {
+            Engine.PointerMove(x, y);
+            Engine.Run(1.2f);
+        }
+        Assert.Equal(0, Object.FindObjectOfType<FractionProgressBar>().Value);
+        Assert.Equal(at, GameObject.Find("Whale").transform.position);
+    }
+
+    [Fact]
+    public void RubbingTheWhaleCleansItWithASoundEachQuarter()
+    {
+        TestGame.Boot();
+        TestGame.Load(LevelId.CleanTheWhal);
+        // A shell, three segments, the other shell, the last segment: 10%, 30, 50, 70, 80, then clean.
+        var strokes = new[] { (-2f, 1.2f), (-3f, 0f), (-1f, 0f), (1f, 0f), (2f, 1.2f), (3f, 0f) };
+        Engine.PointerDown(-2, 1.2f);
+        var quarters = strokes.Select(p =>
+        {
+            Engine.PointerMove(p.Item1, p.Item2);
+            Engine.Run(0.9f);
+            return Sounds.IsPlayed("s_tapGood1");
+        }).ToList();
+        Engine.PointerUp();
+
+        Assert.Equal(new[] { false, true, true, false, true, true }, quarters);
+        AssertWinReturnsToMainMiniGames(LevelId.CleanTheWhal, "v_whaleCleaning_end");
+    }
+
+    [Fact]
+    public void AStrokeStartedOffTheWhaleCleansNothing()
+    {
+        TestGame.Boot();
+        TestGame.Load(LevelId.CleanTheWhal);
+        Engine.PointerDown(0, -4);
+        Engine.PointerMove(-3, 0);
+        Engine.Run(1);
+        Engine.PointerMove(3, 0);
+        Engine.Run(1);
+        Engine.PointerUp();
+        Engine.Frame();
+
+        Assert.Equal(0, Object.FindObjectOfType<WhaleCleaningWhaleSet>().GetProgress());
+        Assert.False(Sounds.IsPlayed("s_whaleClean"));
+    }
+}
