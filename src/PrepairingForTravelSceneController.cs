@@ -54,8 +54,8 @@ public class PrepairingForTravelSceneController : BaseGameController
 			Mathf.Round(_analyticsTime).ToString()
 		});
 		// Lowers the music so the win sound stands out.
-		SoundHelper.ChangeSoundVolume(SoundKeyType.tag, "music", 0.1f, 0.1f);
-		SoundHelper.PlaySfx("s_popupWin_show");
+		soundManager.ChangeSoundVolume(SoundKeyType.tag, "music", 0.1f, 0.1f);
+		soundManager.PlaySfx("s_popupWin_show");
 		base.WinGame();
 	}
 

@@ -62,19 +62,35 @@ public class tk2dUIItem : MonoBehaviour
     public event Action OnUp;
     public event Action OnClick;
 
+    private bool _pressed, _releasedEarly;
+
     private void OnMouseDown()
     {
-        if (tk2dUIManager.AcceptsInput) OnDown?.Invoke();
+        if (!tk2dUIManager.AcceptsInput) return;
+        _pressed = true;
+        _releasedEarly = false;
+        OnDown?.Invoke();
     }
 
     private void OnMouseUp()
     {
-        if (tk2dUIManager.AcceptsInput) OnUp?.Invoke();
+        if (!tk2dUIManager.AcceptsInput || _releasedEarly) return;
+        _pressed = false;
+        OnUp?.Invoke();
     }
 
     private void OnMouseUpAsButton()
     {
-        if (tk2dUIManager.AcceptsInput) OnClick?.Invoke();
+        if (tk2dUIManager.AcceptsInput && !_releasedEarly) OnClick?.Invoke();
+    }
+
+    /// <summary>Ends the press at once: OnUp now, and nothing when the pointer is lifted.</summary>
+    public void Release()
+    {
+        if (!_pressed) return;
+        _pressed = false;
+        _releasedEarly = true;
+        OnUp?.Invoke();
     }
 }
 
