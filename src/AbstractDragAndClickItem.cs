@@ -21,7 +21,7 @@ public abstract class AbstractDragAndClickItem<TId, TTarget> : MonoBehaviour whe
 
     protected Collider Collider { get; private set; }
 
-    public bool DragEnabled { get; set; } = true;
+    protected bool DragEnabled { get; set; } = true;
 
     protected abstract void OnClick();
 

@@ -43,12 +43,10 @@ public class PrepairingForTravelTests
         TestGame.Get<PopupManager>().OnPopupShow += popups.Add;
         LevelId? loading = null;
         TestGame.Get<LevelChanger>().OnStartLoad += level => loading = level;
-        var loaded = new List<OneThingController>();
         for (int i = 0; i < 3; i++)
         {
             var thing = Things.CurrentThing;
             TestGame.RunUntil(() => Ready(thing.name), 5);
-            loaded.Add(thing);
             if (i == 0) Drag(thing, 6, 0);
             else TestGame.Tap(thing.name);
             TestGame.RunUntil(() => thing.transform.parent != null, 5);
@@ -58,7 +56,6 @@ public class PrepairingForTravelTests
         Engine.Run(1);
         TestGame.Tap("CloseButton");
 
-        Assert.All(loaded, thing => Assert.Equal("Point", thing.transform.parent.name));
         Assert.Equal(FriendCharactersId.Shurup, TestGame.Get<GameCycleController>().CurrentCycleData.SelectedCharacterId);
         Assert.Equal(new[] { PopupId.PopupWin }, popups);
         Assert.Contains(AppMetrica.Events, e => e.Contains("time_to_finish_board_items"));

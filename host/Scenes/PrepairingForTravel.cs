@@ -19,8 +19,6 @@ public static class PrepairingForTravelScene
         _switcher = Kit.Add<StepListSwitcher>("StepListSwitcher");
         var bubble = Kit.Add<BubbleController>("Bubble", null, 0, 4);
         bubble.gameObject.AddComponent<PulsBubble>();
-        var hand = Kit.Obj("TutorHand").transform;
-        hand.gameObject.SetActive(false);
         var ship = Kit.Add<ThingDragTarget>("Ship", null, 6, 0, 5).Clickable(8, 4);
         ship.tag = "Ship";
         ship.GetComponent<Collider>().isTrigger = true;
@@ -41,7 +39,7 @@ public static class PrepairingForTravelScene
             var thing = Kit.Add<OneThingController>(name, null, -7 + i * 1.5f, -3).Clickable();
             thing.gameObject.AddComponent<tk2dUIItem>();
             thing.GetComponent<Collider>().enabled = false;
-            return thing.Set("_thingsController", things).Set("_tutorHand", hand).Set("_thingMoveSpeed", 10f)
+            return thing.Set("_thingsController", things).Set("_thingMoveSpeed", 10f)
                 .Set("_targetPlaceOnShip", Point(4 + i * 1.5f, 0)).Set("_targetPlaceAboveShip", Point(6, 3))
                 .Set("_goodChildSounds", new List<string> { "v_advPrepare_good1", "v_advPrepare_good2", "v_advPrepare_good3" });
         }).ToList();
@@ -49,7 +47,7 @@ public static class PrepairingForTravelScene
 
         var flag = Kit.Add<ShipFlagController>("Flag", null, 7, 3).Set("_flagTargetPoint", Point(7, 4.5f));
         var cats = Step<ThreeCatsController>("ThreeCats", -1, 1, 2, 1.5f).Set("_bubble", bubble).Set("_shipFlagController", flag)
-            .Set("_tutorHand", hand).Set("_navPointOnShip", Point(4.5f, -1));
+            .Set("_navPointOnShip", Point(4.5f, -1));
         cats.Set("_threeCatsButton", cats.gameObject.AddComponent<ThreeCatsButton>());
         cats.Set("_everyOfThreeCats", Enumerable.Range(0, 3).Select(i =>
         {
@@ -58,16 +56,16 @@ public static class PrepairingForTravelScene
             cat.gameObject.AddComponent<Anima2D.SkinnedMeshCombiner>();
             var spot = Point(3.5f + i, -1);
             return cat.Set("_threeCatsController", cats).Set("_shipFlagController", flag).Set("_wrongThingButton", wrongOnShip)
-                .Set("_catPathPointsOnShip", new[] { spot }).Set("_lastPathPoint", spot).Set("_tutorHand", hand)
+                .Set("_catPathPointsOnShip", new[] { spot }).Set("_lastPathPoint", spot)
                 .Set("_navPointBehindTheCabin", Point(7, 2)).Set("_navPointOnFlag", Point(7, 2.5f));
         }).ToList());
 
         var stairs = Step<StairsController>("Stairs", 1.5f, -1, 1, 2);
         stairs.gameObject.AddComponent<StairsButton>();
-        stairs.Set("_camController", cam).Set("_bubble", bubble).Set("_wrongThingButton", wrongOnShip).Set("_tutorHand", hand);
+        stairs.Set("_camController", cam).Set("_bubble", bubble).Set("_wrongThingButton", wrongOnShip);
         var anchor = Step<ShipAnchorController>("Anchor", 9.5f, -1.5f);
         anchor.gameObject.AddComponent<ShipAnchorButton>();
-        anchor.Set("_bubble", bubble).Set("_wrongThingButton", wrongOnShip).Set("_tutorHand", hand).Set("_anchorTargetPoint", Point(9.5f, -4));
+        anchor.Set("_bubble", bubble).Set("_wrongThingButton", wrongOnShip).Set("_anchorTargetPoint", Point(9.5f, -4));
 
         var friends = Step<AllFriendsController>("AllFriends", 0, 0, 0).Set("_bubble", bubble);
         cam.Set("_stepChainController", friends);
@@ -78,7 +76,7 @@ public static class PrepairingForTravelScene
             var friend = Kit.Add<OneCatFriendController>(id.ToString(), null, -7 + i * 2, 1).Clickable(1.2f, 2);
             friend.GetComponent<Collider>().enabled = false;
             friend.Set("_friendCharacterId", id).Set("_contentType", types[i]).Set("_mainCamController", cam).Set("_stepChainController", friends)
-                .Set("_allFriendsController", friends).Set("_pathOfCatFriend", friendPath).Set("_tutorHand", hand).Set("_waitTime", 300)
+                .Set("_allFriendsController", friends).Set("_pathOfCatFriend", friendPath).Set("_waitTime", 300)
                 .Set("_selfSound", "v_advPrepare_good5").Set("_voiceAfterFriendChoosen", new List<string> { "v_advPrepare_good4" });
         }
 
