@@ -75,9 +75,9 @@ namespace UnityEngine
 
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity) => RaycastAll(new Ray(origin, direction), maxDistance);
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = -1)
         {
-            var hits = RaycastAll(ray, maxDistance);
+            var hits = RaycastAll(ray, maxDistance, layerMask);
             hitInfo = hits.FirstOrDefault();
             return hits.Length > 0;
         }
