@@ -62,7 +62,16 @@ public class tk2dUIItem : MonoBehaviour
     public event Action OnUp;
     public event Action OnClick;
 
+    /// <summary>The object told by name of a press and of its end, as set in the editor.</summary>
+    public GameObject sendMessageTarget;
+    public string SendMessageOnDownMethodName = "", SendMessageOnUpMethodName = "";
+
     private bool _pressed, _releasedEarly;
+
+    private void Send(string method)
+    {
+        if (sendMessageTarget != null && method.Length > 0) sendMessageTarget.SendMessage(method);
+    }
 
     private void OnMouseDown()
     {
@@ -70,6 +79,7 @@ public class tk2dUIItem : MonoBehaviour
         _pressed = true;
         _releasedEarly = false;
         OnDown?.Invoke();
+        Send(SendMessageOnDownMethodName);
     }
 
     private void OnMouseUp()
@@ -77,6 +87,7 @@ public class tk2dUIItem : MonoBehaviour
         if (!tk2dUIManager.AcceptsInput || _releasedEarly) return;
         _pressed = false;
         OnUp?.Invoke();
+        Send(SendMessageOnUpMethodName);
     }
 
     private void OnMouseUpAsButton()
@@ -91,6 +102,7 @@ public class tk2dUIItem : MonoBehaviour
         _pressed = false;
         _releasedEarly = true;
         OnUp?.Invoke();
+        Send(SendMessageOnUpMethodName);
     }
 }
 
