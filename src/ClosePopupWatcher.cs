@@ -17,7 +17,7 @@ public class ClosePopupWatcher : MonoBehaviour
     private void ClosePopupCheckerYield()
     {
         if (!_popupManager.IsAnyPopupsOpened)
-            _voiceController.PlayVoice(_closeDisappointmentSounds.GetRandomItem(), 10);
+            _voiceController.PlayVoice(_closeDisappointmentSounds.GetRandomItem());
     }
 
     private void OnEnable()

@@ -177,9 +177,9 @@ public class OneCatFriendController : AbstractButton, ITutorialItem
 		// second until PlayVoice reports the driver line started.
 		if (_pathPointCounter == _pathOfCatFriend.Count - 2)
 		{
-			_voiceController.PlayVoice(_selfSound, 0);
+			_voiceController.PlayVoice(_selfSound);
 		}
-		if (_pathPointCounter == _pathOfCatFriend.Count - 1 && !_voiceController.PlayVoice("v_shipStart_setDriver", 0))
+		if (_pathPointCounter == _pathOfCatFriend.Count - 1 && !_voiceController.PlayVoice("v_shipStart_setDriver"))
 		{
 			Invoke("ToHandWheel", 1f);
 		}
@@ -200,7 +200,7 @@ public class OneCatFriendController : AbstractButton, ITutorialItem
 			_allFriendsController.SelfSprite = _selfSprite;
 			_gameCycleController.SetSelectedCharacter(_friendCharacterId);
 			string text = _voiceAfterFriendChoosen.GetRandomItem();
-			_voiceController.PlayVoice(text, 0);
+			_voiceController.PlayVoice(text);
 		}
 		else
 		{

@@ -22,7 +22,7 @@ public class VoiceController : IInitializable, IDisposable
     /// Returns false when the line is not played. If the clip is missing and a callback is given,
     /// the callback runs at once.
     /// </summary>
-    public bool PlayVoice(string key, int priority, Action callback = null)
+    public bool PlayVoice(string key, int priority = 0, Action callback = null)
     {
         if (!_soundManager.IsClipExists(key) && callback != null)
         {
