@@ -9,10 +9,9 @@ public class CabinetGrandpaTests
 
     private static bool Shown(string name) => GameObject.Find(name) != null;
 
-    /// <summary>The popups shown from now on; PopupNewTreasure, whose prefab other work builds, is a plain window until then.</summary>
+    /// <summary>The popups shown from now on.</summary>
     private static List<PopupId> WatchPopups()
     {
-        if (Resources.Load<GameObject>("Popups/PopupNewTreasure") == null) Kit.Prefab("Popups/PopupNewTreasure", root => root.AddComponent<PopupScreenWindow>());
         var shown = new List<PopupId>();
         TestGame.Get<PopupManager>().OnPopupShow += shown.Add;
         return shown;
@@ -23,8 +22,6 @@ public class CabinetGrandpaTests
     {
         TestGame.Boot();
         var popups = WatchPopups();
-        LevelId? loading = null;
-        TestGame.Get<LevelChanger>().OnStartLoad += level => loading = level;
         TestGame.Tap("PlayButton");
         TestGame.RunUntil(() => TestGame.Scene == "CabinetGrandpa", 5);
         Engine.Run(1);
@@ -44,7 +41,7 @@ public class CabinetGrandpaTests
         Engine.Run(1);
         TestGame.Tap("CloseButton");
         Engine.Run(1);
-        Assert.Equal(LevelId.PrepairingForTravel, loading);
+        Assert.Equal(LevelId.PrepairingForTravel, TestGame.Loading);
         Assert.Empty(Engine.Exceptions);
     }
 

@@ -19,8 +19,6 @@ public class CheatTests
     public void ConsoleShowsTheAppLinesAndChangeLevelStartsTheLevelsLoad()
     {
         TestGame.Boot();
-        LevelId? loading = null;
-        TestGame.Get<LevelChanger>().OnStartLoad += level => loading = level;
         Press("Console");
         var log = Object.FindObjectOfType<CheatPanel>().Log;
         Assert.Contains("Game v 1.0(1.0.0)", log);
@@ -28,7 +26,7 @@ public class CheatTests
 
         Press("Change level");
         Press("FishingMinigame");
-        Assert.Equal(LevelId.FishingMinigame, loading);
+        Assert.Equal(LevelId.FishingMinigame, TestGame.Loading);
         Assert.Empty(Engine.Exceptions);
     }
 

@@ -39,8 +39,6 @@ public class DivingTests
     {
         var label = Load(level);
         var sounds = TestGame.Get<SoundManager>();
-        LevelId? loading = null;
-        TestGame.Get<LevelChanger>().OnStartLoad += l => loading = l;
         var diver = GameObject.Find("DiverCat").transform;
         for (int i = 1; i <= DivingScene.Target; i++)
         {
@@ -54,7 +52,7 @@ public class DivingTests
         }
         TestGame.RunUntil(() => TestGame.Get<PopupManager>().IsAnyPopupsOpened, 5);
         TestGame.Tap("CloseButton");
-        Assert.Equal(LevelId.MainMiniGames, loading);
+        Assert.Equal(LevelId.MainMiniGames, TestGame.Loading);
         Assert.Contains(level, TestGame.Get<GameCycleController>().CurrentCycleData.FinishedMinigames);
         Assert.Empty(Engine.Exceptions);
     }

@@ -41,15 +41,13 @@ public class InOpenSeaTests
         game.OnBarriersStageBegin += () => Log("barriers");
         game.OnStormWavesStageBegin += () => Log("storm");
         game.OnFatherFallsStageBegin += () => Log("father");
-        LevelId? loading = null;
-        TestGame.Get<LevelChanger>().OnStartLoad += level => loading = level;
 
         PlayUntil(() => TestGame.Get<PopupManager>().IsAnyPopupsOpened, Obstacles);
         Assert.Equal(new[] { "barriers", "storm", "barriers" }, stages);
         Assert.Equal("6/6", Progress);
         Engine.Run(1);
         TestGame.Tap("CloseButton");
-        Assert.Equal(LevelId.MainMiniGames, loading);
+        Assert.Equal(LevelId.MainMiniGames, TestGame.Loading);
         Assert.Empty(Engine.Exceptions);
     }
 

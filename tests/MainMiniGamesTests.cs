@@ -52,10 +52,8 @@ public class MainMiniGamesTests
         TestGame.Load(LevelId.MainMenu);
         TestGame.Load(LevelId.MainMiniGames);
         Assert.Empty(Bubbles());
-        LevelId? loading = null;
-        TestGame.Get<LevelChanger>().OnStartLoad += level => loading = level;
         TestGame.Tap("ToFindIsland");
-        Assert.Equal(LevelId.FindIsland, loading);
+        Assert.Equal(LevelId.FindIsland, TestGame.Loading);
     }
 
     [Fact]

@@ -12,15 +12,13 @@ public class PopupTests
     public void WinPopupWithAReturnLevelPlaysItsTimelineAndLoadsThatLevelWhenClosed()
     {
         TestGame.Boot();
-        LevelId? loading = null;
-        TestGame.Get<LevelChanger>().OnStartLoad += level => loading = level;
         Popups.ShowPopup(PopupId.PopupWin, null, LevelId.CabinetGrandpa);
         Engine.Run(1.2f);
         Assert.True(TestGame.Get<SoundManager>().IsPlayed("miumiumiu"));
         Assert.Equal("miumiumiu", Object.FindObjectOfType<tk2dSpriteAnimator>().Get("_playingClip"));
 
         TestGame.Tap("CloseButton");
-        Assert.Equal(LevelId.CabinetGrandpa, loading);
+        Assert.Equal(LevelId.CabinetGrandpa, TestGame.Loading);
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -65,8 +63,6 @@ public class PopupTests
             button.AddComponent<ExitFromMinigameButton>();
         }
         ProjectContext.Instance.Container.InstantiatePrefab(button);
-        LevelId? loading = null;
-        TestGame.Get<LevelChanger>().OnStartLoad += level => loading = level;
 
         TestGame.Tap("ExitButton");
         Engine.Run(0.5f);
@@ -75,13 +71,13 @@ public class PopupTests
         TestGame.Tap("CloseButton");
         Engine.Run(0.5f);
         Assert.False(Popups.IsAnyPopupsOpened);
-        Assert.Null(loading);
+        Assert.Null(TestGame.Loading);
 
         TestGame.Tap("ExitButton");
         Engine.Run(0.5f);
         TestGame.Tap("ConfirmButton");
         Engine.Run(0.5f);
-        Assert.Equal(LevelId.MainMiniGames, loading);
+        Assert.Equal(LevelId.MainMiniGames, TestGame.Loading);
     }
 
     [Fact]

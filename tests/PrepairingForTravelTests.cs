@@ -41,8 +41,6 @@ public class PrepairingForTravelTests
         StartWith("Shurup");
         var popups = new List<PopupId>();
         TestGame.Get<PopupManager>().OnPopupShow += popups.Add;
-        LevelId? loading = null;
-        TestGame.Get<LevelChanger>().OnStartLoad += level => loading = level;
         for (int i = 0; i < 3; i++)
         {
             var thing = Things.CurrentThing;
@@ -59,7 +57,7 @@ public class PrepairingForTravelTests
         Assert.Equal(FriendCharactersId.Shurup, TestGame.Get<GameCycleController>().CurrentCycleData.SelectedCharacterId);
         Assert.Equal(new[] { PopupId.PopupWin }, popups);
         Assert.Contains(AppMetrica.Events, e => e.Contains("time_to_finish_board_items"));
-        Assert.Equal(LevelId.InOpenSeaMinigame, loading);
+        Assert.Equal(LevelId.InOpenSeaMinigame, TestGame.Loading);
         Assert.Empty(Engine.Exceptions);
     }
 

@@ -19,10 +19,8 @@ public class StartTests
     public void PlayButtonLoadsTheProgressLevel()
     {
         TestGame.Boot();
-        LevelId? loading = null;
-        TestGame.Get<LevelChanger>().OnStartLoad += level => loading = level;
         TestGame.Tap("PlayButton");
-        Assert.Equal(LevelId.CabinetGrandpa, loading);
+        Assert.Equal(LevelId.CabinetGrandpa, TestGame.Loading);
     }
 
     [Fact]

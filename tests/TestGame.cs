@@ -14,7 +14,12 @@ public static class TestGame
         GameHost.Start();
         RunUntil(() => Scene == "MainMenu", 5);
         Engine.Frame();
+        Loading = null;
+        Get<LevelChanger>().OnStartLoad += level => Loading = level;
     }
+
+    /// <summary>The last level whose load was asked for since MainMenu came up.</summary>
+    public static LevelId? Loading { get; private set; }
 
     /// <summary>Quits and starts again, keeping the saved PlayerPrefs as the host's file does.</summary>
     public static void Restart()

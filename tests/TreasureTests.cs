@@ -11,13 +11,10 @@ public class TreasureTests
 
     private static bool PopupOpen => TestGame.Get<PopupManager>().IsAnyPopupsOpened;
 
-    private static LevelId? _loading;
 
     private static void Start(LevelId level)
     {
         TestGame.Boot();
-        _loading = null;
-        TestGame.Get<LevelChanger>().OnStartLoad += l => _loading = l;
         TestGame.Load(level);
     }
 
@@ -25,7 +22,7 @@ public class TreasureTests
     {
         Engine.Run(1);
         TestGame.Tap("CloseButton");
-        Assert.Equal(next, _loading);
+        Assert.Equal(next, TestGame.Loading);
         Assert.Empty(Engine.Exceptions);
     }
 

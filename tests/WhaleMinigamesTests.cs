@@ -18,11 +18,9 @@ public class WhaleMinigamesTests
     {
         Assert.True(Sounds.IsPlayed(endVoice));
         TestGame.RunUntil(() => Object.FindObjectOfType<PopupWin>() != null, 5);
-        LevelId? loading = null;
-        TestGame.Get<LevelChanger>().OnStartLoad += level => loading = level;
         Engine.Run(1);
         TestGame.Tap("CloseButton");
-        Assert.Equal(LevelId.MainMiniGames, loading);
+        Assert.Equal(LevelId.MainMiniGames, TestGame.Loading);
         Assert.Contains(minigame, TestGame.Get<GameCycleController>().CurrentCycleData.FinishedMinigames);
         Assert.Empty(Engine.Exceptions);
     }

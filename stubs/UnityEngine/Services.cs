@@ -383,6 +383,8 @@ namespace UnityEngine.SceneManagement
 
         internal static void Reset()
         {
+            sceneLoaded = null;
+            sceneUnloaded = null;
             _active = new Scene { name = "", buildIndex = -1 };
             _pending = null;
             Builders.Clear();
