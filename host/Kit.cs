@@ -92,6 +92,16 @@ public static class Kit
         return root;
     }
 
+    /// <summary>
+    /// A popup prefab: a screen-wide blocker (made first, so the popup's own buttons at the same depth win)
+    /// keeps presses off the scene under the popup, as the popup's background does.
+    /// </summary>
+    public static GameObject Popup(string resourcesPath, Action<GameObject> build) => Prefab(resourcesPath, root =>
+    {
+        Obj("Blocker", root.transform, 0, 0, -1).AddComponent<BoxCollider>().size = new Vector3(Screen.width, Screen.height, 0.1f);
+        build(root);
+    });
+
     /// <summary>Fills every unset serialized reference of the project's components with a blank placeholder.</summary>
     public static void FillBlanks(GameObject root)
     {

@@ -9,7 +9,7 @@ public static class PopupPrefabs
     [PrefabBuilder]
     private static void Build()
     {
-        Kit.Prefab("Popups/PopupWin", root =>
+        Kit.Popup("Popups/PopupWin", root =>
         {
             var window = Kit.Obj("Window", root.transform);
             root.AddComponent<PopupWin>().Set("_window", window.transform)
@@ -17,7 +17,7 @@ public static class PopupPrefabs
                 .Set("_elements", new List<Transform> { Kit.Obj("Element", window.transform).transform });
             Kit.Add<PopupCloseButton>("CloseButton", window.transform, 3, 2, -1).Clickable();
         });
-        Kit.Prefab("Popups/PopupNewTreasure", root =>
+        Kit.Popup("Popups/PopupNewTreasure", root =>
         {
             // One treasure prefab per TreasureId, each a prefab of its own.
             var treasures = Enum.GetValues<TreasureId>().Select(id => Kit.Add<PopupNewTreasureTreasure>(id.ToString()).Set("_treasure", id)).ToList();
@@ -25,14 +25,14 @@ public static class PopupPrefabs
             root.AddComponent<PopupNewTreasure>().Set("_treasures", treasures);
             Kit.Add<PopupCloseButton>("CloseButton", root.transform, 0, 0, -1).Clickable(20, 12);
         });
-        Kit.Prefab("Popups/Exit", root =>
+        Kit.Popup("Popups/Exit", root =>
         {
             var window = Kit.Obj("Window", root.transform);
             var popup = root.AddComponent<PopupConfirmExit>().Set("_window", window.transform);
             Kit.Add<PopupConfirmExitConfirm>("ConfirmButton", window.transform, -2, 0, -1).Clickable().Set("_popupConfirmExit", popup);
             Kit.Add<PopupCloseButton>("CloseButton", window.transform, 2, 0, -1).Clickable();
         });
-        Kit.Prefab("Popups/Settings", root =>
+        Kit.Popup("Popups/Settings", root =>
         {
             var buttons = new List<Transform> { Kit.Add<PopupCloseButton>("CloseButton", root.transform, 3, 2, -1).Clickable().transform };
             foreach (var (name, group, x) in new[] { ("MusicSwitch", SoundGroup.Music, -2f), ("SoundSwitch", SoundGroup.Sfx, 0f), ("VoiceSwitch", SoundGroup.Voice, 2f) })

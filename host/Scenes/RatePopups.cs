@@ -9,7 +9,7 @@ public static class RatePopups
     [PrefabBuilder]
     private static void Build()
     {
-        Kit.Prefab("Popups/Rate", root =>
+        Kit.Popup("Popups/Rate", root =>
         {
             var window = Kit.Obj("Window", root.transform);
             var popup = root.AddComponent<PopupRate>().Set("_window", window.transform);
@@ -26,7 +26,7 @@ public static class RatePopups
             popup.Set("_page2", new List<Transform> { page2.transform });
             Kit.Add<PopupCloseButton>("CloseButton", window.transform, 5, 3, -1).Clickable();
         });
-        Kit.Prefab("Popups/Push", root =>
+        Kit.Popup("Popups/Push", root =>
         {
             var window = Kit.Obj("Window", root.transform);
             var popup = root.AddComponent<PopupPushRequest>().Set("_window", window.transform);

@@ -4,7 +4,7 @@ public static class StorePopups
     [PrefabBuilder]
     private static void Build()
     {
-        Kit.Prefab("Popups/FullVersion", root =>
+        Kit.Popup("Popups/FullVersion", root =>
         {
             var window = Window(root);
             var ads = Kit.Obj("AdsFrame", window);
@@ -15,14 +15,14 @@ public static class StorePopups
             reward.Set("_adsEnabledGraphics", Kit.Obj("AdsEnabled", reward.transform).transform)
                 .Set("_adsDisabledGraphics", Kit.Obj("AdsDisabled", reward.transform).transform);
         });
-        Kit.Prefab("Popups/Sale", root =>
+        Kit.Popup("Popups/Sale", root =>
         {
             var window = Window(root);
             root.AddComponent<PopupSale>().Set("_window", window);
             Kit.Add<SaleTimer>("SaleTimer", window, 0, 1);
             Kit.Add<PopupFullVersionBuyButton>("BuyButton", window, 0, -1, -1).Clickable(3, 1);
         });
-        Kit.Prefab("Popups/PlayWithoutAds", root =>
+        Kit.Popup("Popups/PlayWithoutAds", root =>
         {
             var window = Window(root);
             root.AddComponent<PopupPlayWithoutAds>().Set("_window", window);
