@@ -112,8 +112,7 @@ public class CheatPanel : MonoBehaviour
             _logList.Add("TORRAVO Corporation");
             _logList.Add(_localizationController.GetText("Common.AppName") + " " + string.Format("v {0}({1})", Application.version, BuildVersionHolder.GetVersion()));
             _logList.Add("Device language: " + _languagesDictionary.GetLanguageCode());
-            // Adds the empty line and builds Log, so the console shows these lines before any message.
-            GenerateLog(string.Empty);
+            _logList.Add(string.Empty);
             // OnDisable removes this handler. Removing a handler that was never added does
             // nothing, so the unsubscribe is harmless in release builds.
             _debug.OnLog += LogMessage;
