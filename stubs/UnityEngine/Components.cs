@@ -9,16 +9,12 @@ namespace UnityEngine
     public partial class Camera : Behaviour
     {
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")) ?? Object.FindObjectOfType<Camera>();
-        public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; } = true;
         public float aspect { get; set; } = 16f / 9f;
         public float depth { get; set; }
-        public Color backgroundColor { get; set; }
 
         // The camera maps screen to world one to one; a screen point's z is the distance from the camera.
         public Vector3 ScreenToWorldPoint(Vector3 p) => new Vector3(p.x, p.y, transform.position.z + p.z);
         public Vector3 WorldToScreenPoint(Vector3 p) => new Vector3(p.x, p.y, p.z - transform.position.z);
-        public Vector3 ViewportToWorldPoint(Vector3 p) => new Vector3(p.x * Screen.width, p.y * Screen.height, transform.position.z + p.z);
         public Ray ScreenPointToRay(Vector3 p) => new Ray(new Vector3(p.x, p.y, transform.position.z), Vector3.forward);
     }
 
@@ -42,19 +38,6 @@ namespace UnityEngine
                 return new Bounds(transform.TransformPoint(center), new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), Math.Abs(size.z * s.z)));
             }
         }
-    }
-
-    public partial class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.one * 2 * radius * Math.Abs(transform.lossyScale.x));
-    }
-
-    public partial class Rigidbody : Component
-    {
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; }
     }
 
     public static class Physics
@@ -89,11 +72,7 @@ namespace UnityEngine
     public partial class Renderer : Component
     {
         public bool enabled { get; set; } = true;
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public Material material { get; set; } = new Material();
-        public Material sharedMaterial { get => material; set => material = value; }
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
         public virtual Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
 
@@ -101,8 +80,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
 
     public partial class MeshRenderer : Renderer { }
@@ -116,7 +93,6 @@ namespace UnityEngine
     public partial class Sprite : Object
     {
         public Sprite() => name = "Blank";
-        public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public Bounds bounds => new Bounds(Vector3.zero, Vector3.one);
     }
 
@@ -128,52 +104,33 @@ namespace UnityEngine
 
     public partial class Texture2D : Texture
     {
-        private readonly Color[] _pixels;
-
         public Texture2D(int width, int height)
         {
             this.width = width;
             this.height = height;
-            _pixels = new Color[width * height];
         }
-
-        public static Texture2D whiteTexture => new Texture2D(1, 1);
-        public void SetPixel(int x, int y, Color color) => _pixels[y * width + x] = color;
-        public Color GetPixel(int x, int y) => _pixels[y * width + x];
-        public void Apply() { }
     }
 
     public partial class TextAsset : Object
     {
         public TextAsset(string text) => this.text = text;
         public string text { get; }
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
     }
 
     public partial class Animator : Behaviour
     {
         private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
         private readonly HashSet<string> _triggers = new HashSet<string>();
-        public float speed { get; set; } = 1f;
-        public string CurrentState { get; private set; }
-        public IReadOnlyCollection<string> Triggers => _triggers;
 
         public void SetTrigger(string name) => _triggers.Add(name);
-        public void ResetTrigger(string name) => _triggers.Remove(name);
         public void SetBool(string name, bool value) => _parameters[name] = value;
         public void SetFloat(string name, float value) => _parameters[name] = value;
         public void SetInteger(string name, int value) => _parameters[name] = value;
-        public bool GetBool(string name) => _parameters.TryGetValue(name, out var v) && (bool)v;
-        public float GetFloat(string name) => _parameters.TryGetValue(name, out var v) ? (float)v : 0f;
-        public int GetInteger(string name) => _parameters.TryGetValue(name, out var v) ? (int)v : 0;
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0) => CurrentState = stateName;
-        public void Rebind() => _parameters.Clear();
     }
 
     public partial class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public bool isStopped => !isPlaying;
         public void Play(bool withChildren = true) => isPlaying = true;
         public void Stop(bool withChildren = true) => isPlaying = false;
         public void Clear(bool withChildren = true) { }
@@ -198,8 +155,6 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; }
         public float time { get; set; }
         public bool isPlaying { get; private set; }
         private bool _paused;
@@ -212,7 +167,6 @@ namespace UnityEngine
             if (isPlaying) Console.WriteLine($"[Audio] {clip.name}{(loop ? " (loop)" : "")}");
         }
 
-        public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) { }
 
         public void Stop()
         {
@@ -247,9 +201,4 @@ namespace UnityEngine
         }
     }
 
-    public partial class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
-    }
 }

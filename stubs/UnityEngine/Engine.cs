@@ -24,8 +24,6 @@ namespace UnityEngine
         public static bool Deferring { get; set; }
         internal static bool BuildingPrefab;
 
-        /// <summary>Runs once a frame after every LateUpdate.</summary>
-        public static event Action OnFrame;
         /// <summary>Raised by Reset so that libraries can drop their static state.</summary>
         public static event Action OnReset;
         /// <summary>Native dialogs register here; a pressed label goes to the first that takes it, else to IMGUI.</summary>
@@ -78,7 +76,7 @@ namespace UnityEngine
             if (!Deferring) Wake(c);
         }
 
-        public static void FlushDeferred()
+        private static void FlushDeferred()
         {
             foreach (var go in Objects.ToList()) RefreshActive(go, false);
         }
@@ -193,7 +191,6 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.Advance(FrameTime);
-            Input.BeginFrame();
             ProcessPointer();
             RunStarts();
             foreach (var b in LiveBehaviours()) if (b.Started && b.isActiveAndEnabled) Send(b, "Update");
@@ -201,7 +198,6 @@ namespace UnityEngine
             RunCoroutines(false);
             foreach (var b in LiveBehaviours()) if (b.Started && b.isActiveAndEnabled) Send(b, "LateUpdate");
             AudioSource.AdvanceAll(Time.deltaTime);
-            try { OnFrame?.Invoke(); } catch (Exception e) { Exceptions.Add(e); Debug.LogException(e); }
             CheckTriggers();
             LabelPressed = false;
             GUI.PressedLabel = _pendingLabel;
@@ -437,10 +433,7 @@ namespace UnityEngine
             switch (_current)
             {
                 case WaitForSeconds w: return Time.time >= w.Until - 1e-4f;
-                case WaitForSecondsRealtime w: return Time.realtimeSinceStartup >= w.Until - 1e-4f;
                 case Coroutine c: return c.Done;
-                case CustomYieldInstruction y: return !y.keepWaiting;
-                case AsyncOperation a: return a.isDone;
                 default: return true;
             }
         }
@@ -469,7 +462,6 @@ namespace UnityEngine
                 }
                 _current = top.Current;
                 if (_current is WaitForSeconds w) w.Until = Time.time + w.Seconds;
-                if (_current is WaitForSecondsRealtime r) r.Until = Time.realtimeSinceStartup + r.Seconds;
                 if (_current is IEnumerator nested)
                 {
                     _stack.Push(nested);
@@ -494,58 +486,12 @@ namespace UnityEngine
     public sealed class WaitForEndOfFrame : YieldInstruction { }
     public sealed class WaitForFixedUpdate : YieldInstruction { }
 
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        internal readonly float Seconds;
-        internal float Until;
-        public WaitForSecondsRealtime(float time) { Seconds = time; Until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting => Time.realtimeSinceStartup < Until;
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-        public WaitUntil(Func<bool> predicate) => _predicate = predicate;
-        public override bool keepWaiting => !_predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-        public WaitWhile(Func<bool> predicate) => _predicate = predicate;
-        public override bool keepWaiting => _predicate();
-    }
-
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; }
-        public float progress => isDone ? 1 : 0;
-        public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed;
-        internal void Complete()
-        {
-            isDone = true;
-            completed?.Invoke(this);
-        }
-    }
-
     public static class Time
     {
         public static float deltaTime => Engine.FrameTime * timeScale;
-        public static float unscaledDeltaTime => Engine.FrameTime;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time - SceneManager.LoadTime;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 
@@ -564,47 +510,19 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Mouse0 = 323 }
-
-    public struct Touch
-    {
-        public Vector2 position;
-        public TouchPhase phase;
-        public int fingerId;
-    }
-
     /// <summary>The pointer as the mouse: the host moves it in world units (the camera maps one to one).</summary>
     public static class Input
     {
-        private static bool _held, _down, _up, _downThisFrame, _upThisFrame;
+        private static bool _held;
         public static Vector3 mousePosition { get; internal set; }
         public static int touchCount => 0;
-        public static bool multiTouchEnabled { get; set; }
-        public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
         public static bool GetMouseButton(int button) => button == 0 && _held;
-        public static bool GetMouseButtonDown(int button) => button == 0 && _downThisFrame;
-        public static bool GetMouseButtonUp(int button) => button == 0 && _upThisFrame;
-        public static bool GetKeyDown(KeyCode key) => false;
-        public static bool GetKey(KeyCode key) => false;
 
-        internal static void BeginFrame()
-        {
-            _downThisFrame = _down;
-            _upThisFrame = _up;
-            _down = _up = false;
-        }
-
-        internal static void Press(bool down)
-        {
-            _held = down;
-            if (down) _downThisFrame = true;
-            else _upThisFrame = true;
-        }
+        internal static void Press(bool down) => _held = down;
 
         internal static void Reset()
         {
-            _held = _down = _up = _downThisFrame = _upThisFrame = false;
+            _held = false;
             mousePosition = Vector3.zero;
         }
     }

@@ -16,9 +16,6 @@ namespace UnityEngine
 
         private string _name;
         public virtual string name { get => _name; set => _name = value; }
-        public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID() => _id;
 
         public static bool operator ==(Object a, Object b)
         {
@@ -48,8 +45,6 @@ namespace UnityEngine
             Engine.ScheduleDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
@@ -74,7 +69,6 @@ namespace UnityEngine
         }
     }
 
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public partial class GameObject : Object
@@ -133,9 +127,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => Components.Where(c => !c.Destroyed).OfType<T>().FirstOrDefault();
         public Component GetComponent(Type type) => Components.FirstOrDefault(c => !c.Destroyed && type.IsInstanceOfType(c));
-        public Component GetComponent(string typeName) => Components.FirstOrDefault(c => !c.Destroyed && c.GetType().Name == typeName);
         public T[] GetComponents<T>() => Components.Where(c => !c.Destroyed).OfType<T>().ToArray();
-        public bool TryGetComponent<T>(out T component) => (component = GetComponent<T>()) != null;
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
@@ -153,23 +145,6 @@ namespace UnityEngine
             foreach (Transform child in go.transform) Collect(child.gameObject, includeInactive, list);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var list = new List<T>();
-            for (var t = transform; t != null; t = t.parent) list.AddRange(t.gameObject.GetComponents<T>());
-            return list.ToArray();
-        }
-
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             foreach (var b in GetComponents<MonoBehaviour>()) Messages.Call(b, methodName, value == null ? Array.Empty<object>() : new[] { value });
@@ -179,7 +154,6 @@ namespace UnityEngine
             Engine.Objects.FirstOrDefault(g => !g.Destroyed && !g.IsPrefab && g.activeInHierarchy && (g.name == name || g.transform.Path == name || g.transform.Path.EndsWith("/" + name)));
 
         public static GameObject FindWithTag(string tag) => Engine.Objects.FirstOrDefault(g => !g.Destroyed && !g.IsPrefab && g.activeInHierarchy && g.tag == tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Objects.Where(g => !g.Destroyed && !g.IsPrefab && g.activeInHierarchy && g.tag == tag).ToArray();
     }
 
     public partial class Component : Object
@@ -195,11 +169,8 @@ namespace UnityEngine
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => _gameObject.GetComponent(type);
         public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
-        public bool TryGetComponent<T>(out T component) => _gameObject.TryGetComponent(out component);
         public T GetComponentInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => _gameObject.GetComponentInParent<T>();
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => _gameObject.GetComponentsInParent<T>(includeInactive);
         public bool CompareTag(string t) => _gameObject.CompareTag(t);
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
             _gameObject.SendMessage(methodName, value, options);
@@ -230,8 +201,6 @@ namespace UnityEngine
         internal bool Started;
         internal readonly List<Engine.InvokeEntry> Invokes = new List<Engine.InvokeEntry>();
         internal readonly List<Coroutine> Coroutines = new List<Coroutine>();
-
-        public bool useGUILayout { get; set; } = true;
 
         public void Invoke(string methodName, float time) => Invokes.Add(new Engine.InvokeEntry(methodName, Time.time + time, -1));
 
@@ -274,7 +243,6 @@ namespace UnityEngine
             Coroutines.Clear();
         }
 
-        public static void print(object message) => Debug.Log(message);
     }
 
     public partial class Transform : Component, IEnumerable
@@ -294,7 +262,6 @@ namespace UnityEngine
 
         public Transform root => _parent == null ? this : _parent.root;
         public int childCount => _children.Count;
-        public Transform GetChild(int index) => _children[index];
         public IEnumerator GetEnumerator() => _children.ToList().GetEnumerator();
         internal IReadOnlyList<Transform> Children => _children;
         internal string Path => _parent == null ? name : _parent.Path + "/" + name;
@@ -357,16 +324,6 @@ namespace UnityEngine
             Engine.RefreshActive(gameObject);
         }
 
-        public void SetSiblingIndex(int index)
-        {
-            if (_parent == null) return;
-            _parent._children.Remove(this);
-            _parent._children.Insert(Math.Min(index, _parent._children.Count), this);
-        }
-
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent._children.IndexOf(this);
 
         public Transform Find(string n)
         {
@@ -378,12 +335,6 @@ namespace UnityEngine
                 if (current == null) return null;
             }
             return current;
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (var t = this; t != null; t = t._parent) if (t == p) return true;
-            return false;
         }
 
         internal void DetachFromParent()
@@ -408,8 +359,6 @@ namespace UnityEngine
             }
             return Cache[(type, name, argCount)] = m;
         }
-
-        public static bool Has(object target, string name, int argCount = 0) => Find(target.GetType(), name, argCount) != null;
 
         public static object Call(object target, string name, params object[] args)
         {

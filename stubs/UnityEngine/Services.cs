@@ -11,20 +11,11 @@ using Newtonsoft.Json.Serialization;
 namespace UnityEngine
 {
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute(int minLines = 3, int maxLines = 3) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { public MultilineAttribute(int lines = 3) { } }
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
 
     public static class Debug
     {
@@ -33,12 +24,8 @@ namespace UnityEngine
         public static void Log(object message, Object context) => Log(message);
         public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Log("Warning: " + message);
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogError(object message) => Log("Error: " + message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception e) => Log("Exception: " + e);
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0) { }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
@@ -48,13 +35,7 @@ namespace UnityEngine
     public static class Application
     {
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => true;
         public static string version { get; set; } = "1.0";
-        public static string identifier { get; set; } = "com.example.game";
-        public static string productName { get; set; } = "Game";
-        public static string persistentDataPath => Directory.GetCurrentDirectory();
-        public static string dataPath => AppContext.BaseDirectory;
         public static int targetFrameRate { get; set; } = -1;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -79,16 +60,7 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 1920;
         public static int height { get; set; } = 1080;
-        public static float dpi => 320;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static Rect safeArea => new Rect(0, 0, width, height);
-    }
-
-    public static class SystemInfo
-    {
-        public static string deviceUniqueIdentifier => "host-device";
-        public static string deviceModel => "Host";
-        public static string operatingSystem => "Android OS (host)";
     }
 
     /// <summary>In memory; the host loads and saves them in a file of its working folder.</summary>
@@ -106,7 +78,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0) => _values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => _values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => _values.ContainsKey(key);
-        public static void DeleteKey(string key) => _values.Remove(key);
         public static void DeleteAll() => _values.Clear();
         public static IReadOnlyCollection<string> Keys => _values.Keys;
 
@@ -198,7 +169,6 @@ namespace UnityEngine
 
         public static T FromJson<T>(string json) => FillMissing(JsonConvert.DeserializeObject<T>(json, Settings));
         public static object FromJson(string json, Type type) => FillMissing(JsonConvert.DeserializeObject(json, type, Settings));
-        public static void FromJsonOverwrite(string json, object target) => JsonConvert.PopulateObject(json, target, Settings);
     }
 
     /// <summary>Text assets come from the output's Resources folder; prefabs from the host's list.</summary>
@@ -223,13 +193,13 @@ namespace UnityEngine
             }
             if (type == typeof(AudioClip)) return new AudioClip(Path.GetFileName(path));
             if (type == typeof(Sprite)) return new Sprite { name = Path.GetFileName(path) };
+            if (typeof(Texture).IsAssignableFrom(type)) return new Texture2D(1, 1) { name = Path.GetFileName(path) };
             return null;
         }
 
         public static T[] LoadAll<T>(string path) where T : Object =>
             Registered.Where(p => p.Key.StartsWith(path + "/") || p.Key == path).Select(p => p.Value).OfType<T>().ToArray();
 
-        public static void UnloadUnusedAssets() { }
 
         internal static void Reset() => Registered.Clear();
     }
@@ -303,7 +273,6 @@ namespace UnityEngine.SceneManagement
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
         public bool IsValid() => name != null;
-        public bool isLoaded => IsValid();
 
         public GameObject[] GetRootGameObjects()
         {
@@ -329,50 +298,38 @@ namespace UnityEngine.SceneManagement
         public static readonly List<string> BuildOrder = new List<string>();
 
         private static Scene _active = new Scene { name = "", buildIndex = -1 };
-        private static (string name, AsyncOperation op)? _pending;
-        internal static float LoadTime;
+        private static string _pending;
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
-        public static int sceneCountInBuildSettings => BuildOrder.Count;
 
         public static Scene GetActiveScene() => _active;
 
-        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => LoadSceneAsync(sceneName, mode);
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(BuildOrder[sceneBuildIndex]);
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
             if (!Builders.ContainsKey(sceneName))
             {
                 Debug.LogError($"Scene '{sceneName}' couldn't be loaded because it has not been added to the build settings");
-                return null;
+                return;
             }
-            var op = new AsyncOperation();
-            _pending = (sceneName, op);
-            return op;
+            _pending = sceneName;
         }
 
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(BuildOrder[sceneBuildIndex]);
+        public static void LoadScene(int sceneBuildIndex) => LoadScene(BuildOrder[sceneBuildIndex]);
 
         internal static void ProcessPending()
         {
             if (_pending == null) return;
-            var (sceneName, op) = _pending.Value;
+            var sceneName = _pending;
             _pending = null;
             Load(sceneName);
-            op.Complete();
         }
 
         /// <summary>Loads a scene at once (the host's first scene).</summary>
         public static void Load(string sceneName)
         {
-            var old = _active;
             foreach (var root in Engine.Objects.Where(g => !g.Destroyed && g.transform.parent == null && !g.DontDestroy).ToList())
                 Engine.DestroyNow(root);
-            if (old.IsValid() && old.name != "") sceneUnloaded?.Invoke(old);
             _active = new Scene { name = sceneName, buildIndex = BuildOrder.IndexOf(sceneName) };
-            LoadTime = Time.time;
             Console.WriteLine($"[Scene] {sceneName} loaded at {Time.time:F2} s");
             using (Engine.DeferScope())
             {
@@ -384,7 +341,6 @@ namespace UnityEngine.SceneManagement
         internal static void Reset()
         {
             sceneLoaded = null;
-            sceneUnloaded = null;
             _active = new Scene { name = "", buildIndex = -1 };
             _pending = null;
             Builders.Clear();
