@@ -263,7 +263,6 @@ namespace UnityEngine
         public Transform root => _parent == null ? this : _parent.root;
         public int childCount => _children.Count;
         public IEnumerator GetEnumerator() => _children.ToList().GetEnumerator();
-        internal IReadOnlyList<Transform> Children => _children;
         internal string Path => _parent == null ? name : _parent.Path + "/" + name;
 
         public Vector3 position

@@ -272,7 +272,6 @@ namespace UnityEngine.SceneManagement
         internal static readonly Scene DontDestroy = new Scene { name = "DontDestroyOnLoad", buildIndex = -1 };
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool IsValid() => name != null;
 
         public GameObject[] GetRootGameObjects()
         {

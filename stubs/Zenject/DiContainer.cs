@@ -152,8 +152,6 @@ namespace Zenject
             _parent = parent;
         }
 
-        public DiContainer ParentContainer => _parent;
-
         /// <summary>Parent of new game objects made without one (the project context's transform).</summary>
         public Transform DefaultParent { get; set; }
 
