@@ -199,12 +199,12 @@ namespace UnityEngine
             foreach (var b in LiveBehaviours()) if (b.Started && b.isActiveAndEnabled) Send(b, "LateUpdate");
             AudioSource.AdvanceAll(Time.deltaTime);
             CheckTriggers();
-            LabelPressed = false;
+            bool labelPending = _pendingLabel != null;
             GUI.PressedLabel = _pendingLabel;
             _pendingLabel = null;
             foreach (var b in LiveBehaviours()) if (b.isActiveAndEnabled) Send(b, "OnGUI");
-            if (GUI.PressedLabel == null && _labelWasPending) LabelPressed = true;
-            _labelWasPending = false;
+            // A label pressed for IMGUI counts when a button of that label took it.
+            if (labelPending) LabelPressed = GUI.PressedLabel == null;
             GUI.EndPass();
             RunCoroutines(true);
             foreach (var d in PendingDestroy.Where(d => d.at <= Time.time).ToList())
@@ -215,7 +215,6 @@ namespace UnityEngine
             SceneManager.ProcessPending();
         }
 
-        private static bool _labelWasPending;
 
         /// <summary>Runs frames for the given seconds.</summary>
         public static void Run(float seconds)
@@ -364,12 +363,11 @@ namespace UnityEngine
             {
                 if (handler(label))
                 {
-                    LabelPressed = _labelWasPending = true;
+                    LabelPressed = true;
                     return;
                 }
             }
             _pendingLabel = label;
-            _labelWasPending = true;
         }
 
         public static void Pause(bool paused)
