@@ -1,8 +1,6 @@
-using System.Collections.Generic;
 using Store;
 using UnityEngine;
 using Xunit;
-using Zenject;
 using Object = UnityEngine.Object;
 
 public class CheatTests
@@ -66,46 +64,30 @@ public class CheatTests
         Assert.False(PlayerPrefs.HasKey("Cheat.IsDrawBanner"));
     }
 
-    private static GameObject CheatButtons(bool cheats)
-    {
-        TestGame.Get<CheatsController>().CheatEnabled = cheats;
-        var treasures = (List<PopupNewTreasureTreasure>)Resources.Load<GameObject>("Popups/PopupNewTreasure").GetComponent<PopupNewTreasure>().Get("_treasures");
-        GameObject root;
-        using (Engine.PrefabScope())
-        {
-            root = new GameObject("Cheats");
-            Kit.Add<UnlockAllButton>("UnlockAllButton", root.transform, -3).Clickable();
-            Kit.Add<AddCycle>("AddCycle", root.transform).Clickable().Set("_treasure", treasures).Set("_treasureAfterFinal", treasures);
-            var game = Kit.Add<BaseGameController>("Game", root.transform);
-            Kit.Add<CompleteGameControllerButton>("CompleteGameButton", root.transform, 3).Clickable().Set("_baseGameController", game);
-            Kit.FillBlanks(root);
-        }
-        root = ProjectContext.Instance.Container.InstantiatePrefab(root);
-        Engine.Frame();
-        return root;
-    }
-
     [Fact]
-    public void CheatButtonsUnlockAllAddACycleAndWinTheGame()
+    public void CheatButtonsUnlockAllAddACycleAndWinTheLevel()
     {
         TestGame.Boot();
-        var cheats = CheatButtons(true);
         TestGame.Tap("UnlockAllButton");
         TestGame.Tap("AddCycle");
-        TestGame.Tap("CompleteGameButton");
-
         var cycles = TestGame.Get<GameCycleController>();
         Assert.True(cycles.IsEnableAll);
         Assert.Equal(1, cycles.CycleNumber);
         Assert.Equal(new[] { TreasureId.Ship }, cycles.CollectedTreasures);
-        Assert.Equal(GameControllerState.Finished, cheats.GetComponentInChildren<BaseGameController>().State);
+
+        TestGame.Load(LevelId.FishingMinigame);
+        TestGame.Tap("CompleteGameButton");
+        Engine.Run(4);
+        Assert.Equal(GameControllerState.Finished, Object.FindObjectOfType<FishingMinigameController>().State);
+        Assert.NotNull(Object.FindObjectOfType<PopupWin>());
     }
 
     [Fact]
-    public void CheatButtonsHideWhenCheatsAreOff()
+    public void CheatButtonsStayHiddenWhenCheatsAreOffAtTheirStart()
     {
         TestGame.Boot();
-        var cheats = CheatButtons(false);
-        Assert.Empty(cheats.GetComponentsInChildren<AbstractButton>());
+        TestGame.Get<CheatsController>().CheatEnabled = false;
+        TestGame.Load(LevelId.FishingMinigame);
+        Assert.False(GameHost.Tap("CompleteGameButton"));
     }
 }

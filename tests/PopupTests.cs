@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Xunit;
-using Zenject;
 using Object = UnityEngine.Object;
 
 public class PopupTests
@@ -52,32 +51,23 @@ public class PopupTests
     }
 
     [Fact]
-    public void MinigameExitButtonAsksFirstThenLeavesOnlyWhenConfirmed()
+    public void HomeButtonAsksFirstThenLeavesOnlyWhenConfirmed()
     {
         TestGame.Boot();
-        GameObject button;
-        using (Engine.PrefabScope())
-        {
-            button = new GameObject("ExitButton");
-            button.AddComponent<ConfirmExitButton>().Set("_levelId", LevelId.MainMiniGames).Clickable();
-            button.AddComponent<ExitFromMinigameButton>();
-        }
-        ProjectContext.Instance.Container.InstantiatePrefab(button);
-
-        TestGame.Tap("ExitButton");
+        TestGame.Load(LevelId.FindIsland);
+        TestGame.Tap("HomeButton");
         Engine.Run(0.5f);
         Assert.NotNull(Object.FindObjectOfType<PopupConfirmExit>());
-        Assert.Contains(AppMetrica.Events, e => e.Contains("tap_to_home_exit_from_game"));
+        Assert.Contains(AppMetrica.Events, e => e.Contains("tap_to_home_exit_from_game") && e.Contains("FindIsland"));
         TestGame.Tap("CloseButton");
         Engine.Run(0.5f);
         Assert.False(Popups.IsAnyPopupsOpened);
-        Assert.Null(TestGame.Loading);
+        Assert.Equal(LevelId.FindIsland, TestGame.Loading);
 
-        TestGame.Tap("ExitButton");
+        TestGame.Tap("HomeButton");
         Engine.Run(0.5f);
         TestGame.Tap("ConfirmButton");
-        Engine.Run(0.5f);
-        Assert.Equal(LevelId.MainMiniGames, TestGame.Loading);
+        TestGame.RunUntil(() => TestGame.Scene == "MainMenu", 5);
     }
 
     [Fact]

@@ -31,8 +31,8 @@ public static class DigTreasureScene
         stroke.Set("_input", area.gameObject.AddComponent<DigTreasureStrokeInput>().Set("_uiItem", area))
             .Set("_treasures", sets.Take((int)TreasureId.GreenGem).ToList()).Set("_finalTreasure", sets.Skip((int)TreasureId.GreenGem).ToList());
         stroke.gameObject.SetActive(false);
-        Kit.Add<DigTreasureController>("DigTreasureController").Set("_handTransform", hand.transform).Set("_treasureChest", chest)
-            .Set("_strokeController", stroke).Set("_pit", pit);
+        Kit.LevelButtons(Kit.Add<DigTreasureController>("DigTreasureController").Set("_handTransform", hand.transform).Set("_treasureChest", chest)
+            .Set("_strokeController", stroke).Set("_pit", pit));
     }
 
     /// <summary>A stroke set per treasure: a square of four segments (layer 8) traced clockwise from the top left corner (-2, 2).</summary>

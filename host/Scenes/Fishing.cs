@@ -11,6 +11,7 @@ public static class FishingScene
         Kit.Tutorial();
         var game = Kit.Add<FishingMinigameController>("FishingMinigameController").Set("_miniGameId", LevelId.FishingMinigame)
             .Set("_delayBeforeFishPlay", 2f).Set("_targetFishCount", 5);
+        Kit.LevelButtons(game);
         game.Set("_progressbar", Kit.Add<FractionProgressBar>("Progressbar", null, 0, 4.5f).Set("_keyFractionLabel", "Common.Fraction"));
         var bucket = Kit.Obj("Bucket", null, 0, -4).transform;
         game.Set("_threeCats", Enumerable.Range(0, 3).Select(i => Cat(i, game, bucket)).ToList());

@@ -81,8 +81,8 @@ public static class PrepairingForTravelScene
         }
 
         _switcher.Set("_sceneStepChain", new List<StepChainController> { friends, things, cats, friends, stairs, anchor, friends, cats });
-        Kit.Add<PrepairingForTravelSceneController>("PrepairingForTravelSceneController")
-            .Set("_camController", cam).Set("_stepListSwitcher", _switcher);
+        Kit.LevelButtons(Kit.Add<PrepairingForTravelSceneController>("PrepairingForTravelSceneController")
+            .Set("_camController", cam).Set("_stepListSwitcher", _switcher));
     }
 
     /// <summary>A step of the chain handing on to the switcher; with a size, it takes a press (off until its step).</summary>

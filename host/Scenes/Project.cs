@@ -34,6 +34,7 @@ public class HostProjectInstaller : MonoInstaller
             var camera = Kit.Add<PopupCamera>("PopupCamera", root.transform, 0, 0, -20);
             camera.Set("_camera", camera.gameObject.AddComponent<Camera>());
             root.AddComponent<PopupManager>().Set("_popupCamera", camera);
+            root.transform.position = new Vector3(0, 0, -5); // the popups come in front of every scene object
         });
         Kit.Prefab("GUI/ConnectionToStoreScreenPrefab", root => root.AddComponent<Store.InAppController>());
         Kit.Prefab("GUI/LoadscreenCameraPrefab", root => root.AddComponent<LoadscreenManager>());
