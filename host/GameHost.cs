@@ -93,6 +93,8 @@ public static partial class GameHost
             case "show":
                 foreach (var c in Engine.ActiveColliders())
                     Console.WriteLine($"[Host] {c.name} at {c.bounds.center}");
+                foreach (var text in Object.FindObjectsOfType<TMPro.TMP_Text>().Where(t => t.text != ""))
+                    Console.WriteLine($"[Host] {text.name}: \"{text.text}\"");
                 break;
             case "quit":
                 return false;

@@ -29,13 +29,27 @@ public class CheatTests
     }
 
     [Fact]
-    public void OpenPopupOpensThePopupOfThatName()
+    public void OpenPopupOpensThePopupOfThatNameOrOtherId()
     {
         TestGame.Boot();
         Press("Open popup");
         Press("Settings");
         Engine.Run(1);
         Assert.NotNull(Object.FindObjectOfType<PopupSettings>());
+        TestGame.Tap("CloseButton");
+        Engine.Run(1);
+
+        // The push and rate popups' other ids open the same popups.
+        Press("Open popup");
+        Press("Push1");
+        Engine.Run(1);
+        Assert.NotNull(Object.FindObjectOfType<PopupPushRequest>());
+        TestGame.Tap("CloseButton");
+        Engine.Run(1);
+        Press("Open popup");
+        Press("Rate1");
+        Engine.Run(1);
+        Assert.NotNull(Object.FindObjectOfType<PopupRate>());
     }
 
     [Fact]

@@ -44,8 +44,9 @@ public class DivingTests
         {
             var at = Coming(thing).bounds.center;
             TapAt(at);
-            Assert.True(sounds.IsPlayed("s_diving_swim") && GoodVoices.Any(sounds.IsPlayed));
+            Assert.True(sounds.IsPlayed("s_diving_swim") && sounds.IsPlayed("v_diving_count" + i));
             Assert.Equal($"{i - 1}/3", label.text);
+            if (i < DivingScene.Target) TestGame.RunUntil(() => GoodVoices.Any(sounds.IsPlayed), 2); // the last gives way to the win's voice
             TestGame.RunUntil(() => label.text == $"{i}/3", 5);
             Assert.True(Vector3.Distance(diver.position, at) < 2);
             Engine.Run(5);

@@ -67,8 +67,11 @@ public class PrepairingForTravelTests
         StartWith("Shurup");
         var thing = Things.CurrentThing;
         var home = thing.transform.position;
+        var sounds = TestGame.Get<SoundManager>();
+        Assert.True(sounds.IsPlayed("v_advPrepare_thing_" + thing.name) || sounds.IsPlayed("v_treasure_" + thing.name));
+        Assert.False(Ready("WrongThing"));
         TapWhenReady("WrongThing");
-        Assert.True(TestGame.Get<SoundManager>().IsPlayed("s_tapWrong"));
+        Assert.True(sounds.IsPlayed("s_tapWrong") && sounds.IsPlayed("v_advPrepare_wrong"));
 
         Drag(thing, 0, 3);
         Engine.Run(0.5f);

@@ -79,7 +79,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void TheRewardButtonFindsNoAdAndOfflineSaysSo()
+    public void TheRewardButtonFindsNoAdAndOfflineTheRewardAndBuyButtonsSaySo()
     {
         TestGame.Boot();
         TestGame.Get<PopupManager>().ShowPopup(PopupId.FullVersion, null, PopupFullversionType.WithAds);
@@ -89,10 +89,22 @@ public class StoreTests
         Assert.Null(GameObject.Find("AdsEnabled"));
 
         Application.internetReachability = NetworkReachability.NotReachable;
+        var stdout = Console.Out;
+        var dialogs = new System.IO.StringWriter();
+        Console.SetOut(dialogs);
         TestGame.Tap("RewardButton");
         Engine.PressLabel("OK");
         Assert.True(Engine.LabelPressed);
         Assert.True(TestGame.Get<PopupManager>().IsAnyPopupsOpened);
+        TestGame.Tap("CloseButton");
+        Engine.Run(1);
+        TestGame.Tap("FullVersionButton");
+        Engine.Run(1);
+        TestGame.Tap("BuyButton");
+        Engine.PressLabel("OK");
+        Console.SetOut(stdout);
+        Assert.Contains("Connect to the internet to watch the video.", dialogs.ToString());
+        Assert.Contains("Connect to the internet to buy the full version.", dialogs.ToString());
     }
 
     [Fact]
@@ -101,7 +113,10 @@ public class StoreTests
         TestGame.Boot();
         var shown = Shown();
         TestGame.Tap("PlayWithoutAdsButton");
+        // The watcher's voice (lowest priority) follows the close once the popup's open line is over.
+        TestGame.Get<VoiceController>().StopVoice();
         Engine.Run(1);
+        Assert.True(TestGame.Get<SoundManager>().IsPlayed("v_popup_disappointment"));
 
         Assert.Equal(new[] { PopupId.PlayWithoutAds }, shown);
         Assert.False(TestGame.Get<PopupManager>().IsAnyPopupsOpened);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using TMPro;
 using UnityEngine;
 
@@ -25,9 +26,8 @@ public static class DivingScene
             .Set("_startSpawnPoint", Kit.Obj("SeaFloorStart", null, -9.6f).transform).Set("_layerCamera", camera);
         var bar = Kit.Add<FractionProgressBar>("Progressbar", null, 0, 4.5f).Set("_keyFractionLabel", "{0}/{1}");
         bar.Set("_fractionLabel", Kit.Add<TextMeshPro>("ProgressLabel", bar.transform));
-        // The sounds have no counting lines, so the count's voice is skipped and the good-tap voice follows at once.
         var game = HostSceneInstaller.Bind(Kit.Add<T>(typeof(T).Name)).Set("_miniGameId", level).Set(targetField, Target)
-            .Set("_progressbar", bar).Set("_hand", hand.transform).Set("_voiceCount", new List<string>(new string[Target]))
+            .Set("_progressbar", bar).Set("_hand", hand.transform).Set("_voiceCount", Enumerable.Range(1, Target).Select(i => "v_diving_count" + i).ToList())
             .Set("_parallaxController", Kit.Add<ParallaxController>("Parallax").Set("_layers", new List<ParallaxBaseLayer> { layer }))
             .Set("_normalParallaxSpeed", 2f).Set("_fasterParallaxSpeed", 4f)
             .Set("_goodSound", new List<string> { "v_advPrepare_good1", "v_advPrepare_good2" });

@@ -55,6 +55,7 @@ public static class InOpenSeaMinigameScene
             var chunk = Chunk(name, 8);
             chunk.gameObject.AddComponent<Animator>();
             var box = chunk.gameObject.AddComponent<BarrierController>().Clickable(1, 2).Set("_isBarrier", isBarrier)
+                .Set("_barrierTypeSound", isBarrier ? "v_shipSwim_barrier" : "v_t_shipSwim_anchorFall")
                 .Set("_barriersBaseLayerController", layerController).Set("_shipCharacter", ship).Set("_tutorHand", hand.transform)
                 .GetComponent<BoxCollider>();
             box.center = new Vector3(4, 0, isBarrier ? -2 : 1);

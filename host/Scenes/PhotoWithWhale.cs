@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
@@ -14,6 +15,7 @@ public static class PhotoWithWhaleScene
         var game = Kit.Add<PhotoWithWhaleMinigameController>("PhotoWithWhaleMinigameController")
             .Set("_miniGameId", LevelId.PhotoWithWhaleMinigame).Set("_targetPhotosCount", 3);
         Kit.LevelButtons(game);
+        game.Set("_goodSound", new List<string> { "v_advPrepare_good1", "v_advPrepare_good2" });
         game.Set("_progressbar", Kit.Add<FractionProgressBar>("Progressbar", null, 0, 4.5f).Set("_keyFractionLabel", "Common.Fraction"));
 
         var islands = new[] { (-5f, 0f), (0f, 2f), (5f, 0f) }.Select((p, i) => Kit.Obj("Island" + i, null, p.Item1, p.Item2).transform).ToList();

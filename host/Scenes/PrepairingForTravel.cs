@@ -22,9 +22,9 @@ public static class PrepairingForTravelScene
         var ship = Kit.Add<ThingDragTarget>("Ship", null, 6, 0, 5).Clickable(8, 4);
         ship.tag = "Ship";
         ship.GetComponent<Collider>().isTrigger = true;
-        var wrongThing = Kit.Add<WrongThingButton>("WrongThing", null, -1, -3).Clickable();
+        var wrongThing = Kit.Add<WrongThingButton>("WrongThing", null, -1, -3).Clickable().Set("_wrongThingSound", new List<string> { "v_advPrepare_wrong" });
         wrongThing.GetComponent<Collider>().enabled = false;
-        var wrongOnShip = Kit.Add<WrongThingButton>("WrongThing", null, 8, -1.5f).Clickable();
+        var wrongOnShip = Kit.Add<WrongThingButton>("WrongThing", null, 8, -1.5f).Clickable().Set("_wrongThingSound", new List<string> { "v_advPrepare_wrong" });
         wrongOnShip.gameObject.SetActive(false);
         var cam = Kit.Add<CamController>("CamController").Set("_tk2dCamera", camera).Set("_moveCamTime", 1f).Set("_zoomCamTime", 0.5f)
             .Set("_mainCamPath", new List<Transform> { Point(-4, 0), Point(2, 0), Point(6, 0) })
@@ -40,6 +40,7 @@ public static class PrepairingForTravelScene
             thing.gameObject.AddComponent<tk2dUIItem>();
             thing.GetComponent<Collider>().enabled = false;
             return thing.Set("_thingsController", things).Set("_thingMoveSpeed", 10f)
+                .Set("_soundThingName", name == "Spyglass" ? "v_treasure_Spyglass" : "v_advPrepare_thing_" + name)
                 .Set("_targetPlaceOnShip", Point(4 + i * 1.5f, 0)).Set("_targetPlaceAboveShip", Point(6, 3))
                 .Set("_goodChildSounds", new List<string> { "v_advPrepare_good1", "v_advPrepare_good2", "v_advPrepare_good3" });
         }).ToList();

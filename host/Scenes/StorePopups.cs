@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>The store popups: full version (buy and reward frames), sale (with its timer), play without ads.</summary>
 public static class StorePopups
 {
@@ -18,14 +20,14 @@ public static class StorePopups
         Kit.Popup("Popups/Sale", root =>
         {
             var window = Window(root);
-            root.AddComponent<PopupSale>().Set("_window", window);
+            root.AddComponent<PopupSale>().Set("_window", window).Set("_closeDisappointmentSounds", new List<string> { "v_popup_disappointment" });
             Kit.Add<SaleTimer>("SaleTimer", window, 0, 1);
             Kit.Add<PopupFullVersionBuyButton>("BuyButton", window, 0, -1, -1).Clickable(3, 1);
         });
         Kit.Popup("Popups/PlayWithoutAds", root =>
         {
             var window = Window(root);
-            root.AddComponent<PopupPlayWithoutAds>().Set("_window", window);
+            root.AddComponent<PopupPlayWithoutAds>().Set("_window", window).Set("_closeDisappointmentSounds", new List<string> { "v_popup_disappointment" });
             Kit.Add<ShowAdverstmentButton>("WatchAdButton", window, 0, -1, -1).Clickable(3, 1);
         });
     }
