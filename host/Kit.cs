@@ -52,16 +52,20 @@ public static class Kit
     public static TutorialController Tutorial() => HostSceneInstaller.Bind(Add<TutorialController>("TutorialController"));
 
     /// <summary>
-    /// A level's buttons on its camera, in front of the scene and behind the popups, as the level's prefabs hold them:
-    /// home (asks first, then loads MainMenu; logs the level left) and, for a level run by a BaseGameController,
-    /// the cheat button that wins it.
+    /// What every level scene holds, as its prefabs do: its music, and on its camera, in front of the scene and behind
+    /// the popups, the home button (asks first, then loads MainMenu; logs the level left) and, for a level run by a
+    /// BaseGameController, the cheat button that wins it.
     /// </summary>
-    public static void LevelButtons(BaseGameController game = null)
+    public static void LevelParts(BaseGameController game = null)
     {
+        Music("m_adventure1", "m_adventure2");
         var camera = GameObject.FindWithTag("MainCamera").transform;
         Add<ConfirmExitButton>("HomeButton", camera, -8.5f, 4.7f, 6).Clickable().Set("_levelId", LevelId.MainMenu).gameObject.AddComponent<ExitFromMinigameButton>();
         if (game != null) Add<CompleteGameControllerButton>("CompleteGameButton", camera, 8.5f, 4.7f, 6).Clickable().Set("_baseGameController", game);
     }
+
+    /// <summary>The scene's background music, one track after another.</summary>
+    public static BgMusicController Music(params string[] tracks) => Add<BgMusicController>("BgMusic").Set("_musicList", tracks.ToList());
 
     /// <summary>Gives the object a box collider, so that it takes a press.</summary>
     public static T Clickable<T>(this T component, float width = 1, float height = 1) where T : Component

@@ -209,7 +209,7 @@ public class FindIslandMinigameController : BaseGameController, ITutorialItem
         _voiceController.StopVoice();
 
         // This turns the music volume down to 0.1 while the win sound plays.
-        _soundManager.ChangeSoundVolume(SoundKeyType.key, "music", 0.1f, 0.1f);
+        _soundManager.ChangeSoundVolume(SoundKeyType.tag, "music", 0.1f, 0.1f);
         _soundManager.PlaySfx("s_popupWin_show");
         UnregisterTutorial();
         _uiRaycaster.enabled = true;

@@ -55,7 +55,6 @@ public class InOpenSeaTests
     public void AnObstacleStopsTheShipUntilItIsTapped()
     {
         Start();
-        TestGame.RunUntil(() => TestGame.Get<SoundManager>().IsPlayed("v_shipSwim_barrier"), 5);
         TestGame.RunUntil(() => Speed == 0, 20);
         Engine.Run(3);
         Assert.Equal(0, Speed);

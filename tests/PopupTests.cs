@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -6,6 +7,8 @@ using Object = UnityEngine.Object;
 public class PopupTests
 {
     private static PopupManager Popups => TestGame.Get<PopupManager>();
+
+    private static AudioSource Music => Object.FindObjectsOfType<AudioSource>().Single(a => a.isPlaying && a.clip.name.StartsWith("m_"));
 
     [Fact]
     public void WinPopupWithAReturnLevelPlaysItsTimelineAndLoadsThatLevelWhenClosed()
@@ -83,10 +86,30 @@ public class PopupTests
         Assert.False(sounds.GetSoundGroupState(SoundGroup.Music));
         Assert.True(sounds.GetSoundGroupState(SoundGroup.Voice));
         Assert.Equal(0, PlayerPrefs.GetInt("SoundGroup.Music", 1));
+        Assert.Equal(0, Music.volume);
 
         TestGame.Tap("CloseButton");
         Engine.Run(1);
         Assert.False(Popups.IsAnyPopupsOpened);
+        TestGame.Restart();
+        Assert.Equal("m_mainMenu", Music.clip.name);
+        Assert.Equal(0, Music.volume);
+    }
+
+    [Fact]
+    public void ALevelsMusicPlaysItsOtherTrackNextIsLoweredByTheWinAndEndsWithTheLevel()
+    {
+        TestGame.Boot();
+        TestGame.Load(LevelId.FishingMinigame);
+        var first = Music.clip.name;
+        Engine.Run(61);
+        Assert.NotEqual(first, Music.clip.name);
+        TestGame.Tap("CompleteGameButton");
+        Engine.Run(2);
+        Assert.Equal(0.1f, Music.volume, 3);
+
+        TestGame.Load(LevelId.MainMiniGames);
+        Assert.Equal(1, Object.FindObjectsOfType<AudioSource>().Count(a => a.isPlaying && a.clip.name.StartsWith("m_")));
     }
 
     [Fact]

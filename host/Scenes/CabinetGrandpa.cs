@@ -18,7 +18,7 @@ public static class CabinetGrandpaScene
     {
         Kit.Camera();
         Kit.Tutorial();
-        Kit.LevelButtons();
+        Kit.LevelParts();
         var chest = Kit.Add<CabinetGrandpaChest>("Chest", null, 0, -3).Clickable(2, 1.5f).Set("_timeAutoClose", 3f);
         var cats = Kit.Add<CabinetGrandpaThreeCatsClicking>("ThreeCats", null, 6, -3).Clickable(3, 2);
         var hatsChangers = new Dictionary<TreasureId, HatsChanger>();

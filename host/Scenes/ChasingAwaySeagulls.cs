@@ -16,7 +16,7 @@ public static class ChasingAwaySeagullsScene
         Kit.Tutorial();
         var game = Kit.Add<ChasingAwaySeagullsMinigameController>("ChasingAwaySeagullsMinigameController")
             .Set("_miniGameId", LevelId.ChasingAwaySeagullsMinigame).Set("_targetFoodCount", 5);
-        Kit.LevelButtons(game);
+        Kit.LevelParts(game);
         game.Set("_progressbar", Kit.Add<FractionProgressBar>("Progressbar", null, 0, 4.5f).Set("_keyFractionLabel", "Common.Fraction"));
         game.Set("_foodChunks", Enumerable.Range(0, 2).Select(i => Kit.Add<FoodChunkController>("FoodChunk" + i, null, -4 + i, -3).Set("_chasingAwaySeagullsMinigameController", game)).ToList());
         Kit.Add<SeagullMissClick>("Sky", null, 0, 0, 5).Set("_chasingAwaySeagullsMinigame", game).Clickable(20, 12);

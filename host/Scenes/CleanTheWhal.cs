@@ -24,7 +24,7 @@ public static class CleanTheWhalScene
             var segment = shell ? go.AddComponent<WhaleCleaningShell>() : go.AddComponent<WhaleCleaningSegment>();
             segment.Set("_whaleCleaningWhaleSet", set).Set("_sprite", go.AddComponent<tk2dSprite>().Clickable(shell ? 1 : 2, 1));
         }
-        Kit.LevelButtons(Kit.Add<WhaleCleaningController>("WhaleCleaningController").Set("_miniGameId", LevelId.CleanTheWhal)
+        Kit.LevelParts(Kit.Add<WhaleCleaningController>("WhaleCleaningController").Set("_miniGameId", LevelId.CleanTheWhal)
             .Set("_whaleCleaningWhaleSet", set).Set("_whaleInput", input).Set("_characters", new List<Animator> { Kit.Add<Animator>("Cat", null, 6, -3) })
             .Set("_progressbar", Kit.Add<FractionProgressBar>("Progressbar", null, 0, 4.5f)));
     }

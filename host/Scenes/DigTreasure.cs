@@ -31,7 +31,7 @@ public static class DigTreasureScene
         stroke.Set("_input", area.gameObject.AddComponent<DigTreasureStrokeInput>().Set("_uiItem", area))
             .Set("_treasures", sets.Take((int)TreasureId.GreenGem).ToList()).Set("_finalTreasure", sets.Skip((int)TreasureId.GreenGem).ToList());
         stroke.gameObject.SetActive(false);
-        Kit.LevelButtons(Kit.Add<DigTreasureController>("DigTreasureController").Set("_handTransform", hand.transform).Set("_treasureChest", chest)
+        Kit.LevelParts(Kit.Add<DigTreasureController>("DigTreasureController").Set("_handTransform", hand.transform).Set("_treasureChest", chest)
             .Set("_strokeController", stroke).Set("_pit", pit));
     }
 

@@ -31,7 +31,7 @@ public static class DivingScene
             .Set("_parallaxController", Kit.Add<ParallaxController>("Parallax").Set("_layers", new List<ParallaxBaseLayer> { layer }))
             .Set("_normalParallaxSpeed", 2f).Set("_fasterParallaxSpeed", 4f)
             .Set("_goodSound", new List<string> { "v_advPrepare_good1", "v_advPrepare_good2" });
-        Kit.LevelButtons(game);
+        Kit.LevelParts(game);
         return (game, chunk.transform);
     }
 

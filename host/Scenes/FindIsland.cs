@@ -37,6 +37,6 @@ public static class FindIslandScene
         item.SendMessageOnUpMethodName = "MouseUp";
         spyglass.Set("_treasureIslandController", islands).Set("_tutorHand", hand.transform).Set("_targetWatchTime", 2f)
             .Set("_miniGameId", LevelId.FindIsland);
-        Kit.LevelButtons(spyglass);
+        Kit.LevelParts(spyglass);
     }
 }

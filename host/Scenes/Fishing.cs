@@ -12,7 +12,7 @@ public static class FishingScene
         Kit.Tutorial();
         var game = Kit.Add<FishingMinigameController>("FishingMinigameController").Set("_miniGameId", LevelId.FishingMinigame)
             .Set("_delayBeforeFishPlay", 2f).Set("_targetFishCount", 5);
-        Kit.LevelButtons(game);
+        Kit.LevelParts(game);
         game.Set("_goodSound", new List<string> { "v_advPrepare_good1", "v_advPrepare_good2" });
         game.Set("_progressbar", Kit.Add<FractionProgressBar>("Progressbar", null, 0, 4.5f).Set("_keyFractionLabel", "Common.Fraction"));
         var bucket = Kit.Obj("Bucket", null, 0, -4).transform;

@@ -30,7 +30,7 @@ public static class GoToTreasureScene
         var source = Kit.Add<AudioSource>("Melody");
         source.clip = new AudioClip("m_runner", 30);
         var melody = source.gameObject.AddComponent<GoToTreasureRunnerMelodyController>().Set("_endGameMelody", source);
-        Kit.LevelButtons(Kit.Add<GoToTreasureRunnerGameController>("Runner").Set("_melodyController", melody).Set("_lenght", 30f).Set("_obstacleCount", 2)
+        Kit.LevelParts(Kit.Add<GoToTreasureRunnerGameController>("Runner").Set("_melodyController", melody).Set("_lenght", 30f).Set("_obstacleCount", 2)
             .Set("_chunksController", chunks).Set("_characters", cats).Set("_clicker", clicker).Set("_fadeSpeed", 0.5f).Set("_tutorHand", hand.transform));
     }
 

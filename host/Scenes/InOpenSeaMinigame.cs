@@ -20,7 +20,7 @@ public static class InOpenSeaMinigameScene
         var hand = Kit.Obj("TutorHand");
         hand.SetActive(false);
         var game = Kit.Add<InOpenSeaMinigameController>("InOpenSeaMinigameController");
-        Kit.LevelButtons(game);
+        Kit.LevelParts(game);
         var ship = Kit.Add<ShipCharacter>("Ship").Clickable(4, 2);
         var father = Kit.Add<FatherCatController>("Father", null, -1, 1, -1).Clickable(1.5f, 2);
         father.gameObject.AddComponent<SkinnedMeshCombiner>();

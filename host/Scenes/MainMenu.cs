@@ -1,7 +1,7 @@
 using TMPro;
 using UnityEngine;
 
-/// <summary>The main menu: its controller and the play button; the cheat buttons, on in a development build.</summary>
+/// <summary>The main menu: its controller, the play button and the music; the cheat buttons, on in a development build.</summary>
 public static class MainMenuScene
 {
     [SceneBuilder("MainMenu")]
@@ -11,6 +11,7 @@ public static class MainMenuScene
         Kit.Tutorial();
         Kit.Add<MainMenuController>("MainMenuController").Set("_cheatEnabled", Debug.isDebugBuild);
         Kit.Add<PlayButton>("PlayButton", null, 0, -2).Clickable(3, 1.5f);
+        Kit.Music("m_mainMenu");
 
         var cheats = Kit.Add<CheatObject>("Cheats", null, 7);
         Kit.Add<UnlockAllButton>("UnlockAllButton", cheats.transform, 0, 1).Clickable(2, 1);

@@ -28,7 +28,7 @@ public static class MainMiniGamesScene
         }
         var toIsland = Kit.Add<MinigameAllMinigameFinished>("ToFindIsland", null, 0, -3);
         toIsland.gameObject.AddComponent<LevelChangerButton>().Set("_levelId", LevelId.FindIsland).Clickable(2, 1.5f);
-        Kit.LevelButtons();
+        Kit.LevelParts();
         Kit.Add<MainMiniGamesController>("MainMiniGamesController").Set("_miniGamesBubbles", bubbles).Set("_toFindIslandMiniGame", toIsland.transform);
         foreach (var id in System.Enum.GetValues(typeof(FriendCharactersId)).Cast<FriendCharactersId>().Skip(1))
             Kit.Add<MainMinigameCatFriend>(id + "Friend", null, 5, -3).Set("_id", id);

@@ -14,7 +14,7 @@ public static class PhotoWithWhaleScene
         Kit.Tutorial();
         var game = Kit.Add<PhotoWithWhaleMinigameController>("PhotoWithWhaleMinigameController")
             .Set("_miniGameId", LevelId.PhotoWithWhaleMinigame).Set("_targetPhotosCount", 3);
-        Kit.LevelButtons(game);
+        Kit.LevelParts(game);
         game.Set("_goodSound", new List<string> { "v_advPrepare_good1", "v_advPrepare_good2" });
         game.Set("_progressbar", Kit.Add<FractionProgressBar>("Progressbar", null, 0, 4.5f).Set("_keyFractionLabel", "Common.Fraction"));
 

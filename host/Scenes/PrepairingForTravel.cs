@@ -82,7 +82,7 @@ public static class PrepairingForTravelScene
         }
 
         _switcher.Set("_sceneStepChain", new List<StepChainController> { friends, things, cats, friends, stairs, anchor, friends, cats });
-        Kit.LevelButtons(Kit.Add<PrepairingForTravelSceneController>("PrepairingForTravelSceneController")
+        Kit.LevelParts(Kit.Add<PrepairingForTravelSceneController>("PrepairingForTravelSceneController")
             .Set("_camController", cam).Set("_stepListSwitcher", _switcher));
     }
 

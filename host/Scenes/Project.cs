@@ -3,8 +3,8 @@ using Zenject;
 
 /// <summary>
 /// The project context's own objects, there in every scene: the cheat panel and the sale controller,
-/// bound from their instances as the project prefab's bindings do, and the GUI prefabs that
-/// GlobalInstaller instantiates.
+/// bound from their instances as the project prefab's bindings do, the GUI prefabs that
+/// GlobalInstaller instantiates, and the music clips.
 /// </summary>
 public class HostProjectInstaller : MonoInstaller
 {
@@ -38,5 +38,12 @@ public class HostProjectInstaller : MonoInstaller
         });
         Kit.Prefab("GUI/ConnectionToStoreScreenPrefab", root => root.AddComponent<Store.InAppController>());
         Kit.Prefab("GUI/LoadscreenCameraPrefab", root => root.AddComponent<LoadscreenManager>());
+    }
+
+    /// <summary>The music tracks: blank clips of a track's length.</summary>
+    [PrefabBuilder]
+    private static void MusicClips()
+    {
+        foreach (var id in new[] { "m_mainMenu", "m_adventure1", "m_adventure2" }) Resources.Register("Sounds/" + id, new AudioClip(id, 60));
     }
 }

@@ -39,6 +39,9 @@ public class SoundManager : MonoBehaviour
         var items = JsonConvert.DeserializeObject<List<SoundItem>>(Resources.Load<TextAsset>(SoundsConfigPath).text);
         _clips = items.ToDictionary(a => a.SoundId, a => Resources.Load<AudioClip>(a.ClipResourcesPath));
         _volumes = items.ToDictionary(a => a.SoundId, a => a.Volume);
+        // A scene's music ends with it (its callback, which would start its next track, does not run);
+        // the new scene's BgMusicController starts its own.
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) => StopSoundGroup(SoundGroup.Music);
     }
 
     public void PlaySfx(string key, string tag = "", Action callback = null, bool loop = false, bool skipIfPlaying = false)

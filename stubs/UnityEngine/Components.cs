@@ -164,7 +164,7 @@ namespace UnityEngine
             time = 0;
             isPlaying = clip != null;
             _paused = false;
-            if (isPlaying) Console.WriteLine($"[Audio] {clip.name}{(loop ? " (loop)" : "")}");
+            if (isPlaying) Console.WriteLine($"[Audio] {clip.name}{(loop ? " (loop)" : "")}{(volume == 0 ? " (volume 0)" : "")}");
         }
 
 
