@@ -82,9 +82,7 @@ public static partial class GameHost
                 Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture));
                 break;
             case "press":
-                Engine.PressLabel(arg);
-                Engine.Frame();
-                if (!Engine.LabelPressed) Console.WriteLine($"[Host] no button '{arg}'");
+                if (!Press(arg)) Console.WriteLine($"[Host] no button '{arg}'");
                 break;
             case "pause":
                 Engine.Pause(arg == "on");
@@ -114,12 +112,25 @@ public static partial class GameHost
             Console.WriteLine($"[Host] nothing named '{name}' takes a press");
             return false;
         }
-        var at = target.bounds.center;
-        Engine.PointerDown(at.x, at.y);
+        TapAt(target.bounds.center.x, target.bounds.center.y);
+        return true;
+    }
+
+    /// <summary>Presses an on-screen button drawn by IMGUI or a native dialog; false when none has that label.</summary>
+    public static bool Press(string label)
+    {
+        Engine.PressLabel(label);
+        Engine.Frame();
+        return Engine.LabelPressed;
+    }
+
+    /// <summary>Press and release at a world point.</summary>
+    public static void TapAt(float x, float y)
+    {
+        Engine.PointerDown(x, y);
         Engine.Frame();
         Engine.PointerUp();
         Engine.Frame();
-        return true;
     }
 }
 

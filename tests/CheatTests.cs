@@ -5,13 +5,7 @@ using Object = UnityEngine.Object;
 
 public class CheatTests
 {
-    /// <summary>Presses an IMGUI button by its label, as the host's `press` does.</summary>
-    private static void Press(string label)
-    {
-        Engine.PressLabel(label);
-        Engine.Frame();
-        Assert.True(Engine.LabelPressed, label);
-    }
+    private static void Press(string label) => Assert.True(GameHost.Press(label), label);
 
     [Fact]
     public void ConsoleShowsTheAppLinesAndChangeLevelStartsTheLevelsLoad()

@@ -23,14 +23,6 @@ public class DivingTests
         return target;
     }
 
-    private static void TapAt(Vector3 at)
-    {
-        Engine.PointerDown(at.x, at.y);
-        Engine.Frame();
-        Engine.PointerUp();
-        Engine.Frame();
-    }
-
     [Theory]
     [InlineData(LevelId.DivingCollectCoins, "Coin")]
     [InlineData(LevelId.DivingСollectSeashells, "Seashell")]
@@ -43,7 +35,7 @@ public class DivingTests
         for (int i = 1; i <= DivingScene.Target; i++)
         {
             var at = Coming(thing).bounds.center;
-            TapAt(at);
+            GameHost.TapAt(at.x, at.y);
             Assert.True(sounds.IsPlayed("s_diving_swim") && sounds.IsPlayed("v_diving_count" + i));
             Assert.Equal($"{i - 1}/3", label.text);
             if (i < DivingScene.Target) TestGame.RunUntil(() => GoodVoices.Any(sounds.IsPlayed), 2); // the last gives way to the win's voice
@@ -51,11 +43,7 @@ public class DivingTests
             Assert.True(Vector3.Distance(diver.position, at) < 2);
             Engine.Run(5);
         }
-        TestGame.RunUntil(() => TestGame.Get<PopupManager>().IsAnyPopupsOpened, 5);
-        TestGame.Tap("CloseButton");
-        Assert.Equal(LevelId.MainMiniGames, TestGame.Loading);
-        Assert.Contains(level, TestGame.Get<GameCycleController>().CurrentCycleData.FinishedMinigames);
-        Assert.Empty(Engine.Exceptions);
+        TestGame.AssertWinReturnsToMainMiniGames(level);
     }
 
     [Fact]
@@ -66,7 +54,7 @@ public class DivingTests
         var x = shell.transform.position.x;
         TestGame.RunUntil(() => !shell.enabled, 10);
         Assert.True(shell.transform.position.x < x);
-        TapAt(shell.bounds.center);
+        GameHost.TapAt(shell.bounds.center.x, shell.bounds.center.y);
         Engine.Run(3);
         Assert.Equal("0/3", label.text);
         Assert.False(TestGame.Get<SoundManager>().IsPlayed("s_diving_swim"));

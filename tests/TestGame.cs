@@ -55,6 +55,17 @@ public static class TestGame
         if (!GameHost.Tap(name)) throw new InvalidOperationException($"Nothing named {name} takes a press");
     }
 
+    /// <summary>The minigame's win popup comes up; its close goes back to the board with the minigame finished.</summary>
+    public static void AssertWinReturnsToMainMiniGames(LevelId minigame)
+    {
+        RunUntil(() => UnityEngine.Object.FindObjectOfType<PopupWin>() != null, 5);
+        Engine.Run(1);
+        Tap("CloseButton");
+        Xunit.Assert.Equal(LevelId.MainMiniGames, Loading);
+        Xunit.Assert.Contains(minigame, Get<GameCycleController>().CurrentCycleData.FinishedMinigames);
+        Xunit.Assert.Empty(Engine.Exceptions);
+    }
+
     /// <summary>Loads a level as the game does, and waits for its scene.</summary>
     public static void Load(LevelId level)
     {

@@ -6,23 +6,10 @@ public class WhaleMinigamesTests
 {
     private static SoundManager Sounds => TestGame.Get<SoundManager>();
 
-    private static void Press(float x, float y)
-    {
-        Engine.PointerDown(x, y);
-        Engine.Frame();
-        Engine.PointerUp();
-        Engine.Frame();
-    }
-
     private static void AssertWinReturnsToMainMiniGames(LevelId minigame, string endVoice)
     {
         Assert.True(Sounds.IsPlayed(endVoice));
-        TestGame.RunUntil(() => Object.FindObjectOfType<PopupWin>() != null, 5);
-        Engine.Run(1);
-        TestGame.Tap("CloseButton");
-        Assert.Equal(LevelId.MainMiniGames, TestGame.Loading);
-        Assert.Contains(minigame, TestGame.Get<GameCycleController>().CurrentCycleData.FinishedMinigames);
-        Assert.Empty(Engine.Exceptions);
+        TestGame.AssertWinReturnsToMainMiniGames(minigame);
     }
 
     [Fact]
@@ -48,7 +35,7 @@ public class WhaleMinigamesTests
         var cats = Object.FindObjectsOfType<CatController>();
         TestGame.RunUntil(() => cats.Any(c => c.IsFishing), 20);
         var idle = cats.First(c => !c.IsFishing).transform.position;
-        Press(idle.x, idle.y);
+        GameHost.TapAt(idle.x, idle.y);
         Assert.False(Sounds.IsPlayed("s_tapGood1"));
         Assert.Single(cats, c => c.IsFishing);
     }
