@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -7,26 +6,16 @@ public class CabinetGrandpaTests
 {
     private static GameCycleController Cycles => TestGame.Get<GameCycleController>();
 
-    private static bool Shown(string name) => GameObject.Find(name) != null;
-
-    /// <summary>The popups shown from now on.</summary>
-    private static List<PopupId> WatchPopups()
-    {
-        var shown = new List<PopupId>();
-        TestGame.Get<PopupManager>().OnPopupShow += shown.Add;
-        return shown;
-    }
-
     [Fact]
     public void NewUserDrawsTheMapToTheWinAndGoesToPrepairingForTravel()
     {
         TestGame.Boot();
-        var popups = WatchPopups();
+        var popups = TestGame.WatchPopups();
         TestGame.Tap("PlayButton");
         TestGame.RunUntil(() => TestGame.Scene == "CabinetGrandpa", 5);
         Engine.Run(1);
-        Assert.True(Shown("Bubble") && TestGame.Get<SoundManager>().IsPlayed("v_grandpaRoom_start1"));
-        Assert.False(Shown("Ship") || Shown("GreenGem"));
+        Assert.True(TestGame.Shown("Bubble") && TestGame.Get<SoundManager>().IsPlayed("v_grandpaRoom_start1"));
+        Assert.False(TestGame.Shown("Ship") || TestGame.Shown("GreenGem"));
 
         TestGame.Tap("StartMapButton");
         Engine.PointerDown(30, 0);
@@ -51,17 +40,17 @@ public class CabinetGrandpaTests
         TestGame.Boot();
         Cycles.CollectedTreasures.AddRange(new[] { TreasureId.GoldAnchor, TreasureId.PirateHatKorz, TreasureId.Chest });
         TestGame.Load(LevelId.CabinetGrandpa);
-        Assert.True(Shown("GoldAnchor") && Shown("PirateHatKorz") && Shown("ChestTreasure"));
-        Assert.False(Shown("Ship"));
+        Assert.True(TestGame.Shown("GoldAnchor") && TestGame.Shown("PirateHatKorz") && TestGame.Shown("ChestTreasure"));
+        Assert.False(TestGame.Shown("Ship"));
 
         TestGame.Tap("GoldAnchor");
         Assert.True(TestGame.Get<SoundManager>().IsPlayed("s_grandpa_anchor"));
         TestGame.Tap("Chest");
-        Assert.True(Shown("openCap") && !Shown("closeCap"));
+        Assert.True(TestGame.Shown("openCap") && !TestGame.Shown("closeCap"));
         Engine.Run(3.1f);
-        Assert.True(Shown("closeCap") && !Shown("openCap"));
+        Assert.True(TestGame.Shown("closeCap") && !TestGame.Shown("openCap"));
 
-        Assert.True(Shown("korzHats.Pirate") && !Shown("korzHats.none") && Shown("kompotHats.none"));
+        Assert.True(TestGame.Shown("korzHats.Pirate") && !TestGame.Shown("korzHats.none") && TestGame.Shown("kompotHats.none"));
         Assert.Equal((int)HatsId.Pirate, PlayerPrefs.GetInt("Common.Hat.korz"));
     }
 
@@ -71,13 +60,13 @@ public class CabinetGrandpaTests
         TestGame.Boot();
         Cycles.IsEnableAll = true;
         TestGame.Load(LevelId.CabinetGrandpa);
-        Assert.True(Shown("Ship") && Shown("Flag") && Shown("GreenGem") && Shown("BlueGem"));
+        Assert.True(TestGame.Shown("Ship") && TestGame.Shown("Flag") && TestGame.Shown("GreenGem") && TestGame.Shown("BlueGem"));
 
         TestGame.Boot();
         Cycles.CollectedTreasures.AddRange(new[] { TreasureId.GreenGem, TreasureId.Ship, TreasureId.RedGem });
         TestGame.Load(LevelId.CabinetGrandpa);
-        Assert.True(Shown("Ship") && Shown("RedGem"));
-        Assert.False(Shown("GreenGem") || Shown("BlueGem"));
+        Assert.True(TestGame.Shown("Ship") && TestGame.Shown("RedGem"));
+        Assert.False(TestGame.Shown("GreenGem") || TestGame.Shown("BlueGem"));
         Assert.Contains("\"_collectedTreasures\":[0,15]", PlayerPrefs.GetString("collectedTreasure"));
     }
 
@@ -86,7 +75,7 @@ public class CabinetGrandpaTests
     {
         TestGame.Boot();
         Cycles.GameCycleFinish(TreasureId.Vase);
-        var popups = WatchPopups();
+        var popups = TestGame.WatchPopups();
         TestGame.Load(LevelId.CabinetGrandpa);
         Assert.Equal(new[] { PopupId.PopupNewTreasure }, popups);
         Assert.False(Cycles.JustGotTreasure);
@@ -94,7 +83,7 @@ public class CabinetGrandpaTests
         TestGame.Get<PopupManager>().ClosePopup();
         TestGame.RunUntil(() => TestGame.Get<SoundManager>().IsPlayed("s_grandpa_mole"), 5);
         TestGame.RunUntil(() => popups.Contains(PopupId.PopupWin), 8);
-        Assert.False(Shown("Bubble"));
+        Assert.False(TestGame.Shown("Bubble"));
         Engine.Run(1);
         TestGame.Tap("CloseButton");
         TestGame.RunUntil(() => popups.Contains(PopupId.Push), 2);
@@ -106,14 +95,14 @@ public class CabinetGrandpaTests
     public void TheCycleNumberPicksTheRateOrPushPromptBeforeTheBubble(int cycle, PopupId prompt)
     {
         TestGame.Boot(() => PlayerPrefs.SetInt("cycleNumber", cycle));
-        var popups = WatchPopups();
+        var popups = TestGame.WatchPopups();
         TestGame.Load(LevelId.CabinetGrandpa);
         Assert.Equal(new[] { prompt }, popups);
-        Assert.False(Shown("Bubble"));
+        Assert.False(TestGame.Shown("Bubble"));
         Engine.Run(1);
         TestGame.Tap("CloseButton");
         Engine.PressLabel("Yes");
         Engine.Run(1);
-        Assert.True(Shown("Bubble"));
+        Assert.True(TestGame.Shown("Bubble"));
     }
 }

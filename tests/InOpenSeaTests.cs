@@ -45,10 +45,7 @@ public class InOpenSeaTests
         PlayUntil(() => TestGame.Get<PopupManager>().IsAnyPopupsOpened, Obstacles);
         Assert.Equal(new[] { "barriers", "storm", "barriers" }, stages);
         Assert.Equal("6/6", Progress);
-        Engine.Run(1);
-        TestGame.Tap("CloseButton");
-        Assert.Equal(LevelId.MainMiniGames, TestGame.Loading);
-        Assert.Empty(Engine.Exceptions);
+        TestGame.CloseWinLoads(LevelId.MainMiniGames);
     }
 
     [Fact]

@@ -8,7 +8,6 @@ public class MainMiniGamesTests
 
     private static string[] Bubbles() => Object.FindObjectsOfType<MinigameDependObject>().Select(b => b.name).OrderBy(n => n).ToArray();
 
-    private static bool Active(string name) => GameObject.Find(name) != null;
 
     private static string Progress => ((TMPro.TextMeshPro)Object.FindObjectOfType<FractionProgressBar>().Get("_fractionLabel")).text;
 
@@ -30,7 +29,7 @@ public class MainMiniGamesTests
         TestGame.Boot();
         TestGame.Load(LevelId.MainMiniGames);
         Assert.Equal(new[] { "ChasingAwaySeagullsMinigameBubble", "CleanTheWhalBubble", "DivingCollectCoinsBubble" }, Bubbles());
-        Assert.False(Active("ToFindIsland"));
+        Assert.False(TestGame.Shown("ToFindIsland"));
 
         TestGame.Tap("ChasingAwaySeagullsMinigameBubble");
         TestGame.RunUntil(() => TestGame.Scene == Seagulls.ToString(), 5);

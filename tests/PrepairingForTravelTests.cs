@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -39,8 +38,7 @@ public class PrepairingForTravelTests
     public void TheChainRunsFromTheFriendToTheWinAndTheVoyage()
     {
         StartWith("Shurup");
-        var popups = new List<PopupId>();
-        TestGame.Get<PopupManager>().OnPopupShow += popups.Add;
+        var popups = TestGame.WatchPopups();
         for (int i = 0; i < 3; i++)
         {
             var thing = Things.CurrentThing;
@@ -86,9 +84,7 @@ public class PrepairingForTravelTests
         TestGame.Boot();
         HostSceneInstaller.Bind<IContentService>(new LockedContent());
         TestGame.Load(LevelId.PrepairingForTravel);
-        Kit.Prefab("Popups/FullVersion", root => root.AddComponent<PopupScreenWindow>());
-        var popups = new List<PopupId>();
-        TestGame.Get<PopupManager>().OnPopupShow += popups.Add;
+        var popups = TestGame.WatchPopups();
         TapWhenReady("Gonzo");
         Assert.Equal(new[] { PopupId.FullVersion }, popups);
         Assert.Equal(FriendCharactersId.none, TestGame.Get<GameCycleController>().CurrentCycleData.SelectedCharacterId);

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Newtonsoft.Json;
 using TMPro;
 using UnityEngine;
@@ -8,20 +7,13 @@ using Xunit;
 
 public class StoreTests
 {
-    private static List<PopupId> Shown()
-    {
-        var shown = new List<PopupId>();
-        TestGame.Get<PopupManager>().OnPopupShow += shown.Add;
-        return shown;
-    }
-
     private static bool Logged(string text) => AppMetrica.Events.Exists(e => e.Contains(text));
 
     [Fact]
     public void FullVersionButtonOpensThePopupAndTheBuyEndsUnpaid()
     {
         TestGame.Boot();
-        var shown = Shown();
+        var shown = TestGame.WatchPopups();
         TestGame.Tap("FullVersionButton");
         Engine.Run(1);
         TestGame.Tap("BuyButton");
@@ -59,7 +51,7 @@ public class StoreTests
         Engine.PressLabel("Active sale");
         Engine.Frame();
         TestGame.Restart();
-        var shown = Shown();
+        var shown = TestGame.WatchPopups();
         TestGame.Tap("FullVersionButton");
         Engine.Run(1);
 
@@ -72,7 +64,7 @@ public class StoreTests
             PlayerPrefs.SetInt("SaleWasStarted", 1);
             PlayerPrefs.SetString("SaleDateTime", JsonConvert.SerializeObject(DateTime.UtcNow.AddSeconds(-601)));
         });
-        shown = Shown();
+        shown = TestGame.WatchPopups();
         TestGame.Tap("FullVersionButton");
         Assert.False(TestGame.Get<SaleController>().SaleIsActive);
         Assert.Equal(new[] { PopupId.FullVersion }, shown);
@@ -111,7 +103,7 @@ public class StoreTests
     public void PlayWithoutAdsClosesItselfWhenAllIsUnlocked()
     {
         TestGame.Boot();
-        var shown = Shown();
+        var shown = TestGame.WatchPopups();
         TestGame.Tap("PlayWithoutAdsButton");
         // The watcher's voice (lowest priority) follows the close once the popup's open line is over.
         TestGame.Get<VoiceController>().StopVoice();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Zenject;
@@ -55,15 +56,32 @@ public static class TestGame
         if (!GameHost.Tap(name)) throw new InvalidOperationException($"Nothing named {name} takes a press");
     }
 
+    /// <summary>Whether an active object of that name is on screen.</summary>
+    public static bool Shown(string name) => GameObject.Find(name) != null;
+
+    /// <summary>The popups shown from now on.</summary>
+    public static List<PopupId> WatchPopups()
+    {
+        var shown = new List<PopupId>();
+        Get<PopupManager>().OnPopupShow += shown.Add;
+        return shown;
+    }
+
+    /// <summary>Closes the open win popup once it is up, and checks that the next level's load starts.</summary>
+    public static void CloseWinLoads(LevelId next)
+    {
+        Engine.Run(1);
+        Tap("CloseButton");
+        Xunit.Assert.Equal(next, Loading);
+        Xunit.Assert.Empty(Engine.Exceptions);
+    }
+
     /// <summary>The minigame's win popup comes up; its close goes back to the board with the minigame finished.</summary>
     public static void AssertWinReturnsToMainMiniGames(LevelId minigame)
     {
         RunUntil(() => UnityEngine.Object.FindObjectOfType<PopupWin>() != null, 5);
-        Engine.Run(1);
-        Tap("CloseButton");
-        Xunit.Assert.Equal(LevelId.MainMiniGames, Loading);
+        CloseWinLoads(LevelId.MainMiniGames);
         Xunit.Assert.Contains(minigame, Get<GameCycleController>().CurrentCycleData.FinishedMinigames);
-        Xunit.Assert.Empty(Engine.Exceptions);
     }
 
     /// <summary>Loads a level as the game does, and waits for its scene.</summary>

@@ -18,14 +18,6 @@ public class TreasureTests
         TestGame.Load(level);
     }
 
-    private static void CloseWinLoads(LevelId next)
-    {
-        Engine.Run(1);
-        TestGame.Tap("CloseButton");
-        Assert.Equal(next, TestGame.Loading);
-        Assert.Empty(Engine.Exceptions);
-    }
-
     private static void MoveTo(Vector3 to, float seconds = 0)
     {
         Engine.PointerMove(to.x, to.y);
@@ -42,7 +34,7 @@ public class TreasureTests
         TestGame.RunUntil(() => PopupOpen, 8);
         Engine.PointerUp();
         Assert.Contains(AppMetrica.Events, e => e.Contains("time_to_finish_island_search"));
-        CloseWinLoads(LevelId.GoToTreasure);
+        TestGame.CloseWinLoads(LevelId.GoToTreasure);
     }
 
     [Fact]
@@ -72,7 +64,7 @@ public class TreasureTests
             return PopupOpen;
         }, 30);
         Assert.Equal(new[] { true, false, true, false, false }, locks);
-        CloseWinLoads(LevelId.DigTreasure);
+        TestGame.CloseWinLoads(LevelId.DigTreasure);
     }
 
     [Fact]
@@ -115,8 +107,7 @@ public class TreasureTests
     public void DiggingAndTracingShowTheTreasureWhichTheCycleKeepsAndCabinetGrandpaAnnounces()
     {
         Start(LevelId.DigTreasure);
-        var popups = new List<PopupId>();
-        TestGame.Get<PopupManager>().OnPopupShow += popups.Add;
+        var popups = TestGame.WatchPopups();
         OpenTheChest();
         Trace(Square);
         Assert.True(TestGame.Get<SoundManager>().IsPlayed("s_itemAppear"));
