@@ -9,7 +9,7 @@ namespace DG.Tweening
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T value);
 
-    public enum Ease { Unset, Linear, InOutSine, OutQuad, InCubic, OutCubic, InBack, InOutBack }
+    public enum Ease { Linear, InOutSine, OutQuad, InCubic, OutCubic, InBack, InOutBack }
     public enum LoopType { Restart, Yoyo, Incremental }
     public enum UpdateType { Normal, Late }
     public enum RotateMode { Fast, LocalAxisAdd }
@@ -123,7 +123,6 @@ namespace DG.Tweening
                     t.DoKill(false);
                 }
             }
-            _tweens.RemoveAll(t => t._killed);
         }
     }
 
@@ -169,7 +168,7 @@ namespace DG.Tweening
                     t -= 2;
                     return 0.5f * (t * t * ((s + 1) * t + s) + 2);
                 default:
-                    // Unset and OutQuad: OutQuad is DOTween's default ease.
+                    // OutQuad, DOTween's default ease.
                     return -t * (t - 2);
             }
         }

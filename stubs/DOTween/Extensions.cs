@@ -13,9 +13,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetTarget<T>(this T t, object target) where T : Tween
-            => With(t, x => x._target = target);
-
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
             => With(t, x => x._ease = ease);
 

@@ -116,14 +116,9 @@ namespace DG.Tweening
                 return;
             int loop;
             float position;
-            if (_duration <= 0)
+            if (_duration <= 0 || _elapsed >= FullDuration)
             {
                 loop = Math.Max(_loops, 1) - 1;
-                position = 1f;
-            }
-            else if (_elapsed >= FullDuration)
-            {
-                loop = _loops - 1;
                 position = 1f;
             }
             else

@@ -99,6 +99,11 @@ namespace Zenject
     {
         public static ProjectContext Instance { get; private set; }
 
+        static ProjectContext()
+        {
+            Engine.OnReset += () => Instance = null;
+        }
+
         /// <summary>
         /// Builds the project context from the installers (their objects are moved under it) and
         /// runs every loaded scene's SceneContext from then on.
@@ -114,8 +119,6 @@ namespace Zenject
             Instance = gameObject.AddComponent<ProjectContext>();
             SceneManager.sceneLoaded -= SceneContext.OnSceneLoaded;
             SceneManager.sceneLoaded += SceneContext.OnSceneLoaded;
-            Engine.OnReset -= DropInstance;
-            Engine.OnReset += DropInstance;
             var injectables = DiContainer.GetInjectables(gameObject);
             var container = new DiContainer { DefaultParent = gameObject.transform };
             Instance.Run(container, installers, injectables);
@@ -129,11 +132,6 @@ namespace Zenject
             {
                 Instance = null;
             }
-        }
-
-        private static void DropInstance()
-        {
-            Instance = null;
         }
     }
 

@@ -172,11 +172,6 @@ namespace Zenject
             return new ConcreteBinder(binding);
         }
 
-        public ConcreteBinder BindInterfacesTo<T>()
-        {
-            return Bind(typeof(T).GetInterfaces()).To<T>();
-        }
-
         public ConcreteBinder BindInterfacesAndSelfTo<T>()
         {
             return Bind(typeof(T).GetInterfaces().Append(typeof(T))).To<T>();
@@ -194,16 +189,6 @@ namespace Zenject
                 return value;
             }
             throw new ZenjectException($"Unable to resolve {type}: no binding for it");
-        }
-
-        public T TryResolve<T>() where T : class
-        {
-            return (T)TryResolve(typeof(T));
-        }
-
-        public object TryResolve(Type type)
-        {
-            return TryResolve(type, null, out var value) ? value : null;
         }
 
         /// <summary>Every instance bound to the contract in this container (not its parents).</summary>
@@ -301,40 +286,9 @@ namespace Zenject
             InjectMembers(injectable, null);
         }
 
-        public void Inject(object injectable, IEnumerable<object> extraArgs)
-        {
-            InjectMembers(injectable, extraArgs?.ToList());
-        }
-
         public T Instantiate<T>()
         {
-            return (T)Instantiate(typeof(T), null);
-        }
-
-        public T Instantiate<T>(IEnumerable<object> extraArgs)
-        {
-            return (T)Instantiate(typeof(T), extraArgs);
-        }
-
-        public object Instantiate(Type type, IEnumerable<object> extraArgs)
-        {
-            return Create(type, extraArgs?.ToList(), null);
-        }
-
-        public GameObject InstantiatePrefab(UnityEngine.Object prefab)
-        {
-            return InstantiatePrefab(prefab, null, null);
-        }
-
-        public GameObject InstantiatePrefab(UnityEngine.Object prefab, Transform parent)
-        {
-            return InstantiatePrefab(prefab, parent, null);
-        }
-
-        /// <summary>Every MonoBehaviour of the copy gets its own use of the extra arguments.</summary>
-        public GameObject InstantiatePrefab(UnityEngine.Object prefab, Transform parent, IEnumerable<object> extraArgs)
-        {
-            return (GameObject)InstantiatePrefabInternal(prefab, parent, null, extraArgs?.ToList(), null);
+            return (T)Create(typeof(T), null, null);
         }
 
         public T InstantiatePrefabForComponent<T>(UnityEngine.Object prefab)
@@ -347,11 +301,6 @@ namespace Zenject
             return InstantiatePrefabForComponent<T>(prefab, parent, null);
         }
 
-        public T InstantiatePrefabForComponent<T>(UnityEngine.Object prefab, IEnumerable<object> extraArgs)
-        {
-            return InstantiatePrefabForComponent<T>(prefab, null, extraArgs);
-        }
-
         /// <summary>The extra arguments go to the T component only.</summary>
         public T InstantiatePrefabForComponent<T>(UnityEngine.Object prefab, Transform parent, IEnumerable<object> extraArgs)
         {
@@ -361,14 +310,14 @@ namespace Zenject
         /// <summary>
         /// Copies the prefab while it is inactive, injects the copy's MonoBehaviours (children first),
         /// then activates the copy, so Awake sees injected members. Returns the component of
-        /// componentType, or the copy when componentType is null.
+        /// componentType.
         /// </summary>
         private object InstantiatePrefabInternal(UnityEngine.Object prefab, Transform parent, Type componentType,
             List<object> args, Action<object> register)
         {
             if (prefab == null)
             {
-                throw new ZenjectException($"Cannot instantiate a null prefab{(componentType != null ? " for " + componentType : "")}");
+                throw new ZenjectException($"Cannot instantiate a null prefab for {componentType}");
             }
             var original = prefab as GameObject ?? ((Component)prefab).gameObject;
             bool wasActive = original.activeSelf;
@@ -384,20 +333,15 @@ namespace Zenject
                 original.SetActive(wasActive);
             }
             var injectables = GetInjectables(copy);
-            object target = copy;
-            if (componentType != null)
+            var target = copy.GetComponentsInChildren<Component>(true).FirstOrDefault(componentType.IsInstanceOfType);
+            if (target == null)
             {
-                target = copy.GetComponentsInChildren<Component>(true).FirstOrDefault(componentType.IsInstanceOfType);
-                if (target == null)
-                {
-                    throw new ZenjectException($"Prefab '{original.name}' has no {componentType} component");
-                }
+                throw new ZenjectException($"Prefab '{original.name}' has no {componentType} component");
             }
             register?.Invoke(target);
             foreach (var behaviour in injectables)
             {
-                bool getsArgs = componentType == null || ReferenceEquals(behaviour, target);
-                InjectMembers(behaviour, getsArgs ? args?.ToList() : null);
+                InjectMembers(behaviour, ReferenceEquals(behaviour, target) ? args?.ToList() : null);
             }
             if (wasActive)
             {
