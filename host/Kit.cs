@@ -114,9 +114,17 @@ public static class Kit
     /// </summary>
     public static GameObject Popup(string resourcesPath, Action<GameObject> build) => Prefab(resourcesPath, root =>
     {
-        Obj("Blocker", root.transform, 0, 0, -1).AddComponent<BoxCollider>().size = new Vector3(Screen.width, Screen.height, 0.1f);
+        Add<BoxCollider>("Blocker", root.transform, 0, 0, -1).Clickable(Screen.width, Screen.height);
         build(root);
     });
+
+    /// <summary>A popup's window, with its close button at that corner.</summary>
+    public static Transform Window(GameObject root, float closeX = 3, float closeY = 2)
+    {
+        var window = Obj("Window", root.transform).transform;
+        Add<PopupCloseButton>("CloseButton", window, closeX, closeY, -1).Clickable();
+        return window;
+    }
 
     /// <summary>Fills every unset serialized reference of the project's components with a blank placeholder.</summary>
     public static void FillBlanks(GameObject root)

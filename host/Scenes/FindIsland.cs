@@ -18,7 +18,7 @@ public static class FindIslandScene
         {
             var island = Kit.Obj("TreasureIsland", null, x, y, 1);
             island.tag = "TreasureIsland";
-            island.AddComponent<BoxCollider>().size = new Vector3(2, 2, 0.1f);
+            island.AddComponent<BoxCollider>().Clickable(2, 2);
             island.SetActive(false);
             places.Add(island.transform);
             var mark = Kit.Obj("MapMark", null, x / 4 + 7, y / 4 + 4);

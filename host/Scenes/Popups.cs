@@ -11,11 +11,10 @@ public static class PopupPrefabs
     {
         Kit.Popup("Popups/PopupWin", root =>
         {
-            var window = Kit.Obj("Window", root.transform);
-            root.AddComponent<PopupWin>().Set("_window", window.transform)
-                .Set("faces", new List<tk2dSprite> { Kit.Add<tk2dSprite>("Face", window.transform) })
-                .Set("_elements", new List<Transform> { Kit.Obj("Element", window.transform).transform });
-            Kit.Add<PopupCloseButton>("CloseButton", window.transform, 3, 2, -1).Clickable();
+            var window = Kit.Window(root);
+            root.AddComponent<PopupWin>().Set("_window", window)
+                .Set("faces", new List<tk2dSprite> { Kit.Add<tk2dSprite>("Face", window) })
+                .Set("_elements", new List<Transform> { Kit.Obj("Element", window).transform });
         });
         Kit.Popup("Popups/PopupNewTreasure", root =>
         {
@@ -27,10 +26,9 @@ public static class PopupPrefabs
         });
         Kit.Popup("Popups/Exit", root =>
         {
-            var window = Kit.Obj("Window", root.transform);
-            var popup = root.AddComponent<PopupConfirmExit>().Set("_window", window.transform);
-            Kit.Add<PopupConfirmExitConfirm>("ConfirmButton", window.transform, -2, 0, -1).Clickable().Set("_popupConfirmExit", popup);
-            Kit.Add<PopupCloseButton>("CloseButton", window.transform, 2, 0, -1).Clickable();
+            var window = Kit.Window(root, 2, 0);
+            var popup = root.AddComponent<PopupConfirmExit>().Set("_window", window);
+            Kit.Add<PopupConfirmExitConfirm>("ConfirmButton", window, -2, 0, -1).Clickable().Set("_popupConfirmExit", popup);
         });
         Kit.Popup("Popups/Settings", root =>
         {

@@ -11,10 +11,10 @@ public static class RatePopups
     {
         Kit.Popup("Popups/Rate", root =>
         {
-            var window = Kit.Obj("Window", root.transform);
-            var popup = root.AddComponent<PopupRate>().Set("_window", window.transform);
-            var smiles = Kit.Obj("Smiles", window.transform);
-            var page2 = Kit.Obj("FeedbackPage", window.transform);
+            var window = Kit.Window(root, 5, 3);
+            var popup = root.AddComponent<PopupRate>().Set("_window", window);
+            var smiles = Kit.Obj("Smiles", window);
+            var page2 = Kit.Obj("FeedbackPage", window);
             page2.SetActive(false);
             var input = Kit.Add<TextMeshProInput>("FeedbackText", page2.transform, 0, 1, -1).Clickable(6, 2);
             input.Set("_label", input.gameObject.AddComponent<TextMeshPro>());
@@ -24,14 +24,12 @@ public static class RatePopups
                 Kit.Add<PopupRateSmile>("Smile" + i, smiles.transform, 2 * i - 6, 0, -1).Clickable().Set("_popupController", popup)).ToList());
             popup.Set("_page1", new List<Transform> { smiles.transform });
             popup.Set("_page2", new List<Transform> { page2.transform });
-            Kit.Add<PopupCloseButton>("CloseButton", window.transform, 5, 3, -1).Clickable();
         });
         Kit.Popup("Popups/Push", root =>
         {
-            var window = Kit.Obj("Window", root.transform);
-            var popup = root.AddComponent<PopupPushRequest>().Set("_window", window.transform);
-            Kit.Add<PopupPushRequestYesButton>("YesButton", window.transform, 0, -2, -1).Clickable(2, 1).Set("_popupPushRequest", popup);
-            Kit.Add<PopupCloseButton>("CloseButton", window.transform, 5, 3, -1).Clickable();
+            var window = Kit.Window(root, 5, 3);
+            var popup = root.AddComponent<PopupPushRequest>().Set("_window", window);
+            Kit.Add<PopupPushRequestYesButton>("YesButton", window, 0, -2, -1).Clickable(2, 1).Set("_popupPushRequest", popup);
         });
     }
 }

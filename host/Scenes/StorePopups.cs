@@ -8,7 +8,7 @@ public static class StorePopups
     {
         Kit.Popup("Popups/FullVersion", root =>
         {
-            var window = Window(root);
+            var window = Kit.Window(root);
             var ads = Kit.Obj("AdsFrame", window);
             var buy = Kit.Obj("BuyFrame", window);
             root.AddComponent<PopupFullVersion>().Set("_window", window).Set("_adsFrame", ads).Set("_buyFrame", buy);
@@ -19,23 +19,16 @@ public static class StorePopups
         });
         Kit.Popup("Popups/Sale", root =>
         {
-            var window = Window(root);
+            var window = Kit.Window(root);
             root.AddComponent<PopupSale>().Set("_window", window).Set("_closeDisappointmentSounds", new List<string> { "v_popup_disappointment" });
             Kit.Add<SaleTimer>("SaleTimer", window, 0, 1);
             Kit.Add<PopupFullVersionBuyButton>("BuyButton", window, 0, -1, -1).Clickable(3, 1);
         });
         Kit.Popup("Popups/PlayWithoutAds", root =>
         {
-            var window = Window(root);
+            var window = Kit.Window(root);
             root.AddComponent<PopupPlayWithoutAds>().Set("_window", window).Set("_closeDisappointmentSounds", new List<string> { "v_popup_disappointment" });
             Kit.Add<ShowAdverstmentButton>("WatchAdButton", window, 0, -1, -1).Clickable(3, 1);
         });
-    }
-
-    private static UnityEngine.Transform Window(UnityEngine.GameObject root)
-    {
-        var window = Kit.Obj("Window", root.transform).transform;
-        Kit.Add<PopupCloseButton>("CloseButton", window, 3, 2, -1).Clickable();
-        return window;
     }
 }
