@@ -35,11 +35,10 @@ public class InternetConnection : IInternetConnection
     /// </summary>
     public void ShowLostInternetMessage(LostInternetMessage messageType, Action onClose = null)
     {
-        Action close = () => onClose?.Invoke();
         _systemDialogService.Show(new MobileSystemDialog(
             _localizationController.GetText("Common.Allert.Attention"),
             _localizationController.GetText("Common.LostInternet." + messageType),
-            new List<MobileSystemDialogButton> { new MobileSystemDialogButton("OK", close) },
-            close));
+            new List<MobileSystemDialogButton> { new MobileSystemDialogButton("OK", onClose) },
+            onClose));
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Store;
-using UnityEngine;
 using Zenject;
 
 namespace Analytics
@@ -46,7 +45,7 @@ namespace Analytics
     /// </summary>
     public class AnalyticsBaseEventsSender : IInitializable, IDisposable, ITickable
     {
-        private const string USELESS_PLAYER_PREFS = "Analytics.UselessPlayerReported";
+        private readonly SerializedPrefsBool _uselessPlayerReported = new SerializedPrefsBool("Analytics.UselessPlayerReported", false);
 
         /// <summary>
         /// Spans cover every time from 0 minutes up, so Find returns one for any elapsed time.
@@ -80,9 +79,9 @@ namespace Analytics
         /// </summary>
         public void ReportUselessPlayer()
         {
-            if (PlayerPrefs.GetInt(USELESS_PLAYER_PREFS, 0) == 1)
+            if (_uselessPlayerReported.Value)
                 return;
-            PlayerPrefs.SetInt(USELESS_PLAYER_PREFS, 1);
+            _uselessPlayerReported.Value = true;
             Send("USER", "useless_player", Period(_timeCounterService.TotalSessionTimer));
         }
 

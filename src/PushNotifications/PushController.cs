@@ -12,7 +12,7 @@ namespace PushNotifications
     /// </summary>
     public class PushController : MonoBehaviour
     {
-        private const string PUSH_CONFIRMED_PREFS = "PushController.IsAvailable";
+        private readonly SerializedPrefsBool _confirmed = new SerializedPrefsBool("PushController.IsAvailable", false);
 
         [Inject] protected readonly ILocalizationController _localizationController;
         [Inject] private readonly IPushService _pushService;
@@ -21,7 +21,7 @@ namespace PushNotifications
 
         public bool IsInitiated { get; private set; }
 
-        public bool IsAvailable => PlayerPrefs.GetInt(PUSH_CONFIRMED_PREFS, 0) == 1;
+        public bool IsAvailable => _confirmed.Value;
 
         private void Start()
         {
@@ -30,7 +30,7 @@ namespace PushNotifications
 
         public void PushRequestConfirm()
         {
-            PlayerPrefs.SetInt(PUSH_CONFIRMED_PREFS, 1);
+            _confirmed.Value = true;
             OnPushRequestConfirm?.Invoke();
         }
 
@@ -63,7 +63,7 @@ namespace PushNotifications
         /// </summary>
         protected string GetPushBody(List<string> keys)
         {
-            return _localizationController.GetText(keys[UnityEngine.Random.Range(0, keys.Count)]);
+            return _localizationController.GetText(keys.GetRandomItem());
         }
 
         protected void CreateLocalPush(string title, string body, DateTime fireTime)

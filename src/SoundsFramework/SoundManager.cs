@@ -94,25 +94,26 @@ public class SoundManager : MonoBehaviour
     {
         foreach (var sound in Find(type, value))
         {
-            _playing.Remove(sound);
             if (fadeTime > 0f)
-                DOTween.To(a => { sound.Volume = a; UpdateVolume(sound); }, sound.Volume, 0f, fadeTime).OnComplete(() => Destroy(sound.Source));
-            else
             {
-                sound.Source.Stop();
-                Destroy(sound.Source);
+                _playing.Remove(sound);
+                FadeTo(sound, 0f, fadeTime).OnComplete(() => Destroy(sound.Source));
             }
+            else
+                Stop(sound);
         }
     }
 
     public void StopSoundGroup(SoundGroup group)
     {
-        foreach (var sound in _playing.FindAll(a => a.Group == group))
-        {
-            _playing.Remove(sound);
-            sound.Source.Stop();
-            Destroy(sound.Source);
-        }
+        _playing.FindAll(a => a.Group == group).ForEach(Stop);
+    }
+
+    private void Stop(PlayingSound sound)
+    {
+        _playing.Remove(sound);
+        sound.Source.Stop();
+        Destroy(sound.Source);
     }
 
     /// <summary>
@@ -122,7 +123,12 @@ public class SoundManager : MonoBehaviour
     public void ChangeSoundVolume(SoundKeyType type, string value, float volume, float time)
     {
         foreach (var sound in Find(type, value))
-            DOTween.To(a => { sound.Volume = a; UpdateVolume(sound); }, sound.Volume, volume, time);
+            FadeTo(sound, volume, time);
+    }
+
+    private Tweener FadeTo(PlayingSound sound, float volume, float time)
+    {
+        return DOTween.To(a => { sound.Volume = a; UpdateVolume(sound); }, sound.Volume, volume, time);
     }
 
     public bool GetSoundGroupState(SoundGroup group)
