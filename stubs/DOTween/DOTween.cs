@@ -118,8 +118,7 @@ namespace DG.Tweening
                 }
                 catch (Exception e)
                 {
-                    Engine.Exceptions.Add(e);
-                    Debug.LogException(e);
+                    Engine.Report(e);
                     t.DoKill(false);
                 }
             }

@@ -19,7 +19,7 @@ namespace UnityEngine
             bool wasPrefabScope = Engine.BuildingPrefab;
             Engine.BuildingPrefab = false;
             GameObject copy;
-            using (Engine.DeferScopeNoFlush())
+            using (Engine.DeferScope(flush: false))
             {
                 copy = CopyTree(sourceGo, map);
                 foreach (var pair in map.ToList())

@@ -9,8 +9,6 @@ namespace UnityEngine
     public partial class Camera : Behaviour
     {
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")) ?? Object.FindObjectOfType<Camera>();
-        public float aspect { get; set; } = 16f / 9f;
-        public float depth { get; set; }
 
         // The camera maps screen to world one to one; a screen point's z is the distance from the camera.
         public Vector3 ScreenToWorldPoint(Vector3 p) => new Vector3(p.x, p.y, transform.position.z + p.z);
@@ -73,7 +71,6 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public Material material { get; set; } = new Material();
-        public virtual Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
 
     public partial class SpriteRenderer : Renderer
@@ -93,7 +90,6 @@ namespace UnityEngine
     public partial class Sprite : Object
     {
         public Sprite() => name = "Blank";
-        public Bounds bounds => new Bounds(Vector3.zero, Vector3.one);
     }
 
     public partial class Texture : Object
@@ -191,7 +187,7 @@ namespace UnityEngine
 
         internal static void AdvanceAll(float dt)
         {
-            foreach (var source in Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying))
+            foreach (var source in Engine.Behaviours.OfType<AudioSource>().Where(s => s.isPlaying && s.gameObject.activeInHierarchy).ToList())
             {
                 source.time += dt * Math.Abs(source.pitch);
                 if (source.time < source.clip.length) continue;

@@ -13,7 +13,7 @@ namespace UnityEngine
         public const float FrameTime = 1f / 60f;
 
         internal static readonly List<GameObject> Objects = new List<GameObject>();
-        private static readonly List<Behaviour> Behaviours = new List<Behaviour>();
+        internal static readonly List<Behaviour> Behaviours = new List<Behaviour>();
         private static readonly List<(Object obj, float at)> PendingDestroy = new List<(Object, float)>();
         private static readonly HashSet<(Collider, Collider)> Overlaps = new HashSet<(Collider, Collider)>();
         private static readonly Queue<(int kind, Vector3 pos)> PointerEvents = new Queue<(int, Vector3)>();
@@ -40,22 +40,15 @@ namespace UnityEngine
             return new Scope(() => BuildingPrefab = false);
         }
 
-        public static IDisposable DeferScope()
+        public static IDisposable DeferScope(bool flush = true)
         {
             bool was = Deferring;
             Deferring = true;
             return new Scope(() =>
             {
                 Deferring = was;
-                if (!was) FlushDeferred();
+                if (flush && !was) FlushDeferred();
             });
-        }
-
-        internal static IDisposable DeferScopeNoFlush()
-        {
-            bool was = Deferring;
-            Deferring = true;
-            return new Scope(() => Deferring = was);
         }
 
         private sealed class Scope : IDisposable
@@ -142,10 +135,16 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Exceptions.Add(e);
-                Debug.LogException(e);
+                Report(e);
                 return null;
             }
+        }
+
+        /// <summary>An exception of game code: kept for the tests and logged, as the engine logs it.</summary>
+        internal static void Report(Exception e)
+        {
+            Exceptions.Add(e);
+            Debug.LogException(e);
         }
 
         internal static void ScheduleDestroy(Object obj, float t) => PendingDestroy.Add((obj, Time.time + t));
@@ -272,7 +271,6 @@ namespace UnityEngine
                     if (c.Done || c.WaitsForEndOfFrame != endOfFrame || !c.Ready()) continue;
                     c.Step();
                 }
-                b.Coroutines.RemoveAll(c => c.Done);
             }
         }
 
@@ -292,7 +290,7 @@ namespace UnityEngine
                 {
                     Input.Press(true);
                     _pressed = HitAt(pos)?.gameObject;
-                    if (_pressed != null) SendMouse(_pressed, "OnMouseDown");
+                    if (_pressed != null) SendToObject(_pressed, "OnMouseDown");
                 }
                 else if (kind == 2)
                 {
@@ -300,16 +298,17 @@ namespace UnityEngine
                     var down = _pressed;
                     _pressed = null;
                     if (down == null || down.Destroyed) continue;
-                    SendMouse(down, "OnMouseUp");
-                    if (HitAt(pos)?.gameObject == down) SendMouse(down, "OnMouseUpAsButton");
+                    SendToObject(down, "OnMouseUp");
+                    if (HitAt(pos)?.gameObject == down) SendToObject(down, "OnMouseUpAsButton");
                 }
             }
-            if (_pressed != null && !_pressed.Destroyed && Input.GetMouseButton(0)) SendMouse(_pressed, "OnMouseDrag");
+            if (_pressed != null && !_pressed.Destroyed && Input.GetMouseButton(0)) SendToObject(_pressed, "OnMouseDrag");
         }
 
-        private static void SendMouse(GameObject go, string message)
+        /// <summary>Sends the message to every active and enabled behaviour of the object.</summary>
+        private static void SendToObject(GameObject go, string message, params object[] args)
         {
-            foreach (var b in go.GetComponents<MonoBehaviour>().Where(b => b.isActiveAndEnabled)) Send(b, message);
+            foreach (var b in go.GetComponents<MonoBehaviour>().Where(b => b.isActiveAndEnabled)) Send(b, message, args);
         }
 
         /// <summary>The nearest (smallest z) enabled collider under a world point.</summary>
@@ -325,33 +324,29 @@ namespace UnityEngine
         private static void CheckTriggers()
         {
             var colliders = ActiveColliders();
+            var bounds = colliders.Select(c => c.bounds).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
             for (int j = i + 1; j < colliders.Count; j++)
             {
                 var a = colliders[i];
                 var b = colliders[j];
-                if (a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger) || !a.bounds.Intersects(b.bounds)) continue;
+                if (a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger) || !bounds[i].Intersects(bounds[j])) continue;
                 now.Add((a, b));
             }
             foreach (var (a, b) in now.Where(p => !Overlaps.Contains(p)).ToList())
             {
-                SendCollider(a, "OnTriggerEnter", b);
-                SendCollider(b, "OnTriggerEnter", a);
+                SendToObject(a.gameObject, "OnTriggerEnter", b);
+                SendToObject(b.gameObject, "OnTriggerEnter", a);
             }
             foreach (var (a, b) in Overlaps.Where(p => !now.Contains(p)).ToList())
             {
                 if (a.Destroyed || b.Destroyed || !a.enabled || !b.enabled || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy) continue;
-                SendCollider(a, "OnTriggerExit", b);
-                SendCollider(b, "OnTriggerExit", a);
+                SendToObject(a.gameObject, "OnTriggerExit", b);
+                SendToObject(b.gameObject, "OnTriggerExit", a);
             }
             Overlaps.Clear();
             Overlaps.UnionWith(now);
-        }
-
-        private static void SendCollider(Collider self, string message, Collider other)
-        {
-            foreach (var b in self.gameObject.GetComponents<MonoBehaviour>().Where(m => m.isActiveAndEnabled)) Send(b, message, other);
         }
 
         // --- host commands ---------------------------------------------------------------------
@@ -448,8 +443,7 @@ namespace UnityEngine
                 }
                 catch (Exception e)
                 {
-                    Engine.Exceptions.Add(e);
-                    Debug.LogException(e);
+                    Engine.Report(e);
                     Done = true;
                     break;
                 }

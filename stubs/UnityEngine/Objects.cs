@@ -300,7 +300,6 @@ namespace UnityEngine
         private static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
         public void Translate(Vector3 translation) => position += translation;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
         public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);

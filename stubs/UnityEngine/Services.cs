@@ -79,7 +79,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") => _values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => _values.ContainsKey(key);
         public static void DeleteAll() => _values.Clear();
-        public static IReadOnlyCollection<string> Keys => _values.Keys;
 
         public static void Save()
         {
@@ -197,10 +196,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object =>
-            Registered.Where(p => p.Key.StartsWith(path + "/") || p.Key == path).Select(p => p.Value).OfType<T>().ToArray();
-
-
         internal static void Reset() => Registered.Clear();
     }
 
@@ -252,7 +247,8 @@ namespace UnityEngine
         internal static void EndPass()
         {
             PressedLabel = null;
-            var shown = _drawn.Where(t => !_before.Any(b => Key(b) == Key(t))).Distinct().ToList();
+            var before = _before.Select(Key).ToHashSet();
+            var shown = _drawn.Where(t => !before.Contains(Key(t))).Distinct().ToList();
             if (shown.Count > 0) Console.WriteLine("[GUI] " + string.Join(" | ", shown));
             _before = _drawn;
             _drawn = new List<string>();
