@@ -17,21 +17,26 @@ public static partial class GameHost
     /// <summary>The first scene, as scene 0 of the build.</summary>
     public const string FirstScene = "Logo";
 
+    private static readonly List<MethodInfo> Methods = typeof(GameHost).Assembly.GetTypes()
+        .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+        .OrderBy(m => m.DeclaringType.Name).ThenBy(m => m.Name).ToList();
+
+    private static readonly List<MethodInfo> PrefabBuilders = Methods.Where(m => m.GetCustomAttribute<PrefabBuilderAttribute>() != null).ToList();
+
+    // A scene may have several builders (one per part of it), run in the order of their class names;
+    // the build order follows LevelId, with Logo as scene 0.
+    private static readonly List<IGrouping<string, MethodInfo>> SceneBuilders = Methods
+        .GroupBy(m => m.GetCustomAttribute<SceneBuilderAttribute>()?.Scene).Where(g => g.Key != null)
+        .OrderBy(g => Enum.TryParse<LevelId>(g.Key, out var id) ? (int)id : int.MaxValue).ToList();
+
     /// <summary>Boots the game as the player does. Tests call it after Engine.Reset.</summary>
     public static void Start()
     {
-        var builders = typeof(GameHost).Assembly.GetTypes()
-            .SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-            .OrderBy(m => m.DeclaringType.Name).ThenBy(m => m.Name).ToList();
-        foreach (var method in builders.Where(m => m.GetCustomAttribute<PrefabBuilderAttribute>() != null)) method.Invoke(null, null);
-        // A scene may have several builders (one per part of it), run in the order of their class names;
-        // the build order follows LevelId, with Logo as scene 0.
-        foreach (var group in builders.Where(m => m.GetCustomAttribute<SceneBuilderAttribute>() != null).GroupBy(m => m.GetCustomAttribute<SceneBuilderAttribute>().Scene)
-            .OrderBy(g => Enum.TryParse<LevelId>(g.Key, out var id) ? (int)id : int.MaxValue))
+        foreach (var method in PrefabBuilders) method.Invoke(null, null);
+        foreach (var group in SceneBuilders)
         {
-            var parts = group.ToList();
             SceneManager.BuildOrder.Add(group.Key);
-            SceneManager.Builders[group.Key] = () => BuildScene(parts);
+            SceneManager.Builders[group.Key] = () => BuildScene(group.ToList());
         }
 
         // The project's objects are built and injected before their Awake, as the project prefab is.
