@@ -43,7 +43,7 @@ public class BurgerController : AbstractButton
         // The path's last point is a free basket pivot chosen when the path is read.
         var pathTR = _burgerTable.MoveToBasketPath;
         var path = pathTR.Select(obj => obj.position).ToArray();
-        path.ToList().ForEach(obj => { obj.z = path.Last().z; });
+        for (var i = 0; i < path.Length; i++) path[i].z = path.Last().z;
         // The burger is moved to the path's starting depth before the tween so it does not jump in
         // z.
         transform.position = new Vector3(transform.position.x, transform.position.y, path[0].z);

@@ -152,6 +152,7 @@ public class CabinetGrandpaController : MonoBehaviour
     {
         _popupManager.OnPopupClose -= PopupNewTreasureClosed;
         _popupManager.OnPopupClose -= PopupWinClose;
+        _popupManager.OnPopupClose -= PopupRatePushClose;
     }
 
     private void PopupWinClose(PopupId popupId)

@@ -7,15 +7,15 @@ public class CameraTransformConverter
     private readonly PopupManager _popupManager;
 
     /// <summary>
-    /// Passes the waypoint through its tk2d UI camera, then the popup camera, giving a position in
-    /// popup-camera screen space.
+    /// Passes the waypoint through its tk2d UI camera to the screen, then back through the popup
+    /// camera, giving the world position where the popup camera shows the waypoint.
     /// </summary>
     public Vector3 Convert(Transform waypoint)
     {
         Camera camera = tk2dUIManager.Instance.GetUICameraForControl(waypoint.gameObject);
 
-        Vector3 screenPos = camera.ScreenToWorldPoint(waypoint.position);
-        screenPos = _popupManager.PopupCamera.Camera.WorldToScreenPoint(screenPos);
+        Vector3 screenPos = camera.WorldToScreenPoint(waypoint.position);
+        screenPos = _popupManager.PopupCamera.Camera.ScreenToWorldPoint(screenPos);
 
         return screenPos;
     }

@@ -243,7 +243,7 @@ public class CheatPanel : MonoBehaviour
                 
         }
 
-        private bool IsAnyPanelActive() => _consoleActive || _scenePanelActive || _popupPanelActive;
+        private bool IsAnyPanelActive() => _consoleActive || _scenePanelActive || _popupPanelActive || _settingsPanelActive;
 
         /// <summary>
         /// A single corner texture is mirrored into all four corners with negative widths and
@@ -449,15 +449,19 @@ public class CheatPanel : MonoBehaviour
             DOTween.To(() => _cheatPanelOrigin, v => _cheatPanelOrigin = v, _cheatPanelActive ? _scrW : _scrW - _scrH/4, delay).OnComplete(delegate { _cheatPanelActive = !_cheatPanelActive; });
         }
 
+        private Tween _upperPanelTween;
+
         private void SwitchUpperPanel(float delay, bool state)
         {
             // Opening always restarts from fully hidden; closing tweens from wherever the panel
-            // currently is.
+            // currently is. The slide before is killed, so a close still running cannot turn off
+            // the panel that opens next.
             _upperPanelOrigin = state ? -_scrH / 2 : _upperPanelOrigin;
+            _upperPanelTween.Kill();
             if (state)
-                DOTween.To(() => _upperPanelOrigin, v => _upperPanelOrigin = v, 0, delay);
+                _upperPanelTween = DOTween.To(() => _upperPanelOrigin, v => _upperPanelOrigin = v, 0, delay);
             else
-                DOTween.To(() => _upperPanelOrigin, v => _upperPanelOrigin = v, -_scrH / 2, delay).OnComplete(SetOffPanels);
+                _upperPanelTween = DOTween.To(() => _upperPanelOrigin, v => _upperPanelOrigin = v, -_scrH / 2, delay).OnComplete(SetOffPanels);
         }
 
         private void SetOffPanels()

@@ -92,7 +92,8 @@ public class DigTreasureController : BaseGameController, ITutorialItem {
             return;
         }
 
-        bool match = _voiceController.PlayVoice("v_t_treasureDig", 5,  () => { Invoke("PlayTutorVoice", 7f); });
+        // A voice that ends after HideTutorial schedules nothing.
+        bool match = _voiceController.PlayVoice("v_t_treasureDig", 5,  () => { if ( _handTransform.gameObject.activeSelf ) Invoke("PlayTutorVoice", 7f); });
 
         if ( !match ) {
             Invoke("PlayTutorVoice", 3f);

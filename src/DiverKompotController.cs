@@ -31,12 +31,10 @@ public class DiverKompotController : MonoBehaviour
     
     private void Start()
     {
-        transform.DOMove(_originalPositionPoint.position, 3).OnComplete(() =>
-        {
-            // Home is read from the cat after arrival, so it is Vector3.zero until the intro tween
-            // ends.
-            _diverOriginalPosition = _diverCat.position;
-        });
+        // Home is taken from the point at Start, so a fish tapped during the 3 s intro tween
+        // still brings the cat back there.
+        _diverOriginalPosition = _originalPositionPoint.position;
+        transform.DOMove(_originalPositionPoint.position, 3);
     }
 
     private void OnEnable()

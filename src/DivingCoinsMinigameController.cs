@@ -95,10 +95,14 @@ public class DivingCoinsMinigameController : BaseMinigameController, ITutorialIt
     }
     
     
+    private Tween _speedTween;
+
     private void SpeedTween(float _currentSpeed, float _targetSpeed)
     {
         // Tweens from the current speed over _speedChangeTime, which each caller sets first.
-        DOTween.To(x => _parallaxController.Speed = x, _currentSpeed, _targetSpeed, _speedChangeTime);
+        // The tween before is killed, so an unfinished stop cannot keep writing the speed.
+        _speedTween.Kill();
+        _speedTween = DOTween.To(x => _parallaxController.Speed = x, _currentSpeed, _targetSpeed, _speedChangeTime);
     }
     
     private void MoveStop()

@@ -107,11 +107,15 @@ public class DivingSeashellsMinigameController : BaseMinigameController, ITutori
         _diverKaramelController.OnCompleteSwimToOriginalPosition -= MoveNormal;
     }
 
+    private Tween _speedTween;
+
     private void SpeedTween(float _currentSpeed, float _targetSpeed)
     {
         // Each call starts a new tween from the current speed. The caller sets _speedChangeTime
         // just before the call.
-        DOTween.To(x => _parallaxController.Speed = x, _currentSpeed, _targetSpeed, _speedChangeTime);
+        // The tween before is killed, so an unfinished stop cannot keep writing the speed.
+        _speedTween.Kill();
+        _speedTween = DOTween.To(x => _parallaxController.Speed = x, _currentSpeed, _targetSpeed, _speedChangeTime);
     }
 
     private void MoveStop()

@@ -45,8 +45,9 @@ public class GoToTreasureCharacter : MonoBehaviour {
 	/// Called at each waypoint; obstacle may be null.
 	/// </summary>
 	public void NewWaypoint(GoToTreasureObstacleType obstacleType, GoToTreasureBaseObstacle obstacle) {
-		_lastBaseObstacle = obstacle;
-		if (_lastBaseObstacle != null) {
+		// An out waypoint carries no obstacle, so the one entered last is kept for OutObstacle.
+		if (obstacle != null) {
+			_lastBaseObstacle = obstacle;
 			_lastBaseObstacle.InObstacle();
 		}
 		switch (obstacleType) {

@@ -71,8 +71,8 @@ public class MainMiniGamesController : MonoBehaviour, ITutorialItem
         }
 
         // Repeats 8 s after the voice ends, or retries after 5 s if it did not play. It stops once
-        // the tutorial is inactive.
-        if (!_voiceController.PlayVoice(_tutorVoice, 10, () => Invoke("PlayTutorVoice", 8f)))
+        // the tutorial is inactive, or hidden before the voice ends.
+        if (!_voiceController.PlayVoice(_tutorVoice, 10, () => { if (_hand.gameObject.activeSelf) Invoke("PlayTutorVoice", 8f); }))
         {
             Invoke("PlayTutorVoice", 5f);
         }

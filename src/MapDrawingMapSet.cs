@@ -25,8 +25,8 @@ public class MapDrawingMapSet : MonoBehaviour
         _countSegmet--;
         OnUpdate.Invoke();
         // Fires when the count of unfilled segments reaches zero; with 12 registered, the 12th
-        // fill triggers it.
-        if (_countSegmet == 0)
+        // fill triggers it, unless the controller's 90% rule has already filled the map and won.
+        if (_countSegmet == 0 && !_isFilled)
         {
             OnFilled.Invoke();
         }

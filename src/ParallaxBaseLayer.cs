@@ -28,7 +28,7 @@ public class ParallaxBaseLayer : MonoBehaviour
 
         _chunkPrefabs.ForEach(obj => _chunksInPools.Add(new GenericPool<ParallaxLayerChunk>(_container, obj.gameObject, 1, transform)));
 
-        if (side > 0f)
+        if (_side > 0f)
         {
             // The do-while always spawns at least one chunk, then keeps filling until the right
             // screen edge is covered.

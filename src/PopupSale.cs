@@ -115,7 +115,7 @@ public class PopupSale : PopupScreenWindow
 
     private void OnHideFromButtonAnimation(Action callback)
     {
-        _window.DOLocalMove(_hideToButtonPos, _hideTime)
+        _window.DOMove(_hideToButtonPos, _hideTime)
             .SetEase(Ease.OutCubic)
             .OnComplete(() => callback?.Invoke());
         _window.DOScale(Vector3.zero, _hideTime)

@@ -36,7 +36,7 @@ public class SaleController : MonoBehaviour
 
     public void CheckToShowSalePopup()
     {
-        if (_saleIsActive)
+        if (SaleIsActive)
         {
             // Shown in the last hour (the last 6 min in debug builds), and only when no other
             // popup is open. The waypoint must be set first.
@@ -50,11 +50,11 @@ public class SaleController : MonoBehaviour
         get
         {
             // The saved flag gates the property, so ClearSale ends the sale while _saleIsActive
-            // stays true.
+            // stays true; so does the end of the sale's time while the app stays open.
             if (PlayerPrefs.GetInt("SaleWasStarted") == 0)
                 return false;
 
-            return _saleIsActive;
+            return _saleIsActive && TimeToEndOfSale > 0;
         }
     }
 

@@ -28,6 +28,7 @@ public class SeagullSpawner : MonoBehaviour {
     /// </summary>
     private List<int> _seagullLayers = new List<int> { 1, 2, 3, -1, -2, -3 };
     private List<int> _seagullLayersInUse = new List<int>();
+    private Dictionary<AngrySeagullController, int> _angrySeagullLayers = new Dictionary<AngrySeagullController, int>();
 
     private GenericPool<PeacefullSeagullController> _seagullsPool;
     private GenericPool<AngrySeagullController> _angrySeagullsPool;
@@ -63,6 +64,8 @@ public class SeagullSpawner : MonoBehaviour {
         int seagullLayer = _seagullLayers.FindAll(obj => !_seagullLayersInUse.Contains(obj)).GetRandomItem();
 
         _seagullLayersInUse.Add(seagullLayer);
+        // A hunter's layer is freed when it has flown away or is released unflown.
+        _angrySeagullLayers[seagull] = seagullLayer;
 
         // The side alternates, since the flag flips after each spawn, so consecutive hunters come
         // from opposite edges.
@@ -98,6 +101,7 @@ public class SeagullSpawner : MonoBehaviour {
             }
             else {
                 obj.Release();
+                _seagullLayersInUse.Remove(_angrySeagullLayers[obj]);
             }
         });
 
@@ -115,7 +119,9 @@ public class SeagullSpawner : MonoBehaviour {
     /// only after the last hunter leaves.
     /// </summary>
     private void SeagullFlyAway (AngrySeagullController seagull) {
-        // Seagulls already dropped by SeagullGrabBurger are ignored here.
+        _seagullLayersInUse.Remove(_angrySeagullLayers[seagull]);
+
+        // Seagulls already dropped by SeagullGrabBurger only free their layer here.
         if ( _burgerHuntersSeagulls.Contains(seagull) ) {
             _burgerHuntersSeagulls.Remove(seagull);
 

@@ -218,8 +218,9 @@ public class ShipCharacter : MonoBehaviour, ITutorialItem
             return;
         }
 
-        // Repeats the hint 7 s after the voice ends, or retries after 3 s if it did not play.
-        if (!_voiceController.PlayVoice("v_t_shipSwim_giantWave", 5, () => Invoke("ShowTutorial", 7f)))
+        // Repeats the hint 7 s after the voice ends (unless hidden by then), or retries after 3 s
+        // if it did not play.
+        if (!_voiceController.PlayVoice("v_t_shipSwim_giantWave", 5, () => { if (_tutorHand.gameObject.activeSelf) Invoke("ShowTutorial", 7f); }))
         {
             Invoke("ShowTutorial", 3f);
         }

@@ -108,10 +108,12 @@ public class StairsController : StepChainController, ITutorialItem
             return;
         }
         // Hint loop. It repeats 7 s after the voice ends, or after 3 s if the voice could not
-        // start. HideTutorial's CancelInvoke ends it.
+        // start. HideTutorial's CancelInvoke ends it, and a voice that ends after it schedules
+        // nothing.
         if (!_voiceController.PlayVoice("v_t_shipStart", 5, () =>
         {
-            Invoke(nameof(ShowTutorial), 7);
+            if (_tutorHand.gameObject.activeSelf)
+                Invoke(nameof(ShowTutorial), 7);
         }))
         {
             Invoke(nameof(ShowTutorial), 3);

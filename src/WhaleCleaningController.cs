@@ -109,8 +109,9 @@ public class WhaleCleaningController : BaseMinigameController, ITutorialItem
             return;
 
         // If the voice does not start, retry in 3 s; once it plays, repeat 7 s after its callback,
-        // until HideTutorial cancels or the tutor is off.
-        if (!_voiceController.PlayVoice("v_t_whaleCleaning", 5, () => Invoke("PlayTutorVoice", 7f)))
+        // until HideTutorial cancels or the tutor is off. A voice that ends after HideTutorial
+        // schedules nothing.
+        if (!_voiceController.PlayVoice("v_t_whaleCleaning", 5, () => { if (_tutorHand.gameObject.activeSelf) Invoke("PlayTutorVoice", 7f); }))
             Invoke("PlayTutorVoice", 3f);
     }
 

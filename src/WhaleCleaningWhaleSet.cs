@@ -36,7 +36,8 @@ public class WhaleCleaningWhaleSet : MonoBehaviour
 
         OnUpdate();
 
-        if (_countSegmet == 0)
+        // Reaching zero fires OnFilled only when the 90% rule above has not already fired it.
+        if (_countSegmet == 0 && !_finished)
         {
             OnFilled();
         }

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -58,5 +60,30 @@ public class DivingTests
         Engine.Run(3);
         Assert.Equal("0/3", label.text);
         Assert.False(TestGame.Get<SoundManager>().IsPlayed("s_diving_swim"));
+    }
+
+    [Fact]
+    public void AFishTappedWhileTheDiverComesDownIsFollowedByTheSwimBackToHisHome()
+    {
+        TestGame.Boot();
+        TestGame.Load(LevelId.DivingChameleonFish);
+        var at = Coming("Fish").bounds.center;
+        Assert.True(GameObject.Find("Diver").transform.position.y > 2.5f); // still coming down
+        GameHost.TapAt(at.x, at.y);
+        Engine.Run(10);
+        Assert.True(Vector3.Distance(GameObject.Find("DiverCat").transform.position, GameObject.Find("DiverHome").transform.position) < 0.01f);
+    }
+
+    [Fact]
+    public void ALayerWithANegativeModifierLaysItsChunksLeftwardAndStops()
+    {
+        Load(LevelId.DivingCollectCoins);
+        var floor = GameObject.Find("SeaFloor").GetComponent<ParallaxBaseLayer>();
+        var layer = Kit.Add<ParallaxBaseLayer>("Reversed").Set("_chunkPrefabs", floor.Get("_chunkPrefabs"))
+            .Set("_startSpawnPoint", floor.Get("_startSpawnPoint")).Set("_layerCamera", floor.LayerCamera).Set("_speedModifier", -0.5f);
+        ((Zenject.DiContainer)floor.Get("_container")).Inject(layer);
+        Assert.True(Task.Run(() => layer.Init(1)).Wait(2000)); // without an end it would never return
+        var last = ((List<ParallaxLayerChunk>)layer.Get("_spawnedObjectsInLayer")).Last();
+        Assert.True(last.transform.position.x + last.Lenght <= -9.6f);
     }
 }

@@ -13,13 +13,14 @@ public class MainMiniGamesTests
 
     private static bool BurgerOnTable() => Object.FindObjectsOfType<BurgerController>().Any(b => b.transform.parent.name == "BurgerPoint");
 
-    /// <summary>Waits for the next burger and taps every hunting seagull until it leaves the table; returns the taps.</summary>
-    private static int SaveBurger()
+    /// <summary>Waits for the next burger and taps every hunting seagull until it leaves the table (checking each frame
+    /// meanwhile, when a check is given); returns the taps.</summary>
+    private static int SaveBurger(System.Action eachFrame = null)
     {
         TestGame.RunUntil(BurgerOnTable, 10);
         int taps = 0;
         for (; Engine.ActiveColliders().Any(c => c.name == "AngrySeagull(Clone)"); taps++) TestGame.Tap("AngrySeagull");
-        TestGame.RunUntil(() => !BurgerOnTable(), 10);
+        TestGame.RunUntil(() => { eachFrame?.Invoke(); return !BurgerOnTable(); }, 10);
         return taps;
     }
 
@@ -61,7 +62,10 @@ public class MainMiniGamesTests
         TestGame.Boot();
         TestGame.Load(Seagulls);
         Assert.Equal("0/5", Progress);
-        Assert.True(SaveBurger() > 0);
+        var way = GameObject.Find("BasketWay0").transform;
+        way.position = new Vector3(way.position.x, way.position.y, 2); // deeper than the basket
+        // The burger flies at the basket's depth all the way.
+        Assert.True(SaveBurger(() => Assert.All(Object.FindObjectsOfType<BurgerController>(), b => Assert.Equal(0, b.transform.position.z))) > 0);
         TestGame.RunUntil(() => Progress == "1/5", 15);
         Assert.Single(Object.FindObjectsOfType<BurgerController>(), b => b.transform.parent.name.StartsWith("Pivot"));
         Assert.Empty(Engine.Exceptions);
@@ -86,6 +90,9 @@ public class MainMiniGamesTests
         TestGame.Load(Seagulls);
         int taps = Enumerable.Range(0, 5).Sum(i => SaveBurger());
         TestGame.RunUntil(() => TestGame.Get<PopupManager>().IsAnyPopupsOpened, 20);
+        // Every seagull still in the sky holds one depth layer; the hunters that left gave theirs back.
+        Assert.Equal(Object.FindObjectsOfType<SeagullController>().Length,
+            ((System.Collections.Generic.List<int>)Object.FindObjectOfType<SeagullSpawner>().Get("_seagullLayersInUse")).Count);
         Assert.Contains($"GAME {{\"chayka_game\":{{\"tap_chayka\":\"{taps}\"}}}}", AppMetrica.Events);
         Assert.NotNull(Object.FindObjectOfType<PopupWin>());
 

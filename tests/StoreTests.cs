@@ -68,6 +68,20 @@ public class StoreTests
         TestGame.Tap("FullVersionButton");
         Assert.False(TestGame.Get<SaleController>().SaleIsActive);
         Assert.Equal(new[] { PopupId.FullVersion }, shown);
+
+        // A sale whose time runs out while the game stays open ends as well.
+        TestGame.Boot(() =>
+        {
+            PlayerPrefs.SetInt("SaleWasStarted", 1);
+            PlayerPrefs.SetString("SaleDateTime", JsonConvert.SerializeObject(DateTime.UtcNow.AddSeconds(-598.5)));
+        });
+        var sale = TestGame.Get<SaleController>();
+        Assert.True(sale.SaleIsActive);
+        while (sale.TimeToEndOfSale > 0) System.Threading.Thread.Sleep(100);
+        TestGame.Load(LevelId.MainMenu);
+        shown = TestGame.WatchPopups();
+        TestGame.Tap("FullVersionButton");
+        Assert.Equal(new[] { PopupId.FullVersion }, shown);
     }
 
     [Fact]

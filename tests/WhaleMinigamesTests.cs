@@ -82,6 +82,8 @@ public class WhaleMinigamesTests
         TestGame.Load(LevelId.CleanTheWhal);
         // A shell, three segments, the other shell, the last segment: 10%, 30, 50, 70, 80, then clean.
         var strokes = new[] { (-2f, 1.2f), (-3f, 0f), (-1f, 0f), (1f, 0f), (2f, 1.2f), (3f, 0f) };
+        int filled = 0;
+        Object.FindObjectOfType<WhaleCleaningWhaleSet>().OnFilled += () => filled++;
         Engine.PointerDown(-2, 1.2f);
         var quarters = strokes.Select(p =>
         {
@@ -92,6 +94,7 @@ public class WhaleMinigamesTests
         Engine.PointerUp();
 
         Assert.Equal(new[] { false, true, true, false, true, true }, quarters);
+        Assert.Equal(1, filled); // the last segment passes 90% and empties the count in one call
         AssertWinReturnsToMainMiniGames(LevelId.CleanTheWhal, "v_whaleCleaning_end");
     }
 
@@ -110,5 +113,27 @@ public class WhaleMinigamesTests
 
         Assert.Equal(0, Object.FindObjectOfType<WhaleCleaningWhaleSet>().GetProgress());
         Assert.False(Sounds.IsPlayed("s_whaleClean"));
+    }
+
+    [Fact]
+    public void AHintVoiceEndingAfterItsHintWasHiddenDoesNotRepeatBesideTheNextHint()
+    {
+        TestGame.Boot();
+        TestGame.Load(LevelId.CleanTheWhal);
+        TestGame.RunUntil(() => Sounds.IsPlayed("v_t_whaleCleaning"), 5);
+        Engine.PointerDown(0, -4); // a press hides the hint while its voice plays
+        Engine.Frame();
+        Engine.PointerUp();
+        int plays = 0;
+        bool was = true;
+        for (float t = 0; t < 12; t += Engine.FrameTime)
+        {
+            Engine.Frame();
+            bool now = Sounds.IsPlayed("v_t_whaleCleaning");
+            if (now && !was) plays++;
+            was = now;
+        }
+        // The next hint 1.7 s after the press, and its voice again 7 s after it ends: no other loop.
+        Assert.Equal(2, plays);
     }
 }

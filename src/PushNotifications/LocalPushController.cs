@@ -52,15 +52,16 @@ namespace PushNotifications
             {
                  "Service.Push.Timer60"
             });
-            // Debug builds use short offsets: one push 33 s and one 125 s before the sale ends. If
-            // less time is left than the offset, the date lands before now.
-            CreateLocalPush(title, body, DateTime.Now.AddSeconds(_saleController.TimeToEndOfSale - 33));
+            // Debug builds use short offsets: the sixty-minute text 125 s and the ten-minute text
+            // 33 s before the sale ends. If less time is left than the offset, the date lands
+            // before now.
+            CreateLocalPush(title, body, DateTime.Now.AddSeconds(_saleController.TimeToEndOfSale - 125));
 
             body = GetPushBody(new List<string>()
             {
                  "Service.Push.Timer10"
             });
-            CreateLocalPush(title, body, DateTime.Now.AddSeconds(_saleController.TimeToEndOfSale - 125));
+            CreateLocalPush(title, body, DateTime.Now.AddSeconds(_saleController.TimeToEndOfSale - 33));
         }
 
         private void CreateWorkSalePushes()

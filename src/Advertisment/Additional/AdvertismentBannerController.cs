@@ -88,8 +88,10 @@ namespace Advertisment.Additional
 
             _debugService.Log("DEBUG_ADS", "Hide banners", Color.red);
             _advertismentController.Hide(_bannerType);
-            // After this, a later unlock does not call HideBanners again.
+            // After this, a later unlock does not call HideBanners again, and a banner still
+            // loading is not shown.
             _contentService.OnUnlockAll -= HideBanners;
+            _advertismentController.OnLoaded -= OnAdLoaded;
         }
     }
 }
