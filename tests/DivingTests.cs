@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading.Tasks;
+using System.Threading;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -82,7 +82,9 @@ public class DivingTests
         var layer = Kit.Add<ParallaxBaseLayer>("Reversed").Set("_chunkPrefabs", floor.Get("_chunkPrefabs"))
             .Set("_startSpawnPoint", floor.Get("_startSpawnPoint")).Set("_layerCamera", floor.LayerCamera).Set("_speedModifier", -0.5f);
         ((Zenject.DiContainer)floor.Get("_container")).Inject(layer);
-        Assert.True(Task.Run(() => layer.Init(1)).Wait(2000)); // without an end it would never return
+        var init = new Thread(() => layer.Init(1)) { IsBackground = true };
+        init.Start();
+        Assert.True(init.Join(2000)); // without an end it would never return
         var last = ((List<ParallaxLayerChunk>)layer.Get("_spawnedObjectsInLayer")).Last();
         Assert.True(last.transform.position.x + last.Lenght <= -9.6f);
     }
