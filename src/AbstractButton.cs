@@ -14,10 +14,6 @@ public abstract class AbstractButton : MonoBehaviour
 
     protected Collider Collider { get; private set; }
 
-    protected SoundManager coy => _soundManager;
-
-    protected SoundManager SfxPlayer => _soundManager;
-
     protected virtual void Awake()
     {
         Collider = GetComponent<Collider>();

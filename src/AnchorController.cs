@@ -55,7 +55,7 @@ public class AnchorController : AbstractButton, ITutorialItem
         _anchorFall = false;
 
         UnregisterTutorial();
-        coy.PlaySfx("s_anchor");
+        _soundManager.PlaySfx("s_anchor");
         DOTween.To(x =>
         {
             Vector2 vec = _anchorChainBg.dimensions;

@@ -106,7 +106,7 @@ public class BarrierController : AbstractButton, ITutorialItem
 
     private IEnumerator ClearTheWay()
     {
-        coy.PlaySfx("s_shipSwim_obstacleDisappear");
+        _soundManager.PlaySfx("s_shipSwim_obstacleDisappear");
         // Waits for the destroy animation before the sprite fades and the ship moves on.
         yield return new WaitForSeconds(1.5f);
         _barrierSprite.SetAlpha(0f, 1f);

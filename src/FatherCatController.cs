@@ -117,7 +117,7 @@ public class FatherCatController : AbstractButton, ITutorialItem {
                 _tutorHand.SetX(_rescueRingController.transform.position.x);
                 _tutorHand.SetY(_rescueRingController.transform.position.y);       
                 RegisterTutorial();       
-                coy.PlaySfx("s_shipSwim_papaDrown");
+                _soundManager.PlaySfx("s_shipSwim_papaDrown");
                 _bubbleController.ShowBubble(_rescueRingSprite);
                 // Both colliders turn on only after landing, so the rescue cannot start mid-fall.
                 transform.GetComponent<Collider>().enabled = true;
@@ -133,7 +133,7 @@ public class FatherCatController : AbstractButton, ITutorialItem {
         System.Array.Reverse(_fathersFlyPath);
         _fatherAnimator.SetBool("SwimFather", false);
         HideChar();
-        coy.PlaySfx("s_shipSwim_papaSave");
+        _soundManager.PlaySfx("s_shipSwim_papaSave");
 
         // The 0.6 s delay outlasts HideChar's 0.5 s fade. The 0.01 s linear move therefore happens
         // while he is invisible.

@@ -194,7 +194,7 @@ public class OneCatFriendController : AbstractButton, ITutorialItem
 		// point and move on along the path.
 		if (!_friendChoosen)
 		{
-			SfxPlayer.PlaySfx("s_tapGood1");
+			_soundManager.PlaySfx("s_tapGood1");
 			_friendChoosen = true;
 			_allFriendsController.CatFriend = this;
 			_allFriendsController.SelfSprite = _selfSprite;
@@ -204,7 +204,7 @@ public class OneCatFriendController : AbstractButton, ITutorialItem
 		}
 		else
 		{
-			SfxPlayer.PlaySfx("s_tapGood1");
+			_soundManager.PlaySfx("s_tapGood1");
 			base.transform.SetParent(_pathOfCatFriend[_pathPointCounter]);
 		}
 		SetColliderState(false);

@@ -138,7 +138,7 @@ public class OneCatOfThree : AbstractButton, ITutorialItem
 		base.transform.DOScaleX(base.transform.localScale.x * -1f, 0.01f);
 		base.transform.DOMove(_navPointBehindTheCabin.position, 5f).SetSpeedBased().OnStart(delegate
 		{
-			SfxPlayer.PlaySfx("s_advPrepare_catGo");
+			_soundManager.PlaySfx("s_advPrepare_catGo");
 			_animator.SetBool("Run", true);
 		})
 			.OnComplete(delegate

@@ -32,8 +32,8 @@ public class PopupSale : PopupScreenWindow
 
     protected override void OnShow(Action callback)
     {
-        if (_isShowSound && ach != null)
-            ach.PlaySfx("ui_popupShow");
+        if (_isShowSound && soundManager != null)
+            soundManager.PlaySfx("ui_popupShow");
 
         _voiceController.PlayVoice("v_popupSale_open", 50);
 
@@ -64,10 +64,10 @@ public class PopupSale : PopupScreenWindow
         if(_fromButton)
             _analytics.ReportClickPopupSale(_contentService.IsUnlockAll, _openTime);
 
-        if (_isShowSound && ach != null)
-            ach.PlaySfx("ui_popupHide");
+        if (_isShowSound && soundManager != null)
+            soundManager.PlaySfx("ui_popupHide");
 
-        ach.StopSoundGroup(SoundGroup.Voice);
+        soundManager.StopSoundGroup(SoundGroup.Voice);
         _voiceController.PlayVoice(_closeDisappointmentSounds.GetRandomItem(), 60);
 
         // Hiding always shrinks the popup into the button position, however it was opened.

@@ -8,7 +8,7 @@ using Zenject;
 /// </summary>
 public class PopupScreenWindow : PopupScreen
 {
-    [Inject] protected SoundManager ach;
+    [Inject] protected SoundManager soundManager;
 
     [SerializeField] protected Transform _window;
     [SerializeField] protected Vector3 _showedPos = Vector3.zero;
@@ -22,7 +22,7 @@ public class PopupScreenWindow : PopupScreen
     protected override void OnShow(Action callback)
     {
         if (_isShowSound)
-            ach.PlaySfx("ui_popupShow");
+            soundManager.PlaySfx("ui_popupShow");
 
         _window.localPosition = _hiddenPos;
         _window.DOLocalMove(_showedPos, _showTime).SetEase(_showEase).OnComplete(() => callback?.Invoke());
@@ -31,7 +31,7 @@ public class PopupScreenWindow : PopupScreen
     protected override void OnHide(Action callback)
     {
         if (_isShowSound)
-            ach.PlaySfx("ui_popupHide");
+            soundManager.PlaySfx("ui_popupHide");
 
         _window.DOLocalMove(_hiddenPos, _hideTime).SetEase(_hideEase).OnComplete(() => callback?.Invoke());
     }
