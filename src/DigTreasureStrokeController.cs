@@ -109,7 +109,7 @@ public class DigTreasureStrokeController : BaseGameController, ITutorialItem
 
     public override void WinGame()
     {
-        _levelChanger.StartLoadLevel(LevelId.CabinetGrandpa, searchTeaFruits: true);
+        _levelChanger.StartLoadLevel(LevelId.CabinetGrandpa, withLoadscreen: true);
         base.WinGame();
     }
 

@@ -30,10 +30,10 @@ public class LevelChanger
     }
 
     /// <summary>
-    /// With searchTeaFruits the loadscreen is shown first and the scene loads once it covers the
+    /// With withLoadscreen set, the loadscreen is shown first and the scene loads once it covers the
     /// screen; without it the scene loads at once. A load asked for while one runs is ignored.
     /// </summary>
-    public void StartLoadLevel(LevelId level, bool searchTeaFruits = true)
+    public void StartLoadLevel(LevelId level, bool withLoadscreen = true)
     {
         if (_loading)
             return;
@@ -41,7 +41,7 @@ public class LevelChanger
 
         OnStartLoad?.Invoke(level);
 
-        if (searchTeaFruits)
+        if (withLoadscreen)
             _loadscreen.Show(level, () => Load(level));
         else
             Load(level);
