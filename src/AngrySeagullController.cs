@@ -91,9 +91,9 @@ public class AngrySeagullController : SeagullController, ITutorialItem
 
         // Mathf.Sign gives only -1 or 1 (1 for zero); -1 means the burger is to the left, so the
         // seagull came from the right.
-        var distanceX = Mathf.Sign(burgerPos.x - transform.position.x);
-        _movedFromRight = Math.Abs(distanceX + 1) < Mathf.Epsilon;
-        _seagullObj.localScale = new Vector3(1f, 1f, distanceX);
+        var directionX = Mathf.Sign(burgerPos.x - transform.position.x);
+        _movedFromRight = Math.Abs(directionX + 1) < Mathf.Epsilon;
+        _seagullObj.localScale = new Vector3(1f, 1f, directionX);
 
         var currentZPos = transform.position.z;
         var result = _prepeareGrabBurgerPath.Select(obj => obj.position).ToList();
@@ -113,8 +113,8 @@ public class AngrySeagullController : SeagullController, ITutorialItem
             for (var i = 0; i < result.Count; i++)
             {
                 var tempPos = result[i];
-                var testDistanceX = Mathf.Abs(tempPos.x - _burger.transform.position.x);
-                tempPos.x = _burger.transform.position.x - testDistanceX;
+                var distanceX = Mathf.Abs(tempPos.x - _burger.transform.position.x);
+                tempPos.x = _burger.transform.position.x - distanceX;
                 result[i] = tempPos;
             }
         }
@@ -122,8 +122,8 @@ public class AngrySeagullController : SeagullController, ITutorialItem
         var tempLookPointPos = _prepeareGrabBurgerLookPoint.position;
         tempLookPointPos.z = transform.position.z;
         // With SetSpeedBased this value is a speed, randomised between 0.9 and 1.2 of _flySpeed.
-        var flyDuration = _flySpeed * Random.Range(0.9f, 1.2f);
-        _flyTweener = transform.DOPath(result.ToArray(), flyDuration, PathType.CatmullRom, PathMode.Sidescroller2D)
+        var flySpeed = _flySpeed * Random.Range(0.9f, 1.2f);
+        _flyTweener = transform.DOPath(result.ToArray(), flySpeed, PathType.CatmullRom, PathMode.Sidescroller2D)
             .SetSpeedBased()
             .SetDelay(startDelay)
             .SetEase(Ease.OutCubic)
@@ -150,7 +150,7 @@ public class AngrySeagullController : SeagullController, ITutorialItem
     private void MoveToFood()
     {
         _gameController.SetMotherFright();
-        var flyDuration = _flySpeed * Random.Range(0.9f, 1.2f);
+        var flySpeed = _flySpeed * Random.Range(0.9f, 1.2f);
         var currentZPos = transform.position.z;
         var result = _grabBurgerPath.Select(obj => obj.position).ToList();
         for (var i = 0; i < result.Count; i++)
@@ -165,8 +165,8 @@ public class AngrySeagullController : SeagullController, ITutorialItem
             for (var i = 0; i < result.Count; i++)
             {
                 var tempPos = result[i];
-                var testDistanceX = Mathf.Abs(tempPos.x - _burger.transform.position.x);
-                tempPos.x = _burger.transform.position.x - testDistanceX;
+                var distanceX = Mathf.Abs(tempPos.x - _burger.transform.position.x);
+                tempPos.x = _burger.transform.position.x - distanceX;
                 result[i] = tempPos;
             }
         }
@@ -176,7 +176,7 @@ public class AngrySeagullController : SeagullController, ITutorialItem
         // A 15 degree tilt before the dive. The delay is doubled on the first intro, and the path
         // starts 0.1 s after the tilt.
         _lookTweener = transform.DORotate(rotateTarget, 0.3f).SetDelay(_tutorialController.FirstIntro ? 1.3f : 0.6f);
-        _flyTweener = transform.DOPath(result.ToArray(), flyDuration, PathType.CatmullRom, PathMode.Sidescroller2D)
+        _flyTweener = transform.DOPath(result.ToArray(), flySpeed, PathType.CatmullRom, PathMode.Sidescroller2D)
             .SetSpeedBased()
             .SetDelay(_tutorialController.FirstIntro ? 1.4f : 0.7f)
             .SetEase(Ease.InOutSine)
@@ -277,8 +277,8 @@ public class AngrySeagullController : SeagullController, ITutorialItem
         _seagullWaitingForGrabBurger = false;
         HideTutorial();
         _animator.SetBool("Snatch", true);
-        var flyDuration = _flySpeed * Random.Range(0.8f, 1.2f);
-        _flyTweener = transform.DOMove(_endPoint, flyDuration).SetSpeedBased()
+        var flySpeed = _flySpeed * Random.Range(0.8f, 1.2f);
+        _flyTweener = transform.DOMove(_endPoint, flySpeed).SetSpeedBased()
             .SetEase(Ease.Linear)
             .OnComplete(() =>
             {

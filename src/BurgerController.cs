@@ -41,8 +41,8 @@ public class BurgerController : AbstractButton
     public void MoveToBasket()
     {
         // The path's last point is a free basket pivot chosen when the path is read.
-        var pathTR = _burgerTable.MoveToBasketPath;
-        var path = pathTR.Select(obj => obj.position).ToArray();
+        var pathPoints = _burgerTable.MoveToBasketPath;
+        var path = pathPoints.Select(obj => obj.position).ToArray();
         for (var i = 0; i < path.Length; i++) path[i].z = path.Last().z;
         // The burger is moved to the path's starting depth before the tween so it does not jump in
         // z.
@@ -54,7 +54,7 @@ public class BurgerController : AbstractButton
             .OnComplete(() =>
             {
                 // Parenting to the pivot marks it occupied for later GetFreePivot calls.
-                transform.SetParent(pathTR.Last());
+                transform.SetParent(pathPoints.Last());
                 _chasingAwaySeagullsMinigameController.BurgerAddedToBasket();
                 _chasingAwaySeagullsMinigameController.PrepeareNewBurgerWithDelay();
                 // Excluding the last voice means the same praise never plays twice in a row.

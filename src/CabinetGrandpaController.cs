@@ -93,9 +93,9 @@ public class CabinetGrandpaController : MonoBehaviour
         _popupManager.OnPopupClose += PopupNewTreasureClosed;        
     }
 
-    private void PopupNewTreasureClosed(PopupId _popupId)
+    private void PopupNewTreasureClosed(PopupId popupId)
     {
-        if (_popupId == PopupId.PopupNewTreasure)
+        if (popupId == PopupId.PopupNewTreasure)
         {
             _popupManager.OnPopupClose -= PopupNewTreasureClosed;
             // The win music and win popup follow only after the treasure's animation ends.

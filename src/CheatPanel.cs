@@ -64,7 +64,7 @@ public class CheatPanel : MonoBehaviour
         private bool _isIphoneX;
         private bool _isDrawBanner = true;
 
-        private int _angleSize;
+        private int _cornerSize;
         private int _earSizeY;
 
         /// <summary>
@@ -120,14 +120,14 @@ public class CheatPanel : MonoBehaviour
 
         private void SetScreenParams()
         {
-            // At a 1080 px height: BtnHeigth 127, FontSize 42, _angleSize 118, _earSizeY 626.
+            // At a 1080 px height: BtnHeigth 127, FontSize 42, _cornerSize 118, _earSizeY 626.
             BtnHeigth = (int)(_scrH * 1.3f / 11);
             FontSize = (int)(_scrH * 0.039f);
             // FillIphoneX reads index 0 as the corner image and index 1 as the side image, so the
             // load order matters.
             _iphTextures.Add(Resources.Load<Texture2D>("iph1"));
             _iphTextures.Add(Resources.Load<Texture2D>("iph5"));
-            _angleSize = _scrH * 11 / 100;
+            _cornerSize = _scrH * 11 / 100;
             _earSizeY = _scrH * 58 / 100;
         }
 
@@ -198,9 +198,9 @@ public class CheatPanel : MonoBehaviour
 
             // These styles belong to the shared GUI.skin, so the size and alignment changes apply
             // to every later GUI call that uses them. FillConsole changes the box style again.
-            var bigLabel = GUI.skin.GetStyle("Box");
-            bigLabel.fontSize = 10;
-            bigLabel.alignment = TextAnchor.LowerLeft;
+            var boxStyle = GUI.skin.GetStyle("Box");
+            boxStyle.fontSize = 10;
+            boxStyle.alignment = TextAnchor.LowerLeft;
             var btn = GUI.skin.GetStyle("Button");
             btn.fontSize = FontSize;
 
@@ -208,19 +208,19 @@ public class CheatPanel : MonoBehaviour
             logStyle.fontSize = (int)(FontSize * 0.85f);
             logStyle.alignment = TextAnchor.MiddleLeft;
                       
-            FillCheatPanel(bigLabel, logStyle, btn);
+            FillCheatPanel(boxStyle, logStyle, btn);
 
             if (_scenePanelActive)
-                FillScenePanel(bigLabel, btn);
+                FillScenePanel(boxStyle, btn);
 
             if (_popupPanelActive)
-                FillPopupPanel(bigLabel, btn);
+                FillPopupPanel(boxStyle, btn);
 
             if (_settingsPanelActive)
-                FillSettingsPanel(bigLabel, btn);
+                FillSettingsPanel(boxStyle, btn);
 
             if (_consoleActive)
-                FillConsole(bigLabel, btn);
+                FillConsole(boxStyle, btn);
             else if(!_popupPanelActive && !_scenePanelActive)
                 GUI.Box(new Rect(0, -5, _scrW, _scrH / 24), _logList[_logList.Count - 1], logStyle);
 
@@ -236,10 +236,10 @@ public class CheatPanel : MonoBehaviour
 
 
             if (_isIphoneX)
-                FillIphoneX(bigLabel);
+                FillIphoneX(boxStyle);
 
             if (_isDrawBanner)
-                FillBanner(bigLabel);
+                FillBanner(boxStyle);
                 
         }
 
@@ -251,12 +251,12 @@ public class CheatPanel : MonoBehaviour
         /// </summary>
         private void FillIphoneX(GUIStyle boxStyle)
         {
-            GUI.DrawTexture(new Rect(0, 0, _angleSize, _angleSize), _iphTextures[0]);
-            GUI.DrawTexture(new Rect(_scrW, 0, -_angleSize, _angleSize), _iphTextures[0]);
-            GUI.DrawTexture(new Rect(0, _scrH, _angleSize, -_angleSize), _iphTextures[0]);
-            GUI.DrawTexture(new Rect(_scrW, _scrH, -_angleSize, -_angleSize), _iphTextures[0]);
+            GUI.DrawTexture(new Rect(0, 0, _cornerSize, _cornerSize), _iphTextures[0]);
+            GUI.DrawTexture(new Rect(_scrW, 0, -_cornerSize, _cornerSize), _iphTextures[0]);
+            GUI.DrawTexture(new Rect(0, _scrH, _cornerSize, -_cornerSize), _iphTextures[0]);
+            GUI.DrawTexture(new Rect(_scrW, _scrH, -_cornerSize, -_cornerSize), _iphTextures[0]);
 
-            GUI.DrawTexture(new Rect(0, (_scrH - _earSizeY) / 2, _angleSize, _earSizeY), _iphTextures[1]);
+            GUI.DrawTexture(new Rect(0, (_scrH - _earSizeY) / 2, _cornerSize, _earSizeY), _iphTextures[1]);
 
             for (int i = 0; i <= 4; i++)
             {
@@ -348,21 +348,21 @@ public class CheatPanel : MonoBehaviour
             GUI.Box(new Rect(0, _upperPanelOrigin, _scrW, _scrH / 2), " ", boxStyle);
             // Entries fill columns of four from top to bottom. Entry i lands in column i / 4 and
             // row i % 4, and each column is a fifth of the screen wide.
-            int bHIdx = 0, bWIdx = 0;
+            int column = 0, row = 0;
             for (var i = 0; i < _levels.Count; i++)
             {
                 if(i % 4 == 0)
                 {
-                    bHIdx++;
-                    bWIdx = 0;
+                    column++;
+                    row = 0;
                 }
-                if (GUI.Button(new Rect((bHIdx - 1) * Screen.width / 5, _upperPanelOrigin + bWIdx * Screen.height / 8, Screen.width / 5, Screen.height / 8), _levels[i], btnStyle))
+                if (GUI.Button(new Rect((column - 1) * Screen.width / 5, _upperPanelOrigin + row * Screen.height / 8, Screen.width / 5, Screen.height / 8), _levels[i], btnStyle))
                 {
                     // The load starts at once; the coroutine then slides the panel away.
                     _levelChanger.StartLoadLevel((LevelId)Enum.Parse(typeof(LevelId), _levels[i]), true);
                     StartCoroutine(LoadLevel());
                 }
-                bWIdx++;
+                row++;
             }
         }
 
@@ -408,22 +408,22 @@ public class CheatPanel : MonoBehaviour
         private void FillPopupPanel(GUIStyle boxStyle, GUIStyle btnStyle)
         {
             GUI.Box(new Rect(0, _upperPanelOrigin, _scrW, _scrH / 2), " ", boxStyle);
-            int bHIdx = 0, bWIdx = 0;
+            int column = 0, row = 0;
             for (var i = 0; i < _popups.Count; i++)
             {
                 if (i % 4 == 0)
                 {
-                    bHIdx++;
-                    bWIdx = 0;
+                    column++;
+                    row = 0;
                 }
-                if (GUI.Button(new Rect((bHIdx - 1) * Screen.width / 5, _upperPanelOrigin + bWIdx * Screen.height / 8, Screen.width / 5, Screen.height / 8), _popups[i], btnStyle))
+                if (GUI.Button(new Rect((column - 1) * Screen.width / 5, _upperPanelOrigin + row * Screen.height / 8, Screen.width / 5, Screen.height / 8), _popups[i], btnStyle))
                 {
                     _popupManager.ShowPopup((PopupId)Enum.Parse(typeof(PopupId), _popups[i]));
                     if (!_popupPanelActive) SetOffPanels();
                     // The panel retracts over 0.1 s once the popup is requested.
                     SwitchUpperPanel(0.1f, !_popupPanelActive);
                 }
-                bWIdx++;
+                row++;
             }
         }
 

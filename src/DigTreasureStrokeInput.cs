@@ -52,19 +52,19 @@ public class DigTreasureStrokeInput : MonoBehaviour
 
         _strokeSet.SetDrawingPos(_camera.ScreenCamera.ScreenToWorldPoint(Input.mousePosition));
 
-        var intersects =
+        var hits =
             Physics.RaycastAll(_camera.ScreenCamera.ScreenPointToRay(Input.mousePosition), Mathf.Infinity, 1 << 8);
 
-        if (intersects.IsNullOrEmpty())
+        if (hits.IsNullOrEmpty())
         {
             return;
         }
 
         // Every segment hit this frame is passed to Connect. The set decides which ones it
         // accepts.
-        foreach (var collider2D in intersects)
+        foreach (var hit in hits)
         {
-            var segment = collider2D.collider.GetComponent<DigTreasureStrokeSegment>();
+            var segment = hit.collider.GetComponent<DigTreasureStrokeSegment>();
             if (segment != null)
             {
                 _strokeSet.Connect(segment);

@@ -39,12 +39,12 @@ public class DiverKaramelController : MonoBehaviour
     [SerializeField]
     private float _delayBeforeSwimmingBack;
   
-    private SeashellController _currentCoin;
+    private SeashellController _currentSeashell;
     private bool _gameWinned;
 
-    public event Action OnStartSwimToClickedCoin;
+    public event Action OnStartSwimToClickedSeashell;
 
-    public event Action OnCompleteSwimToClickedCoin;
+    public event Action OnCompleteSwimToClickedSeashell;
 
     public event Action OnStartSwimToOriginalPosition;
 
@@ -67,19 +67,19 @@ public class DiverKaramelController : MonoBehaviour
         _divingSeashellsMinigameController.OnWinGame -= WinGame;
     }
 
-    public void MoveStart(SeashellController _coin)
+    public void MoveStart(SeashellController seashell)
     {
-        _currentCoin = _coin;
-        MoveToCoin();
+        _currentSeashell = seashell;
+        MoveToSeashell();
     }
 
-    private void MoveToCoin()
+    private void MoveToSeashell()
     {
         // These events are invoked without null checks, so each one needs a subscriber before the
         // first tap.
-        OnStartSwimToClickedCoin();
+        OnStartSwimToClickedSeashell();
         // Turning the collider off stops the same shell being tapped again mid-swim.
-        _currentCoin.gameObject.GetComponent<Collider>().enabled = false;
+        _currentSeashell.gameObject.GetComponent<Collider>().enabled = false;
         _soundManager.PlaySfx("s_diving_swim");
 
         // The counter voice uses the count before it is incremented, because ProgressFill runs
@@ -87,38 +87,38 @@ public class DiverKaramelController : MonoBehaviour
         _divingSeashellsMinigameController.VoiceSeashellCounter(); ;
         // SetSpeedBased makes _diverMovingSpeed units per second, so the swim time grows with
         // distance.
-        _diverCat.DOMove(_currentCoin.transform.position + _targetPositionOffset, _diverMovingSpeed).SetSpeedBased().OnComplete(() =>
+        _diverCat.DOMove(_currentSeashell.transform.position + _targetPositionOffset, _diverMovingSpeed).SetSpeedBased().OnComplete(() =>
         {
             // This is raised before BackToOriginalPosition. If this catch wins, OnWinGame sets
             // _gameWinned first and the return swim is skipped.
-            OnCompleteSwimToClickedCoin();
+            OnCompleteSwimToClickedSeashell();
             _animator.SetTrigger("PickUp");
 
             BackToOriginalPosition();
         });
     }
 
-    private void PickUpCoin()
+    private void PickUpSeashell()
     {
         _soundManager.PlaySfx("s_tapGood1");
 
         // The shell is parented to the hand so it travels back with the diver. It shrinks to 0.3
         // over the delay plus 3 s.
-        _currentCoin.transform.SetParent(_diverHand);
-        _currentCoin.transform.DOLocalMoveZ(-0.1f, 0.01f);
-        _currentCoin.transform.DOScaleX(0.3f, _delayBeforeSwimmingBack + 3f);
-        _currentCoin.transform.DOScaleY(0.3f, _delayBeforeSwimmingBack + 3f);
+        _currentSeashell.transform.SetParent(_diverHand);
+        _currentSeashell.transform.DOLocalMoveZ(-0.1f, 0.01f);
+        _currentSeashell.transform.DOScaleX(0.3f, _delayBeforeSwimmingBack + 3f);
+        _currentSeashell.transform.DOScaleY(0.3f, _delayBeforeSwimmingBack + 3f);
     }
 
-    private void DelayBeforeCoinHide()
+    private void DelayBeforeSeashellHide()
     {
-        _currentCoin.gameObject.SetActive(false);
+        _currentSeashell.gameObject.SetActive(false);
     }
 
     private void WinGame()
     {
         SwimUp();
-        Invoke("DelayBeforeCoinHide", 0.9f);
+        Invoke("DelayBeforeSeashellHide", 0.9f);
         // Once set, BackToOriginalPosition no longer swims back, so the diver stays for SwimUp.
         _gameWinned = true;
     }
@@ -131,7 +131,7 @@ public class DiverKaramelController : MonoBehaviour
 
     private void BackToOriginalPosition()
     {
-        PickUpCoin();
+        PickUpSeashell();
 
         if (!_gameWinned)
         {
@@ -139,7 +139,7 @@ public class DiverKaramelController : MonoBehaviour
             // 0.9 s after the return starts.
             _diverCat.DOMove(_originalPositionPoint.position, _diverMovingSpeed).SetDelay(_delayBeforeSwimmingBack).OnStart(() =>
             {
-                Invoke("DelayBeforeCoinHide", 0.9f);
+                Invoke("DelayBeforeSeashellHide", 0.9f);
                 OnStartSwimToOriginalPosition();
             }).OnComplete(() =>
             {

@@ -93,16 +93,16 @@ public class DivingSeashellsMinigameController : BaseMinigameController, ITutori
     {
         // Scroll speed stops on the way to a shell, speeds up on the way back and returns to
         // normal on arrival. These are removed in OnDisable.
-        _diverKaramelController.OnStartSwimToClickedCoin += MoveStop;
-        _diverKaramelController.OnCompleteSwimToClickedCoin += ProgressFill;
+        _diverKaramelController.OnStartSwimToClickedSeashell += MoveStop;
+        _diverKaramelController.OnCompleteSwimToClickedSeashell += ProgressFill;
         _diverKaramelController.OnStartSwimToOriginalPosition += MoveStartFaster;
         _diverKaramelController.OnCompleteSwimToOriginalPosition += MoveNormal;
     }
 
     private void OnDisable()
     {
-        _diverKaramelController.OnStartSwimToClickedCoin -= MoveStop;
-        _diverKaramelController.OnCompleteSwimToClickedCoin -= ProgressFill;
+        _diverKaramelController.OnStartSwimToClickedSeashell -= MoveStop;
+        _diverKaramelController.OnCompleteSwimToClickedSeashell -= ProgressFill;
         _diverKaramelController.OnStartSwimToOriginalPosition -= MoveStartFaster;
         _diverKaramelController.OnCompleteSwimToOriginalPosition -= MoveNormal;
     }

@@ -141,8 +141,8 @@ public class GameCycleController : IInitializable, System.IDisposable {
 
         // Every enum value gets an entry, none included, so the lookups in GameCycleFinish find
         // one. New entries start at the current time.
-        var allTypes = Enum.GetValues(typeof(FriendCharactersId)).Cast<FriendCharactersId>();
-        foreach (var item in allTypes) {
+        var allFriendIds = Enum.GetValues(typeof(FriendCharactersId)).Cast<FriendCharactersId>();
+        foreach (var item in allFriendIds) {
             CharacterInfo info = _characterTimingInfo.Find(a => a._id == item);
             if (info == null) {
                 info = new CharacterInfo();
@@ -228,7 +228,7 @@ public class GameCycleController : IInitializable, System.IDisposable {
 		// Only the first three prizes are reported.
 		if (CycleNumber >= 0 && CycleNumber < 3) {
 			_analyticsService.LogEvent("GAME", new List<string> {
-				$"time_to_get_{CycleNumber + 1}_prize", AnalyticsBaseEventsSender.PeriodDatas2.Find(a => a == _analitycsTime).ToString()
+				$"time_to_get_{CycleNumber + 1}_prize", AnalyticsBaseEventsSender.Periods.Find(a => a == _analitycsTime).ToString()
 			});
 		}
 

@@ -55,24 +55,24 @@ public class GoToTreasureWay {
         _waypoints.Add(wp);
     }
     
-    public void SetCharacterToWay(GoToTreasureCharacter _char) {
+    public void SetCharacterToWay(GoToTreasureCharacter character) {
         // Keeps the character's own x and takes y and z from the begin point.
         var pos = _beginPos;
-        pos.x = _char.transform.position.x;
-        _char.transform.position = pos;
-        _char.XPos = pos.x - _beginPos.x;
-        _char.LastWp = 0;
+        pos.x = character.transform.position.x;
+        character.transform.position = pos;
+        character.XPos = pos.x - _beginPos.x;
+        character.LastWp = 0;
     }
     
-    public void MoveChar(GoToTreasureCharacter _char) {
+    public void MoveChar(GoToTreasureCharacter character) {
         // Once the character is on the final waypoint, further calls do nothing.
-        if (_char.LastWp == _waypoints.Count - 1) {
+        if (character.LastWp == _waypoints.Count - 1) {
             return;
         }
-        var ind = _char.LastWp;
+        var ind = character.LastWp;
         // A single call can pass several waypoints when XPos jumps, but only the last one reached
         // is reported to the character.
-        while (ind < _waypoints.Count - 1 && _waypoints[ind + 1].X < _char.XPos) {
+        while (ind < _waypoints.Count - 1 && _waypoints[ind + 1].X < character.XPos) {
             ++ind;
         }
         // The finish event fires at most once per instance, and InitWay does not reset the flag.
@@ -80,9 +80,9 @@ public class GoToTreasureWay {
             OnFinishCrossed();
             _finishCrossed = true;
         }
-        if (ind != _char.LastWp) {
-            _char.LastWp = ind;
-            _char.NewWaypoint(_waypoints[ind].ObstacleType, _waypoints[ind].Obstacle);
+        if (ind != character.LastWp) {
+            character.LastWp = ind;
+            character.NewWaypoint(_waypoints[ind].ObstacleType, _waypoints[ind].Obstacle);
         }
     }
 }

@@ -19,14 +19,14 @@ public class HatsChanger : MonoBehaviour
     [SerializeField] private List<BaseHat> _hats;
 
     private BaseHat _placedHat;
-    private SerializedPrefsInt _serialized;
+    private SerializedPrefsInt _savedHatId;
 
     private void Awake()
     {
-        _serialized = new SerializedPrefsInt($"Common.Hat.{_characterId.ToString()}", 0);
+        _savedHatId = new SerializedPrefsInt($"Common.Hat.{_characterId.ToString()}", 0);
         // The stored default of 0 is cast to HatsId. If no hat in _hats has that id, no hat is
         // switched on here.
-        ChangeHat((HatsId)_serialized.Value);
+        ChangeHat((HatsId)_savedHatId.Value);
     }
 
     public void ChangeHat(HatsId hatId)
@@ -43,7 +43,7 @@ public class HatsChanger : MonoBehaviour
 
             _placedHat = newHat;
             _placedHat.gameObject.SetActive(true);
-            _serialized.Value = (int)hatId;
+            _savedHatId.Value = (int)hatId;
             
             // Also hides any hat that was left active in the scene before the first change.
             _hats.FindAll(a => a.HatId != hatId).ForEach(a => a.gameObject.SetActive(false));

@@ -112,16 +112,16 @@ public class OneCatOfThree : AbstractButton, ITutorialItem
 
 	private void MoveCatAnimation()
 	{
-		Vector3[] array = new Vector3[_catPathPointsOnShip.Length];
+		Vector3[] pathPositions = new Vector3[_catPathPointsOnShip.Length];
 		for (int i = 0; i < _catPathPointsOnShip.Length; i++)
 		{
-			array[i] = _catPathPointsOnShip[i].position;
+			pathPositions[i] = _catPathPointsOnShip[i].position;
 		}
 		// The cat is reparented before the walk so that it moves with _lastPathPoint afterwards.
 		base.transform.SetParent(_lastPathPoint);
 		_animator.SetBool("Run", true);
 		// With SetSpeedBased, 8 is a speed in units per second, not a duration.
-		base.transform.DOPath(array, 8f).SetEase(Ease.Linear).SetSpeedBased()
+		base.transform.DOPath(pathPositions, 8f).SetEase(Ease.Linear).SetSpeedBased()
 			.SetDelay(_delayBeforeDoPath)
 			.OnComplete(delegate
 			{

@@ -24,9 +24,9 @@ public class PeacefullSeagullController : SeagullController {
         Collider.enabled = true;
 
         // The sign of the x distance: -1 mirrors the sprite to face left, and 1 keeps it as it is.
-        float diff = Mathf.Sign(_endPoint.x - _startPoint.x);
+        float direction = Mathf.Sign(_endPoint.x - _startPoint.x);
 
-        _seagullObj.localScale = new Vector3(diff, 1, 1);
+        _seagullObj.localScale = new Vector3(direction, 1, 1);
 
         // With SetSpeedBased this is units per second: 0.9 to 2 times _flySpeed, so the default 7
         // gives 6.3 to 14.

@@ -48,12 +48,12 @@ public class PopupFullVersion : PopupScreenWindow {
     /// None (no type given) falls back to InAppOnly. Exactly one of the two frames is shown.
     /// </summary>
     [Inject]
-    private void SetType([InjectOptional] PopupFullversionType _type) {
-        if (_type == PopupFullversionType.None) {
-            _type = PopupFullversionType.InAppOnly;
+    private void SetType([InjectOptional] PopupFullversionType type) {
+        if (type == PopupFullversionType.None) {
+            type = PopupFullversionType.InAppOnly;
         }
 
-        _popupType = _type;
+        _popupType = type;
 
         if (_popupType == PopupFullversionType.InAppOnly) {
             _adsFrame.SetActive(false);

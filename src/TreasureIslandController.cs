@@ -20,10 +20,10 @@ public class TreasureIslandController : MonoBehaviour {
     {
         // One index selects from both lists, so they must have the same length and matching order.
         // The upper bound is exclusive, and an empty list throws on indexing.
-        int a = Random.Range(0, _treasurePlaces.Count);
+        int placeIndex = Random.Range(0, _treasurePlaces.Count);
 
-        _treasurePlace = _treasurePlaces[a];
-        _treasureIslandsOnMap[a].gameObject.SetActive(true);
+        _treasurePlace = _treasurePlaces[placeIndex];
+        _treasureIslandsOnMap[placeIndex].gameObject.SetActive(true);
         _treasurePlace.gameObject.SetActive(true);
     }
 }

@@ -7,7 +7,7 @@ namespace Analytics
 {
     /// <summary>
     /// A span of minutes for time reports. A period equals a time that falls inside it, so
-    /// PeriodDatas2.Find(a => a == minutes) finds the span a time belongs to.
+    /// Periods.Find(a => a == minutes) finds the span a time belongs to.
     /// </summary>
     public class PeriodData
     {
@@ -41,7 +41,7 @@ namespace Analytics
     }
 
     /// <summary>
-    /// The game's analytics events. Times are reported as the PeriodDatas2 span in minutes.
+    /// The game's analytics events. Times are reported as the Periods span in minutes.
     /// </summary>
     public class AnalyticsBaseEventsSender : IInitializable, IDisposable, ITickable
     {
@@ -50,7 +50,7 @@ namespace Analytics
         /// <summary>
         /// Spans cover every time from 0 minutes up, so Find returns one for any elapsed time.
         /// </summary>
-        public static readonly List<PeriodData> PeriodDatas2 = new List<PeriodData>
+        public static readonly List<PeriodData> Periods = new List<PeriodData>
         {
             new PeriodData(0, 1), new PeriodData(1, 2), new PeriodData(2, 3),
             new PeriodData(3, 5), new PeriodData(5, 10), new PeriodData(10, 15), new PeriodData(15, 20),
@@ -127,7 +127,7 @@ namespace Analytics
 
         private static string Paid(bool isUnlockAll) => isUnlockAll ? "paid" : "free";
 
-        private static string Period(float seconds) => PeriodDatas2.Find(a => a == seconds / 60f).ToString();
+        private static string Period(float seconds) => Periods.Find(a => a == seconds / 60f).ToString();
 
         private void Send(string message, params string[] parameters)
         {

@@ -17,12 +17,12 @@ namespace Analytics
         {
             if (Debug.isDebugBuild)
             {
-                var tmp = message;
+                var logLine = message;
                 // Debug builds also echo the event to the debug log as message/p1/p2.
                 if(!parameters.IsNullOrEmpty())
-                    parameters.ForEach(a => tmp += $"/{a}");
+                    parameters.ForEach(a => logLine += $"/{a}");
                 
-                _debugService.Log("EVENT",tmp, Color.yellow);
+                _debugService.Log("EVENT",logLine, Color.yellow);
             }
             
             if (parameters.IsNullOrEmpty())
@@ -41,17 +41,17 @@ namespace Analytics
             var lastParam = parameters.Last();
             // This removes the last two entries from the caller's list.
             parameters.RemoveAt(parameters.Count - 1);
-            var tmpParams2 = new Dictionary<string, object>{{parameters.Last(), lastParam}};
+            var nestedParams = new Dictionary<string, object>{{parameters.Last(), lastParam}};
             parameters.RemoveAt(parameters.Count - 1);
             if (!parameters.IsNullOrEmpty())
             {
                 for (var index = parameters.Count - 1; index >= 0; index--)
                 {
-                    var tmpParam = tmpParams2;
-                    tmpParams2 = new Dictionary<string, object>{{parameters[index], tmpParam}};
+                    var innerParams = nestedParams;
+                    nestedParams = new Dictionary<string, object>{{parameters[index], innerParams}};
                 }
             }
-            AppMetrica.Instance.ReportEvent(message, tmpParams2);
+            AppMetrica.Instance.ReportEvent(message, nestedParams);
         }
     }
 }

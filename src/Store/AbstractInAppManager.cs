@@ -21,11 +21,11 @@ namespace Store
         {
         }
 
-        public void PurchaseProduct(InAppProduct productType)
+        public void PurchaseProduct(InAppProduct product)
         {
-            _debugService.Log(DebugServiceTagConsts.INAPP, "Purchase " + productType);
+            _debugService.Log(DebugServiceTagConsts.INAPP, "Purchase " + product);
             ConnectionStateChange(true);
-            StartPurchase(productType);
+            StartPurchase(product);
         }
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace Store
             StartRestorePurchases();
         }
 
-        protected abstract void StartPurchase(InAppProduct productType);
+        protected abstract void StartPurchase(InAppProduct product);
 
         protected abstract void StartRestorePurchases();
 

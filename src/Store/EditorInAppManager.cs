@@ -5,11 +5,11 @@ namespace Store
 
 	public class EditorInAppManager : AbstractInAppManager
 	{
-		protected override void StartPurchase (InAppProduct productType)
+		protected override void StartPurchase (InAppProduct product)
 		{
 			// Purchase completes immediately, with no store round trip, using the product's
 			// configured InAppId.
-			ComplitePurchase(_inAppDictionary.GetObject(productType).InAppId);
+			ComplitePurchase(_inAppDictionary.GetObject(product).InAppId);
 			// Reports the connection as closed after completion.
 			ConnectionStateChange(false);
 		}

@@ -11,7 +11,7 @@ namespace Store
     event Action<bool> OnConnectionStateChange;
 
     void Connection();
-    void PurchaseProduct(InAppProduct productType);
+    void PurchaseProduct(InAppProduct product);
     /// <summary>
     /// Purchase takes the enum, while ComplitePurchase takes a store product id string.
     /// </summary>

@@ -28,7 +28,7 @@ namespace Store
             return builder;
         }
 
-        protected override void StartPurchase(InAppProduct productType)
+        protected override void StartPurchase(InAppProduct product)
         {
             if (_storeController == null)
             {
@@ -37,7 +37,7 @@ namespace Store
                 return;
             }
 
-            _storeController.InitiatePurchase(_inAppDictionary.GetObject(productType).InAppId);
+            _storeController.InitiatePurchase(_inAppDictionary.GetObject(product).InAppId);
         }
 
         public void OnInitialized(IStoreController controller, IExtensionProvider extensions)

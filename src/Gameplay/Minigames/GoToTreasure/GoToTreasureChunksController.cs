@@ -14,7 +14,7 @@ namespace Gameplay.Minigames.GoToTreasure {
 		[SerializeField] private List<GoToTreasureBaseObstacle> _obstacles;
 		private Transform _finishPoint;
 
-		private List<Transform> _chunkswps;
+		private List<Transform> _chunkWaypoints;
 		private GenericPool<GoToTreasureBaseChunk> _poolChunk;
 
 		private int _nextChunkWp;
@@ -48,34 +48,34 @@ namespace Gameplay.Minigames.GoToTreasure {
 
 			// Rounded up: length 100 with chunk 30 gives 4 waypoints.
 			var lenghtInChunk = Mathf.CeilToInt(lenght / _defaultChunk.Lenght);
-			_chunkswps = new List<Transform>();
+			_chunkWaypoints = new List<Transform>();
 			for (int i = 0; i < lenghtInChunk; i++) {
-				var chunk = new GameObject().transform;
+				var waypoint = new GameObject().transform;
 				if (i == 0) {
 					newPos = _beginChunk.transform.position;
 					newPos.x += _beginChunk.Lenght;
-					chunk.position = newPos;
-					_chunkswps.Add(chunk);
+					waypoint.position = newPos;
+					_chunkWaypoints.Add(waypoint);
 				}
 				else {
-					newPos = _chunkswps[i - 1].transform.position;
+					newPos = _chunkWaypoints[i - 1].transform.position;
 					newPos.x += _defaultChunk.Lenght;
 					// Each waypoint is parented to the previous one, one default chunk further
 					// along x.
-					chunk.SetParent(_chunkswps[i - 1]);
-					chunk.position = newPos;
-					_chunkswps.Add(chunk);
+					waypoint.SetParent(_chunkWaypoints[i - 1]);
+					waypoint.position = newPos;
+					_chunkWaypoints.Add(waypoint);
 				}
 			}
-			_endOfVisibleParts = _chunkswps.Last().position.x + _defaultChunk.Lenght;
+			_endOfVisibleParts = _chunkWaypoints.Last().position.x + _defaultChunk.Lenght;
 			// Screen width over chunk length, rounded up, plus one chunk to cover the one
 			// scrolling out. Width 20 with chunk 6 gives 5.
 			var countVisiblePart = Mathf.CeilToInt(_camera.ScreenExtents.width / _defaultChunk.Lenght) + 1;
 			_nextChunkWp = countVisiblePart;
 			_poolChunk = new GenericPool<GoToTreasureBaseChunk>(_container, _defaultChunk.gameObject, countVisiblePart, _beginChunk.transform);
 			for (int i = 0; i < countVisiblePart; i++) {
-				// Needs at least countVisiblePart waypoints, or _chunkswps[i] goes out of range.
-				_poolChunk.GetObjectFromPool(true).transform.position = _chunkswps[i].position;
+				// Needs at least countVisiblePart waypoints, or _chunkWaypoints[i] goes out of range.
+				_poolChunk.GetObjectFromPool(true).transform.position = _chunkWaypoints[i].position;
 			}
 
 			_compiledWay = new GoToTreasureWay();
@@ -92,10 +92,10 @@ namespace Gameplay.Minigames.GoToTreasure {
 				// A chunk entirely left of the screen moves to the next unused waypoint. Once
 				// waypoints run out, it goes back to the pool.
 				if (a.transform.position.x + _defaultChunk.Lenght < leftBorder) {
-					if (_nextChunkWp > _chunkswps.Count - 1)
+					if (_nextChunkWp > _chunkWaypoints.Count - 1)
 						_poolChunk.ReleaseObject(a);
 					else {
-						a.transform.position = _chunkswps[_nextChunkWp].position;
+						a.transform.position = _chunkWaypoints[_nextChunkWp].position;
 						_nextChunkWp++;
 					}
 
