@@ -37,7 +37,7 @@ public class AddCycle : AbstractButton
 
 	private void UpdateLabel()
 	{
-		_label.text = $"AddCycle: currentCycle:{_gameCycleController.CycleNumber}, nextTreasure:{NewTreasure().ToString()}";
+		_label.text = $"AddCycle: currentCycle:{_gameCycleController.CycleNumber}, nextTreasure:{NewTreasure()}";
 	}
 
 	private TreasureId NewTreasure()

@@ -132,12 +132,12 @@ public class AnchorController : AbstractButton, ITutorialItem
             return;
         }
 
-        bool voiceAction = _voiceController.PlayVoice("v_t_shipSwim_anchorFall", 5, () => 
+        bool playing = _voiceController.PlayVoice("v_t_shipSwim_anchorFall", 5, () => 
         {
             Invoke("ShowTutorial", 7);
         });
 
-        if(!voiceAction)
+        if(!playing)
         {
             Invoke("ShowTutorial", 3);
         }

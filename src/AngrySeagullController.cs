@@ -95,7 +95,6 @@ public class AngrySeagullController : SeagullController, ITutorialItem
         _movedFromRight = Math.Abs(directionX + 1) < Mathf.Epsilon;
         _seagullObj.localScale = new Vector3(1f, 1f, directionX);
 
-        var currentZPos = transform.position.z;
         var result = _prepeareGrabBurgerPath.Select(obj => obj.position).ToList();
         // Flattens the path to the seagull's depth so the Sidescroller2D path stays in one plane.
         for (var i = 0; i < result.Count; i++)
@@ -105,7 +104,6 @@ public class AngrySeagullController : SeagullController, ITutorialItem
             result[i] = tempPos;
         }
 
-        result.ForEach(obj => { obj.z = currentZPos; });
         // Paths are authored for an approach from the right. Otherwise each point is put at the
         // same distance on the burger's left side: burger x 2, point x 5 gives -1.
         if (!_movedFromRight)
@@ -151,7 +149,6 @@ public class AngrySeagullController : SeagullController, ITutorialItem
     {
         _gameController.SetMotherFright();
         var flySpeed = _flySpeed * Random.Range(0.9f, 1.2f);
-        var currentZPos = transform.position.z;
         var result = _grabBurgerPath.Select(obj => obj.position).ToList();
         for (var i = 0; i < result.Count; i++)
         {

@@ -165,12 +165,12 @@ public class BarrierController : AbstractButton, ITutorialItem
             return;
         }
 
-        bool voiceAction = _voiceController.PlayVoice("v_t_shipSwim", 5, () => 
+        bool playing = _voiceController.PlayVoice("v_t_shipSwim", 5, () => 
         {
             Invoke("ShowTutorial", 7);
         });
 
-        if(!voiceAction)
+        if(!playing)
         {
             Invoke("ShowTutorial", 3);
         }

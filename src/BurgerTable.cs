@@ -24,9 +24,8 @@ public class BurgerTable : MonoBehaviour
         {
             // A copy, so adding the pivot never changes the serialized list. Each read picks the
             // currently free pivot.
-            var result = _moveToBasketPath.Select(obj => obj).ToList();
-            var freePivot = _basketController.GetFreePivot();
-            result.Add(freePivot);
+            var result = _moveToBasketPath.ToList();
+            result.Add(_basketController.GetFreePivot());
 
             return result;
         }

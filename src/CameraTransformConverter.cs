@@ -15,8 +15,7 @@ public class CameraTransformConverter
         Camera camera = tk2dUIManager.Instance.GetUICameraForControl(waypoint.gameObject);
 
         Vector3 screenPos = camera.WorldToScreenPoint(waypoint.position);
-        screenPos = _popupManager.PopupCamera.Camera.ScreenToWorldPoint(screenPos);
 
-        return screenPos;
+        return _popupManager.PopupCamera.Camera.ScreenToWorldPoint(screenPos);
     }
 }

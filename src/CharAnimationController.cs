@@ -27,7 +27,7 @@ public class CharAnimationController : MonoBehaviour {
         if (offsetSide != 0)
         {
             _animator.SetBool("Storm", true);
-            _animator.SetFloat("StormParam", (float)offsetSide);      
+            _animator.SetFloat("StormParam", offsetSide);      
         }
         else
         {

@@ -301,7 +301,7 @@ public class CheatPanel : MonoBehaviour
             GUI.Box(new Rect(origin + _scrH / 24, yOrigin, _scrH / 4, BtnHeigth / 2), "Cheat panel", logStyle);
             // The toggle tab sits to the left of the panel, centred vertically: it starts at _scrH
             // / 2 - _scrH / 10 and is _scrH / 5 tall.
-            if (GUI.Button(new Rect(origin - yOrigin / 2, _scrH / 2 - _scrH / 10, yOrigin / 2, (float)(_scrH / 5)), _cheatPanelActive ? ">" : "<", btnStyle))
+            if (GUI.Button(new Rect(origin - yOrigin / 2, _scrH / 2 - _scrH / 10, yOrigin / 2, _scrH / 5), _cheatPanelActive ? ">" : "<", btnStyle))
                 SwitchCheatPanel(0.5f);
 
             // Each of these buttons works the same way. When its panel is closed, other panels are

@@ -93,9 +93,9 @@ public class DigTreasureController : BaseGameController, ITutorialItem {
         }
 
         // A voice that ends after HideTutorial schedules nothing.
-        bool match = _voiceController.PlayVoice("v_t_treasureDig", 5,  () => { if ( _handTransform.gameObject.activeSelf ) Invoke("PlayTutorVoice", 7f); });
+        bool playing = _voiceController.PlayVoice("v_t_treasureDig", 5,  () => { if ( _handTransform.gameObject.activeSelf ) Invoke("PlayTutorVoice", 7f); });
 
-        if ( !match ) {
+        if ( !playing ) {
             Invoke("PlayTutorVoice", 3f);
         }
     }

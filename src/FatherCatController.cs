@@ -242,12 +242,12 @@ public class FatherCatController : AbstractButton, ITutorialItem {
 
         // Same repeat loop as the other tutorial items: 7 s after the voice ends, or 3 s if no
         // voice played.
-        bool voiceAction = _voiceController.PlayVoice("v_t_shipSwim_papaDrown", 5, () => 
+        bool playing = _voiceController.PlayVoice("v_t_shipSwim_papaDrown", 5, () => 
         {
             Invoke("ShowTutorial", 7);
         });
 
-        if(!voiceAction)
+        if(!playing)
         {
             Invoke("ShowTutorial", 3);
         }

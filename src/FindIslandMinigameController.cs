@@ -134,9 +134,7 @@ public class FindIslandMinigameController : BaseGameController, ITutorialItem
     {
         base.EndGameDelayed();
 
-		var miniGameId = LevelId.GoToTreasure;
-		
-		_popupManager.ShowPopup(PopupId.PopupWin, null, miniGameId);
+		_popupManager.ShowPopup(PopupId.PopupWin, null, LevelId.GoToTreasure);
     }
     
     private void MouseUp()

@@ -129,8 +129,7 @@ public class GameCycleController : IInitializable, System.IDisposable {
     public void Initialize() {
         _levelChanger.OnStartLoad += SaveProgressLevel;
 
-        SerializedPrefsInt cycleNumberPrefs = new SerializedPrefsInt(CYClE_NUMBER_PREFS, 0);
-        _cycleNumber = cycleNumberPrefs.Value;
+        _cycleNumber = new SerializedPrefsInt(CYClE_NUMBER_PREFS, 0).Value;
 
         // The default is this object's own JSON, so on first run the fields read back as their
         // defaults.

@@ -23,7 +23,7 @@ public class HatsChanger : MonoBehaviour
 
     private void Awake()
     {
-        _savedHatId = new SerializedPrefsInt($"Common.Hat.{_characterId.ToString()}", 0);
+        _savedHatId = new SerializedPrefsInt($"Common.Hat.{_characterId}", 0);
         // The stored default of 0 is cast to HatsId. If no hat in _hats has that id, no hat is
         // switched on here.
         ChangeHat((HatsId)_savedHatId.Value);

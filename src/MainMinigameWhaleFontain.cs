@@ -14,11 +14,7 @@ public class MainMinigameWhaleFontain : MonoBehaviour
 
     private void OnEnable()
     {
-        _sprites.ForEach(a =>
-        {
-            tk2dBaseSprite sprite = a;
-            sprite.SetAlpha(0);
-        });
+        _sprites.ForEach(a => a.SetAlpha(0));
         PlayAnimation();
     }
 

@@ -102,10 +102,9 @@ public class OneCatFriendController : AbstractButton, ITutorialItem
 		base.Awake();
 		// This appends to the serialized list, so entries set in the inspector are kept alongside
 		// the child sprites.
-		tk2dBaseSprite[] componentsInChildren = GetComponentsInChildren<tk2dBaseSprite>();
-		foreach (tk2dBaseSprite item in componentsInChildren)
+		foreach (tk2dBaseSprite sprite in GetComponentsInChildren<tk2dBaseSprite>())
 		{
-			_charSprites.Add(item);
+			_charSprites.Add(sprite);
 		}
 	}
 
@@ -124,9 +123,9 @@ public class OneCatFriendController : AbstractButton, ITutorialItem
 
 	protected override void OnEnable()
 	{
-		_allFriendsController.DisableFriends += new System.Action(DisableCollider);
-		_allFriendsController.EnableFriends += new System.Action(EnableCollider);
-		_contentService.OnUnlockAll += new System.Action(ChangecharacterState);
+		_allFriendsController.DisableFriends += DisableCollider;
+		_allFriendsController.EnableFriends += EnableCollider;
+		_contentService.OnUnlockAll += ChangecharacterState;
 		base.OnEnable();
 	}
 
@@ -134,9 +133,9 @@ public class OneCatFriendController : AbstractButton, ITutorialItem
 	{
 		// A fresh delegate still unsubscribes, because delegate equality compares target and
 		// method.
-		_contentService.OnUnlockAll -= new System.Action(ChangecharacterState);
-		_allFriendsController.DisableFriends -= new System.Action(DisableCollider);
-		_allFriendsController.EnableFriends -= new System.Action(EnableCollider);
+		_contentService.OnUnlockAll -= ChangecharacterState;
+		_allFriendsController.DisableFriends -= DisableCollider;
+		_allFriendsController.EnableFriends -= EnableCollider;
 		base.OnDisable();
 	}
 
@@ -199,8 +198,7 @@ public class OneCatFriendController : AbstractButton, ITutorialItem
 			_allFriendsController.CatFriend = this;
 			_allFriendsController.SelfSprite = _selfSprite;
 			_gameCycleController.SetSelectedCharacter(_friendCharacterId);
-			string text = _voiceAfterFriendChoosen.GetRandomItem();
-			_voiceController.PlayVoice(text);
+			_voiceController.PlayVoice(_voiceAfterFriendChoosen.GetRandomItem());
 		}
 		else
 		{
@@ -271,7 +269,7 @@ public class OneCatFriendController : AbstractButton, ITutorialItem
 		// The cooldown applies only if this character was selected and fewer than _waitTime
 		// seconds have passed. A content type other than these three falls through to the timer
 		// branch.
-		if (!_gameCycleController.CharacterTimingInfo.Find((CharacterInfo a) => a._id == _friendCharacterId)._selected || timeSpan.TotalSeconds > (double)_waitTime)
+		if (!_gameCycleController.CharacterTimingInfo.Find((CharacterInfo a) => a._id == _friendCharacterId)._selected || timeSpan.TotalSeconds > _waitTime)
 		{
 			if (_contentType == ContentType.Inapp)
 			{

@@ -64,20 +64,17 @@ public class OneCatOfThree : AbstractButton, ITutorialItem
 	{
 		base.Awake();
 		// These are appended to the serialized lists, so inspector entries are kept as well.
-		SpriteMeshInstance[] componentsInChildren = GetComponentsInChildren<SpriteMeshInstance>();
-		foreach (SpriteMeshInstance item in componentsInChildren)
+		foreach (SpriteMeshInstance meshInstance in GetComponentsInChildren<SpriteMeshInstance>())
 		{
-			_catSprite.Add(item);
+			_catSprite.Add(meshInstance);
 		}
-		SpriteRenderer[] componentsInChildren2 = GetComponentsInChildren<SpriteRenderer>();
-		foreach (SpriteRenderer item2 in componentsInChildren2)
+		foreach (SpriteRenderer spriteRenderer in GetComponentsInChildren<SpriteRenderer>())
 		{
-			_catSpriteRenderer.Add(item2);
+			_catSpriteRenderer.Add(spriteRenderer);
 		}
-		tk2dSprite[] componentsInChildren3 = GetComponentsInChildren<tk2dSprite>();
-		foreach (tk2dSprite item3 in componentsInChildren3)
+		foreach (tk2dSprite sprite in GetComponentsInChildren<tk2dSprite>())
 		{
-			_cattk2dSprite.Add(item3);
+			_cattk2dSprite.Add(sprite);
 		}
 	}
 
@@ -101,13 +98,13 @@ public class OneCatOfThree : AbstractButton, ITutorialItem
 	protected override void OnEnable()
 	{
 		base.OnEnable();
-		_threeCatsController.CatsUpToShip += new System.Action(MoveCatAnimation);
+		_threeCatsController.CatsUpToShip += MoveCatAnimation;
 	}
 
 	protected override void OnDisable()
 	{
 		base.OnDisable();
-		_threeCatsController.CatsUpToShip -= new System.Action(MoveCatAnimation);
+		_threeCatsController.CatsUpToShip -= MoveCatAnimation;
 	}
 
 	private void MoveCatAnimation()

@@ -37,12 +37,12 @@ public class PrepairingForTravelSceneController : BaseGameController
 
 	private void OnEnable()
 	{
-		_stepListSwitcher.StepChainComplete += new System.Action(WinGame);
+		_stepListSwitcher.StepChainComplete += WinGame;
 	}
 
 	private void OnDisable()
 	{
-		_stepListSwitcher.StepChainComplete -= new System.Action(WinGame);
+		_stepListSwitcher.StepChainComplete -= WinGame;
 	}
 
 	public override void WinGame()

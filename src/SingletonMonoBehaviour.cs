@@ -16,8 +16,7 @@ public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
             // object.
             if(_instance == null && !_isDestroyed)
             {
-                GameObject simpleLoaderGameObject = new GameObject("~" + typeof(T).Name);
-                _instance = simpleLoaderGameObject.AddComponent<T>();
+                _instance = new GameObject("~" + typeof(T).Name).AddComponent<T>();
             }
             
             return _instance;

@@ -48,8 +48,6 @@ public class WhaleCleaningWhaleSet : MonoBehaviour
             return 1;
 
         // With no registered area this is 0/0, which gives NaN.
-        var procent = _filledArea / _fullArea;
-
-        return  procent;
+        return _filledArea / _fullArea;
     }
 }

@@ -33,8 +33,7 @@ namespace Analytics
 
             if (parameters.Count == 1)
             {
-                var tmpParams = new Dictionary<string, object>{{parameters[0], string.Empty}};
-                AppMetrica.Instance.ReportEvent(message, tmpParams);
+                AppMetrica.Instance.ReportEvent(message, new Dictionary<string, object>{{parameters[0], string.Empty}});
                 return;
             }
 

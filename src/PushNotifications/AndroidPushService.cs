@@ -10,8 +10,7 @@ namespace PushNotifications
 		{
 			// Past or current fire times are dropped, so no notification fires immediately for a
 			// stale time.
-			var time = fireTime.CompareTo(DateTime.Now);
-			if (time <= 0) return;
+			if (fireTime.CompareTo(DateTime.Now) <= 0) return;
 
 			// Delay is measured from now; e.g. a fire time ten minutes ahead gives a 10-minute
 			// delay.
