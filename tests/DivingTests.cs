@@ -39,9 +39,9 @@ public class DivingTests
             var at = Coming(thing).bounds.center;
             GameHost.TapAt(at.x, at.y);
             Assert.True(sounds.IsPlayed("s_diving_swim") && sounds.IsPlayed("v_diving_count" + i));
-            Assert.Equal($"{i - 1}/3", label.text);
+            Assert.Equal($"{i - 1}/{DivingScene.Target}", label.text);
             if (i < DivingScene.Target) TestGame.RunUntil(() => GoodVoices.Any(sounds.IsPlayed), 2); // the last gives way to the win's voice
-            TestGame.RunUntil(() => label.text == $"{i}/3", 5);
+            TestGame.RunUntil(() => label.text == $"{i}/{DivingScene.Target}", 5);
             Assert.True(Vector3.Distance(diver.position, at) < 2);
             Engine.Run(5);
         }
@@ -58,7 +58,7 @@ public class DivingTests
         Assert.True(shell.transform.position.x < x);
         GameHost.TapAt(shell.bounds.center.x, shell.bounds.center.y);
         Engine.Run(3);
-        Assert.Equal("0/3", label.text);
+        Assert.Equal($"0/{DivingScene.Target}", label.text);
         Assert.False(TestGame.Get<SoundManager>().IsPlayed("s_diving_swim"));
     }
 

@@ -22,16 +22,16 @@ public static class FishingScene
     private static CatController Cat(int i, FishingMinigameController game, Transform bucket)
     {
         var cat = Kit.Add<CatController>("Cat" + i, null, i * 5 - 5, 0).Clickable(2, 2);
-        var fl = Kit.Add<FloatController>("Float" + i, cat.transform, 1.5f, -2).Set("_catController", cat).Clickable(0.8f, 0.8f);
-        var fish = Kit.Obj("Fish", fl.transform);
+        var floatController = Kit.Add<FloatController>("Float" + i, cat.transform, 1.5f, -2).Set("_catController", cat).Clickable(0.8f, 0.8f);
+        var fish = Kit.Obj("Fish", floatController.transform);
         var fakeFish = Kit.Obj("FakeFish", cat.transform);
         fish.SetActive(false);
         fakeFish.SetActive(false);
         cat.Set("_fishingMinigameController", game).Set("_bucket", bucket).Set("_fish", fish.transform).Set("_fakeFish", fakeFish.transform)
-            .Set("_catCollider", cat.GetComponent<Collider>()).Set("_floatCollider", fl.GetComponent<Collider>()).Set("_delayBeforeFishFly", 0.5f)
+            .Set("_catCollider", cat.GetComponent<Collider>()).Set("_floatCollider", floatController.GetComponent<Collider>()).Set("_delayBeforeFishFly", 0.5f)
             .Set("_fishPath", new[] { Kit.Obj("Up", cat.transform, 1, 2).transform, bucket }.ToList()).Set("_fishPathPoints", new Vector3[2]);
         // No fish bites yet: the colliders come on a second after a cast.
-        cat.GetComponent<Collider>().enabled = fl.GetComponent<Collider>().enabled = false;
+        cat.GetComponent<Collider>().enabled = floatController.GetComponent<Collider>().enabled = false;
         return cat;
     }
 }

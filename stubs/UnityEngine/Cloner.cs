@@ -16,7 +16,7 @@ namespace UnityEngine
             if (sourceGo == null) return original;
 
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            bool wasPrefabScope = Engine.BuildingPrefab;
+            bool wasBuildingPrefab = Engine.BuildingPrefab;
             Engine.BuildingPrefab = false;
             GameObject copy;
             using (Engine.DeferScope(flush: false))
@@ -29,7 +29,7 @@ namespace UnityEngine
                 if (position.HasValue) copy.transform.position = position.Value;
                 if (rotation.HasValue) copy.transform.rotation = rotation.Value;
             }
-            Engine.BuildingPrefab = wasPrefabScope;
+            Engine.BuildingPrefab = wasBuildingPrefab;
             if (!Engine.Deferring) Engine.RefreshActive(copy);
             return original is GameObject ? copy : (Object)map[original];
         }

@@ -42,12 +42,12 @@ namespace UnityEngine
 
         public static IDisposable DeferScope(bool flush = true)
         {
-            bool was = Deferring;
+            bool wasDeferring = Deferring;
             Deferring = true;
             return new Scope(() =>
             {
-                Deferring = was;
-                if (flush && !was) FlushDeferred();
+                Deferring = wasDeferring;
+                if (flush && !wasDeferring) FlushDeferred();
             });
         }
 
@@ -98,8 +98,7 @@ namespace UnityEngine
         internal static void RefreshActive(GameObject go, bool recurse = true)
         {
             if (go.IsPrefab || Deferring) return;
-            bool active = go.activeInHierarchy;
-            if (active)
+            if (go.activeInHierarchy)
             {
                 go.ActiveState = true;
                 foreach (var c in go.Components.ToList()) Wake(c);

@@ -85,8 +85,8 @@ namespace UnityEngine
         public int layer { get; set; }
         public Transform transform { get; }
         public GameObject gameObject => this;
-        public Scene scene => DontDestroy || transform.parent == null ? (DontDestroy ? Scene.DontDestroy : SceneScene) : transform.root.gameObject.scene;
-        internal Scene SceneScene;
+        public Scene scene => DontDestroy || transform.parent == null ? (DontDestroy ? Scene.DontDestroy : CreatedInScene) : transform.root.gameObject.scene;
+        internal Scene CreatedInScene;
 
         public GameObject() : this("New Game Object") { }
 
@@ -94,7 +94,7 @@ namespace UnityEngine
         {
             this.name = name;
             IsPrefab = Engine.BuildingPrefab;
-            SceneScene = SceneManager.GetActiveScene();
+            CreatedInScene = SceneManager.GetActiveScene();
             transform = new Transform();
             transform.Attach(this);
             Components.Add(transform);
